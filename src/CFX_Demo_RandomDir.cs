@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class CFX_Demo_RandomDir : MonoBehaviour
+{
+    public Vector3 min = new Vector3(0.0f, 0.0f, 0.0f);
+    public Vector3 max = new Vector3(0.0f, 360.0f, 0.0f);
+
+    void Awake()
+    {
+        // Each axis is uniform in [min, max]; by default only yaw varies, over 0 to 360.
+        transform.eulerAngles = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+
+public class ItemIntroduction : MonoBehaviour
+{
+	// Update is called once per frame
+	void Update()
+	{
+		// The GameObject's name must match a sprite name in the atlas, and the icon is re-set
+		// every frame.
+		transform.Find("Icon").GetComponent<UISprite>().spriteName = this.name;
+	}
+}

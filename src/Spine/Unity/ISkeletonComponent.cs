@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Spine.Unity {
+	/// <summary>
+	/// Exposes a SkeletonDataAsset together with a Skeleton.
+	/// </summary>
+	public interface ISkeletonComponent {
+		SkeletonDataAsset SkeletonDataAsset { get; }
+		Skeleton Skeleton { get; }
+	}
+}
