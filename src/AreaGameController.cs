@@ -273,7 +273,7 @@ public class AreaGameController : MonoBehaviour {
 
 			int eventNum = UnityEngine.Random.Range (ReGameController.Instance.localSizeData [ReGameController.Instance.worldData.playerPoint.mapSizeID].eventNumRange [0], ReGameController.Instance.localSizeData [ReGameController.Instance.worldData.playerPoint.mapSizeID].eventNumRange [1] + 1) + eventAdd;
 			// The event count is scaled by the point's modifier and never drops below 1.
-			eventNum = Mathf.Max (1, Mathf.RoundToInt (eventNum * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.txtTip]));
+			eventNum = Mathf.Max (1, Mathf.RoundToInt (eventNum * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.normalEventRate]));
 			int indoorNum = 0;
 
 
@@ -333,7 +333,7 @@ public class AreaGameController : MonoBehaviour {
 				if (ReGameDataController.Instance.Version != Version.CheckVersion) {
 					// && binds tighter than ||, so a forced indoor event (indoorNum > 0) is always
 					// taken, even at buff point 33.
-					if ((UnityEngine.Random.value < GlobalData.indoorEventRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.indoorProrba]) && ReGameController.Instance.worldData.playerPoint.speLocalBuffID != 33 || indoorNum > 0) {
+					if ((UnityEngine.Random.value < GlobalData.indoorEventRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.indoorEventRate]) && ReGameController.Instance.worldData.playerPoint.speLocalBuffID != 33 || indoorNum > 0) {
 						// Indoor events are encoded as 200 + index into indoorPrefabData.
 						instance.eventPrefabID = 200 + indoorEventList [UnityEngine.Random.Range (0, indoorEventList.Count)];
 						indoorNum--;
@@ -423,7 +423,7 @@ public class AreaGameController : MonoBehaviour {
 
 		// The rolled enemy count is multiplied by both enemy modifiers, then eventAdd is added,
 		// and the result is truncated to an int.
-		int enemyNum = (int)(UnityEngine.Random.Range (ReGameController.Instance.localSizeData [ReGameController.Instance.worldData.playerPoint.mapSizeID].enemyNumRange [0], ReGameController.Instance.localSizeData [ReGameController.Instance.worldData.playerPoint.mapSizeID].enemyNumRange [1] + 1) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.enemyProrba] * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.enemyNumMax] + eventAdd);
+		int enemyNum = (int)(UnityEngine.Random.Range (ReGameController.Instance.localSizeData [ReGameController.Instance.worldData.playerPoint.mapSizeID].enemyNumRange [0], ReGameController.Instance.localSizeData [ReGameController.Instance.worldData.playerPoint.mapSizeID].enemyNumRange [1] + 1) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.enemyRate] * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.humanRate] + eventAdd);
 		int bossEnemyNum = 0;
 		GovArmyData govArmyData = ReGameController.Instance.GetLocalPointGovArmy (ReGameController.Instance.worldData.playerPoint);
 		if (govArmyData != null) {
@@ -589,7 +589,7 @@ public class AreaGameController : MonoBehaviour {
 		// Keyboard input is only read when no menu, event window, plot, newspaper or fight is
 		// open.
 		if (!AreaGameStartController.Instance.enabled && !noGoIcon.activeInHierarchy && noPlayerGoTime <= 0
-            && ReGameController.Instance.sureMenu.transform.localScale.x == 0 && LocalEventController.Instance.stuffUI.GetComponent<UIPanel>().alpha == 0 && !RePlayer.Instance.speShowPanel.activeInHierarchy && !NewspaperController.Instance.newspaperUI.activeInHierarchy && !PlotController.Instance.plotUI.activeInHierarchy && FightController.Instance.fightState == FightState.none) {
+            && ReGameController.Instance.sureMenu.transform.localScale.x == 0 && LocalEventController.Instance.stuffUI.GetComponent<UIPanel>().alpha == 0 && !RePlayer.Instance.speShowPanel.activeInHierarchy && !NewspaperController.Instance.newspaperUI.activeInHierarchy && !PlotController.Instance.plotUI.activeInHierarchy && FightController.Instance.fightState == FightState.notFighting) {
 			if (Input.GetKeyDown (KeyCode.D)) {
 				PlayerGo();
 			}
@@ -605,7 +605,7 @@ public class AreaGameController : MonoBehaviour {
 			PlayerArmy.Instance.armyState = ArmyNormalState.run;
 		}
 		// Weather and the point's move modifier apply only outdoors.
-		finalScrollSpeed = scrollSpeed * RePlayer.Instance.PlayerData.localTravelSpeed * (LocalEventController.Instance.isIndoor ? 1 : GetComponent<EnvironmentController> ().nowWeather.weatherPlayerSpeed * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.speMove]);
+		finalScrollSpeed = scrollSpeed * RePlayer.Instance.PlayerData.localTravelSpeed * (LocalEventController.Instance.isIndoor ? 1 : GetComponent<EnvironmentController> ().nowWeather.weatherPlayerSpeed * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.localMoveSpeedRate]);
 
 		if (PlayerArmy.Instance.armyState == ArmyNormalState.walk) {
 			if (LocalEventController.Instance.isIndoor) {
@@ -713,7 +713,7 @@ public class AreaGameController : MonoBehaviour {
 
 		// Game hours pass 5 times slower during a fight, and faster at a higher difficulty. For
 		// example, difficulty 2 gives 0.125 hours per second outside a fight and 0.025 during one.
-		ReGameController.Instance.ChangeHour (Time.deltaTime * ((FightController.Instance.fightState == FightState.none) ? 0.075f + ReGameController.Instance.worldData.gameDifficulty * 0.025f : 0.015f + ReGameController.Instance.worldData.gameDifficulty * 0.005f));
+		ReGameController.Instance.ChangeHour (Time.deltaTime * ((FightController.Instance.fightState == FightState.notFighting) ? 0.075f + ReGameController.Instance.worldData.gameDifficulty * 0.025f : 0.015f + ReGameController.Instance.worldData.gameDifficulty * 0.005f));
 		ManageLocalmapDaynightColor (ReGameController.Instance.GetDaynightColor ());
 		if (!LocalEventController.Instance.isIndoor) {
 			if (ReGameController.Instance.worldData.playerPoint.speLocalEventID == 4) {
@@ -761,7 +761,7 @@ public class AreaGameController : MonoBehaviour {
 				if (child.GetComponent<SpriteRenderer> () != null) {
 					// Near decorations fade in up to 0.7 alpha outside fights and fade out during
 					// a fight. RealTime keeps the fade going when timeScale is 0.
-					float nowDecorationAlpha = FightController.Instance.fightState == FightState.none ? Mathf.Min(0.7f,child.GetComponent<SpriteRenderer>().color.a + 0.2f * RealTime.deltaTime) : child.GetComponent<SpriteRenderer>().color.a - 0.15f * RealTime.deltaTime;
+					float nowDecorationAlpha = FightController.Instance.fightState == FightState.notFighting ? Mathf.Min(0.7f,child.GetComponent<SpriteRenderer>().color.a + 0.2f * RealTime.deltaTime) : child.GetComponent<SpriteRenderer>().color.a - 0.15f * RealTime.deltaTime;
 					// Near decorations are drawn 0.1 darker than the scene tint.
 					child.GetComponent<SpriteRenderer> ().color = new Color (targetColor.r - 0.1f, targetColor.g - 0.1f, targetColor.b - 0.1f, nowDecorationAlpha);
 				}
@@ -831,7 +831,7 @@ public class AreaGameController : MonoBehaviour {
 		cityBuildingCount = 0;
 
 		//戦闘を中止
-		if (FightController.Instance.fightState != FightState.none) {
+		if (FightController.Instance.fightState != FightState.notFighting) {
 			if (FightController.Instance.paused) {
 				// Unpauses first so that EndFight does not run in the paused state.
 				FightController.Instance.PauseButtonClicked ();
@@ -1186,7 +1186,7 @@ public class AreaGameController : MonoBehaviour {
 		}
 		// Random NPC groups appear only on panels with no enemy and no reserved event, and never
 		// at points 0 or 1. Point 15 always spawns them.
-		if (!isEnemy && !noRandomEventPanelID.Contains (nowMapPanelCount) && ReGameController.Instance.worldData.playerPointID != 0 && ReGameController.Instance.worldData.playerPointID != 1 && (UnityEngine.Random.value < (GlobalData.AreaNpcRate) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.enemyProrba]
+		if (!isEnemy && !noRandomEventPanelID.Contains (nowMapPanelCount) && ReGameController.Instance.worldData.playerPointID != 0 && ReGameController.Instance.worldData.playerPointID != 1 && (UnityEngine.Random.value < (GlobalData.AreaNpcRate) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.enemyRate]
             || ReGameController.Instance.worldData.playerPoint.speLocalEventID == 15)) {
 
             int eventIndex = -1;
@@ -1219,7 +1219,7 @@ public class AreaGameController : MonoBehaviour {
 		// Revolution armies become more likely with resistStrength. For example, resistStrength
 		// 100 multiplies the NPC chance by 0.5. Point 8 always spawns 1 or 2.
 		if (ReGameController.Instance.worldData.playerPoint.speLocalEventID == 8 || (!isEnemy && !noRandomEventPanelID.Contains (nowMapPanelCount) && ReGameController.Instance.worldData.playerPointID != 0 && ReGameController.Instance.worldData.playerPointID != 1
-			&& UnityEngine.Random.value < (GlobalData.AreaNpcRate) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.enemyProrba] * (0.005f * ReGameController.Instance.worldData.resistStrength) + speProbaUp)) {
+			&& UnityEngine.Random.value < (GlobalData.AreaNpcRate) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.enemyRate] * (0.005f * ReGameController.Instance.worldData.resistStrength) + speProbaUp)) {
 			if (ReGameController.Instance.worldData.playerPoint.speLocalEventID == 8) {
 				revolutionNum = UnityEngine.Random.Range (1, 3);
 			} else {
@@ -1252,7 +1252,7 @@ public class AreaGameController : MonoBehaviour {
 			}
 			// For example, treasureLv 0 and a modifier of 1 give a rounded value from 1 to 3.25,
 			// so 1 to 3 pickups. Point 11 adds 2 to 5 more.
-			int pickupNum = Mathf.RoundToInt(UnityEngine.Random.Range (1 + ReGameController.Instance.worldData.playerPoint.treasureLv * 0.1f, 3.25f + ReGameController.Instance.worldData.playerPoint.treasureLv * 0.2f) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.pickupProrba]) + (ReGameController.Instance.worldData.playerPoint.speLocalEventID == 11 ? Mathf.RoundToInt (UnityEngine.Random.Range (2, 4.5f)) : 0);
+			int pickupNum = Mathf.RoundToInt(UnityEngine.Random.Range (1 + ReGameController.Instance.worldData.playerPoint.treasureLv * 0.1f, 3.25f + ReGameController.Instance.worldData.playerPoint.treasureLv * 0.2f) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.outdoorItemRate]) + (ReGameController.Instance.worldData.playerPoint.speLocalEventID == 11 ? Mathf.RoundToInt (UnityEngine.Random.Range (2, 4.5f)) : 0);
 			for (int i = 0; i < pickupNum; i++) {
 
 				List <int> pickupWeight = prePickupList;
@@ -1269,9 +1269,9 @@ public class AreaGameController : MonoBehaviour {
 				CreateOnePickUp (targetBackground, pickID);
 			}
 		}
-		if (ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.honorProrba] > 1) {
+		if (ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.medGrassNum] > 1) {
 			// An honor modifier of, for example, 2.5 gives 1 to 3 honor pickups after truncation.
-			int honorNumstandard = (int)UnityEngine.Random.Range (1, ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)SpeAddForLocal.honorProrba] + 1);
+			int honorNumstandard = (int)UnityEngine.Random.Range (1, ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.medGrassNum] + 1);
 			for (int i = 0; i < honorNumstandard; i++) {
 				CreateOnePickUp (targetBackground, (int)PickupPrefabType.honor);
 			}
@@ -1622,8 +1622,8 @@ public class AreaGameController : MonoBehaviour {
 	}
 
 	public void RetreatButtonSured () {
-		RePlayer.Instance.CostItem (new GetResource ((int)ResourceType.money, (float)RetreatButtonController.Instance.costMoneyAndSupply));
-		RePlayer.Instance.CostItem (new GetResource ((int)ResourceType.supply, (float)RetreatButtonController.Instance.costMoneyAndSupply));
+		RePlayer.Instance.CostItem (new GetResource (0, (float)RetreatButtonController.Instance.costMoneyAndSupply));
+		RePlayer.Instance.CostItem (new GetResource (1, (float)RetreatButtonController.Instance.costMoneyAndSupply));
 		WorldEnd ("retreat");
 	}
 

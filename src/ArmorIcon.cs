@@ -37,7 +37,7 @@ public class ArmorIcon : MonoBehaviour {
 
 			if(transform.Find("BackBox") != null )
 			{
-			if(armorIconType == ArmorIconType.backpack ||  armorIconType == ArmorIconType.shop || armorIconType == ArmorIconType.recipe || armorIconType == ArmorIconType.enhance || armorIconType == ArmorIconType.unequip|| armorIconType == ArmorIconType.show)
+			if(armorIconType == ArmorIconType.equip ||  armorIconType == ArmorIconType.shop || armorIconType == ArmorIconType.recipe || armorIconType == ArmorIconType.enhance || armorIconType == ArmorIconType.unequip|| armorIconType == ArmorIconType.show)
 			{
 				transform.Find("BackBox").gameObject.SetActive(true);
 				if(UICamera.hoveredObject == gameObject)
@@ -75,7 +75,7 @@ public class ArmorIcon : MonoBehaviour {
 
 			if (transform.Find ("NowEquip") != null) 
 			{
-				if(armorIconType == ArmorIconType.backpack && RePlayer.Instance.nowShowHero != null && RePlayer.Instance.nowShowHero.armor == armorData)
+				if(armorIconType == ArmorIconType.equip && RePlayer.Instance.nowShowHero != null && RePlayer.Instance.nowShowHero.armor == armorData)
 				{
 					transform.Find ("NowEquip").gameObject.SetActive (true);
 				}
@@ -87,7 +87,7 @@ public class ArmorIcon : MonoBehaviour {
 
 			if (transform.Find ("Equiped") != null) 
 			{
-				if(armorIconType == ArmorIconType.backpack ||  armorIconType == ArmorIconType.enhance)
+				if(armorIconType == ArmorIconType.equip ||  armorIconType == ArmorIconType.enhance)
 				{
 					
 					if(armorData.equipHero != null && armorData.equipHero != string.Empty)
@@ -152,7 +152,7 @@ public class ArmorIcon : MonoBehaviour {
 
 			if (transform.Find ("New") != null) 
 			{
-				transform.Find ("New").GetComponent<UISprite> ().alpha = (armorIconType == ArmorIconType.backpack && armorData.isNew)? 1:0;
+				transform.Find ("New").GetComponent<UISprite> ().alpha = (armorIconType == ArmorIconType.equip && armorData.isNew)? 1:0;
 			}
 
 			if (transform.Find ("EnhanceLv") != null) 
@@ -181,7 +181,7 @@ public class ArmorIcon : MonoBehaviour {
 	void OnHover(bool isOver)
 	{
 		// Hovering in the backpack, in or out, clears the armor's new mark.
-		if (armorIconType == ArmorIconType.backpack) 
+		if (armorIconType == ArmorIconType.equip) 
 		{
 			armorData.isNew = false;
 		}
@@ -194,10 +194,10 @@ public class ArmorIcon : MonoBehaviour {
 		if (bpress && Input.GetMouseButton (0) && armorData != null) 
 		{
 			
-				if (armorIconType == ArmorIconType.backpack) 
+				if (armorIconType == ArmorIconType.equip) 
 				{	
 					// With the normal cursor a click equips; with any other cursor it discards.
-					if(CursorManager.Instance.cursorType == CursorType.common)
+					if(CursorManager.Instance.cursorType == CursorType.normal)
 					{
 						RePlayer.Instance.EquipItem (armorData, this.transform.position);
 					}

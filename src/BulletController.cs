@@ -77,7 +77,7 @@ public class BulletController : MonoBehaviour {
 			if (transform.position.x >= 2.5f || transform.position.x <= -2.5f) {
 				Destroy (gameObject);
 			} else if (bulletHitted == false && bulletGenerateType == -1) {
-				if (transform.localPosition.y <= hitGroundY && (int)GetComponent<BulletMoveController>().bulletMoveType == (int)BulletMoveType.straightLine) {
+				if (transform.localPosition.y <= hitGroundY && (int)GetComponent<BulletMoveController>().bulletMoveType == (int)BulletMoveType.direct) {
 					GameObject bulletHole = NGUITools.AddChild (transform.parent.gameObject, RePrefabController.Instance.bulletHole);
 					bulletHole.transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y, -0.01f);
 					bulletHole.transform.localScale = new Vector3 (0.2f, 0.1f, 1) * UnityEngine.Random.Range (0.7f, 0.9f);
@@ -275,7 +275,7 @@ public class BulletController : MonoBehaviour {
 		}
 		// Arcs, skill shots and hits finish here. A missed straight shot instead keeps flying to a
 		// random ground height.
-		if ((int)GetComponent<BulletMoveController> ().bulletMoveType != (int)BulletMoveType.straightLine || bulletHitted == true || bulletGenerateType != -1) {
+		if ((int)GetComponent<BulletMoveController> ().bulletMoveType != (int)BulletMoveType.direct || bulletHitted == true || bulletGenerateType != -1) {
 			// In the check version, effects whose names contain "血", "毒" or "弱化" are not shown.
 			if (targetSpeName != string.Empty && 
 				(ReGameDataController.Instance.Version != Version.CheckVersion 

@@ -34,7 +34,7 @@ public class BulletMoveController : MonoBehaviour {
 			transform.position = targetPos;
 			GetComponent<BulletController>().BulletArrive();
 		}
-		if (bulletMoveType == BulletMoveType.straightLine) {
+		if (bulletMoveType == BulletMoveType.direct) {
 			g = 0;
 			// Skill shots fly at 70% of base speed, with ±10% random jitter.
 			ShotSpeed = UnityEngine.Random.Range (0.9f, 1.1f) * 2.8f * (GetComponent<BulletController> () != null && GetComponent<BulletController>().bulletGenerateType != -1? 0.7f : 1);

@@ -97,7 +97,7 @@ public class CarController : MonoBehaviour
 
 	private void Update()
 	{
-		if (CarFightController.Instance.carFightState != CarFightState.notStart)
+		if (CarFightController.Instance.carFightState != FightState.notFighting)
 		{
 			this.ManageStatusUI();
 			this.ManagePartOnFire();
@@ -475,7 +475,7 @@ public class CarController : MonoBehaviour
 		}
 	}
 
-	public void ChangeHp(float damage, GameObject source, bool isCrit, Transform hitPos, int hitType)
+	public void ChangeHp(float damage, GameObject source, bool isCrit, Transform hitPos, int hitType = 0)
 	{
 		bool flag = false;
 		// A damage text that has already been destroyed shows up as null and is dropped here. The

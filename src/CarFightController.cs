@@ -465,7 +465,7 @@ public class CarFightController : MonoBehaviour
 			// out of view.
 			enemyCar.GetComponent<CarController>().defeated = true;
 		}
-		CursorManager.Instance.ChangeCursorType(CursorStyle.Normal);
+		CursorManager.Instance.ChangeCursorType(CursorType.normal);
 		StartCoroutine(EndCarFight(fightResult));
 	}
 	IEnumerator EndCarFight(CarFightResult fightResult)
@@ -474,7 +474,7 @@ public class CarFightController : MonoBehaviour
 		yield return new WaitForSeconds(5f);
 		fightAdvantage = FightAdvantage.none;
 		isPlayerAdvantage = false;
-		CursorManager.Instance.ChangeCursorType(CursorStyle.Normal);
+		CursorManager.Instance.ChangeCursorType(CursorType.normal);
 		carSpeedChangeTimeCount = 0;
 		playerCarAutoYSpeedChangeLeftTime = 0;
 		enemyCarAutoYSpeedChangeLeftTime = 0;

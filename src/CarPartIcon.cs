@@ -61,7 +61,7 @@ public class CarPartIcon : MonoBehaviour
 
 			if (this.transform.Find ("UpgradeCost") != null) {
 				if (this.carPartIconType == CarPartIconType.recipe) {
-					if (RePlayer.Instance.HaveItem (new GetResource (ItemType.money, carPartData.costMoney))) {
+					if (RePlayer.Instance.HaveItem (new GetResource (0, carPartData.costMoney))) {
 						this.transform.Find ("UpgradeCost").GetComponent<UILabel> ().color = GlobalData.PositiveColor;
 					} else {
 						this.transform.Find ("UpgradeCost").GetComponent<UILabel> ().color = GlobalData.NegativeColor;
@@ -76,7 +76,7 @@ public class CarPartIcon : MonoBehaviour
 			if (this.transform.Find ("Lock") != null) {
 				// Parts above the operating room level show the lock; the same check blocks
 				// installing in OnPress.
-				if (this.carPartData.lv > ReGameController.Instance.worldData.campBuildingLv[(int)CampBuildingType.OperatingRoom]) {
+				if (this.carPartData.lv > ReGameController.Instance.worldData.campBuildingLv[3]) {
 					if (!this.transform.Find("Lock").gameObject.activeInHierarchy){
 						this.transform.Find("Lock").gameObject.SetActive(true);
 					}
@@ -117,13 +117,13 @@ public class CarPartIcon : MonoBehaviour
 			if (Input.GetMouseButtonDown (0)) {
 				if (this.carPartIconType == CarPartIconType.recipe) {
 					if (CarUIController.Instance.activeCarPart != null) {
-						if (carPartData.lv > ReGameController.Instance.worldData.campBuildingLv[(int)CampBuildingType.OperatingRoom]) {
+						if (carPartData.lv > ReGameController.Instance.worldData.campBuildingLv[3]) {
 							ReGameController.Instance.ShowTextOnMouse ("卡车等级不足，无法装配");
 							NGUITools.PlaySound (Resources.Load ("Sound/WrongClick") as AudioClip);
 							return;
 						}
 
-						if (!RePlayer.Instance.HaveItem (new GetResource (ItemType.money, carPartData.costMoney))) {
+						if (!RePlayer.Instance.HaveItem (new GetResource (0, carPartData.costMoney))) {
 							ReGameController.Instance.ShowTextOnMouse ("资金不足，无法装配");
 							NGUITools.PlaySound (Resources.Load ("Sound/WrongClick") as AudioClip);
 							return;
@@ -137,7 +137,7 @@ public class CarPartIcon : MonoBehaviour
 
 						// Money is taken only after the level and funds checks pass and the part
 						// is installed.
-						RePlayer.Instance.CostItem (new GetResource (ItemType.money, carPartData.costMoney));
+						RePlayer.Instance.CostItem (new GetResource (0, carPartData.costMoney));
 					}
 				} else if (this.carPartIconType == CarPartIconType.equiped) {
 					CarUIController.Instance.CarPartButtonClicked(this.transform.parent.gameObject);

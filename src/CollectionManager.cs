@@ -63,10 +63,15 @@ public class CollectionManager : MonoBehaviour
 
         for (int i = 0; i < ReGameDataController.Instance.reAchievementData.Count; i++)
         {
-            if (ReGameDataController.playerPrefData.playerPrefData.ContainsKey("AchFinished" + i)
-                && ReGameDataController.playerPrefData.playerPrefData.GetString("AchFinished" + i) == "true")
+            if (ReGameDataController.playerPrefData.playerPrefData.GetFloat("AchData" + i) >= ReGameDataController.Instance.reAchievementData[i].goal)
             {
                 colNum[0]++;
+                // A finished achievement pays its legacy points once, collected at the start menu.
+                if (ReGameDataController.playerPrefData.playerPrefData.GetString("AchRewarded" + i) != "true")
+                {
+                    ReGameDataController.playerPrefData.playerPrefData.SetKey("AchRewarded" + i, "true");
+                    ReGameDataController.playerPrefData.playerPrefData.SetKey("LegacyPointWaitToCollect", ReGameDataController.playerPrefData.playerPrefData.GetInt("LegacyPointWaitToCollect") + GlobalData.AchLegacyPointReward);
+                }
             }
 
         }
@@ -227,7 +232,7 @@ public class CollectionManager : MonoBehaviour
                 for (int i = 0; i < ReGameDataController.Instance.reAchievementData.Count; i++)
                 {
                     string achGoalProgress = string.Empty;
-                    bool achFinished = ReGameDataController.playerPrefData.playerPrefData.GetString("AchFinished" + i) == "true";
+                    bool achFinished = ReGameDataController.playerPrefData.playerPrefData.GetFloat("AchData" + i) >= ReGameDataController.Instance.reAchievementData[i].goal;
                     if (ReGameDataController.Instance.reAchievementData[i].dataType == AchDataType._bool)
                     {
                         achGoalProgress = achFinished ? "(" + LTLocalization.GetText("已达成") + ")" : "(0/1)";

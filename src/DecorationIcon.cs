@@ -36,7 +36,7 @@ public class DecorationIcon : MonoBehaviour
             }
             if (transform.Find("BackBox") != null)
             {
-                if (decorationIconType == DecorationIconType.normal ||
+                if (decorationIconType == DecorationIconType.equip ||
                     decorationIconType == DecorationIconType.shop ||
                     decorationIconType == DecorationIconType.recipe ||
                     decorationIconType == DecorationIconType.unequip ||
@@ -78,7 +78,7 @@ public class DecorationIcon : MonoBehaviour
             {
                 // The equip marker shows only in normal slots, and only when the hero on display
                 // holds this very decoration.
-                if (decorationIconType == DecorationIconType.normal && RePlayer.Instance.nowShowHero != null &&
+                if (decorationIconType == DecorationIconType.equip && RePlayer.Instance.nowShowHero != null &&
                     RePlayer.Instance.nowShowHero.decoration.Contains(decorationData))
                 {
                     transform.Find("NowEquip").gameObject.SetActive(true);
@@ -90,7 +90,7 @@ public class DecorationIcon : MonoBehaviour
             }
             if (transform.Find("Equiped") != null)
             {
-                if (decorationIconType == DecorationIconType.normal && decorationData.equipHero != null && decorationData.equipHero != string.Empty)
+                if (decorationIconType == DecorationIconType.equip && decorationData.equipHero != null && decorationData.equipHero != string.Empty)
                 {
                     transform.Find("Equiped").GetComponent<UILabel>().alpha = 1;
                     transform.Find("Equiped").GetComponent<UILabel>().text = LTLocalization.GetText(decorationData.equipHero);
@@ -147,7 +147,7 @@ public class DecorationIcon : MonoBehaviour
             }
             if (transform.Find("New") != null)
             {
-                transform.Find("New").GetComponent<UISprite>().alpha = (decorationIconType == DecorationIconType.normal && decorationData.isNew ? 1 : 0);
+                transform.Find("New").GetComponent<UISprite>().alpha = (decorationIconType == DecorationIconType.equip && decorationData.isNew ? 1 : 0);
             }
             // This dims the recipe that is already in the CraftOut slot and disables its collider,
             // while the CraftOut icon itself stays lit. Nothing here restores alpha or the
@@ -167,7 +167,7 @@ public class DecorationIcon : MonoBehaviour
     {
         // Hovering a normal slot clears its "new" flag, and the New badge hides on the next
         // Update.
-        if (decorationIconType == DecorationIconType.normal)
+        if (decorationIconType == DecorationIconType.equip)
         {
             decorationData.isNew = false;
         }
@@ -180,7 +180,7 @@ public class DecorationIcon : MonoBehaviour
         {
             if (decorationData != null)
             {
-                if (decorationIconType == DecorationIconType.normal)
+                if (decorationIconType == DecorationIconType.equip)
                 {
                     // In normal slots the cursor mode decides the click: the normal cursor equips,
                     // any other cursor abandons the item.

@@ -29,7 +29,7 @@ public class EnemyList : MonoBehaviour
 
         NpcArmy targetArmy = null;
         // An army in an active fight takes priority over the army of the current event.
-        if (FightController.Instance.fightState != FightState.fightNone && FightController.Instance.EnemyArmy != null)
+        if (FightController.Instance.fightState != FightState.notFighting && FightController.Instance.EnemyArmy != null)
         {
             targetArmy = FightController.Instance.EnemyArmy;
         }

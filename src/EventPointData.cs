@@ -455,9 +455,9 @@ public class EventPointData : MonoBehaviour
         }
         else if (isOnFire)
         {
-            // A building level of 0 or more means the tool house exists. Only then is the third,
+            // A building level of 0 or more means the hangar (building 5) exists. Only then is the third,
             // drone choice added.
-            int fireToolLevel = ReGameController.Instance.worldData.campBuildingLv[(int)AllCampBuilding.工具屋];
+            int fireToolLevel = ReGameController.Instance.worldData.campBuildingLv[5];
 
             putoutFireEvent.eventName = LTLocalization.GetText("着火的") + GlobalData.GetMiddleSpace() + targetEventData.eventName;
             putoutFireEvent.baseDescribe = new string[1];
@@ -497,11 +497,11 @@ public class EventPointData : MonoBehaviour
             {
                 putoutFireEvent.eventChoices[2].choiceText = LTLocalization.GetText("操作无人机控制火势");
                 putoutFireEvent.eventChoices[2].callSpeFuc = "AirplaneHelpPutOutFire";
-                // The drone can be used once per fire and costs one AirplaneConstruct tool before
+                // The drone can be used once per fire and costs one electronic part (id 13) before
                 // scaling.
                 putoutFireEvent.eventChoices[2].leftTimes = 1;
                 putoutFireEvent.eventChoices[2].nowLeftTimes = 1;
-                putoutFireEvent.eventChoices[2].costResource = new GetResource((int)ToolType.AirplaneConstruct, 1);
+                putoutFireEvent.eventChoices[2].costResource = new GetResource(13, 1);
                 putoutFireEvent.eventChoices[2].soundClip = Resources.Load("Sound/Helicopter") as AudioClip;
             }
 
@@ -1085,13 +1085,13 @@ public class EventPointData : MonoBehaviour
                 case 10:
                     target.eventChoices[i].choiceText = "购买车辆配件蓝图";
                     target.eventChoices[i].callSpeFuc = "ShowShopItem";
-                    target.eventChoices[i].callSpeFucParam = "CarPartRecipeType_" + (int)CarPartType.Combat + "_0.9";
+                    target.eventChoices[i].callSpeFucParam = "CarPartRecipeType_" + 2 + "_0.9";
                     target.eventChoices[i].quickReact = true;
                     break;
                 case 11:
                     target.eventChoices[i].choiceText = "购买车载武器";
                     target.eventChoices[i].callSpeFuc = "ShowShopItem";
-                    target.eventChoices[i].callSpeFucParam = "CarWeaponRecipeType_" + (int)CarPartType.Combat + "_0.9";
+                    target.eventChoices[i].callSpeFucParam = "CarWeaponRecipeType_" + 2 + "_0.9";
                     target.eventChoices[i].quickReact = true;
                     break;
                 case 12:
@@ -1349,11 +1349,11 @@ public class EventPointData : MonoBehaviour
             //除了当前进入战斗的怪物之外，且必须处于战斗中，事件点才可隐藏
             if (FightController.Instance.EnemyArmy == null || FightController.Instance.EnemyArmy.gameObject != this.gameObject)
             {
-                if (eventIcon.activeInHierarchy && FightController.Instance.fightState != GameState.None)
+                if (eventIcon.activeInHierarchy && FightController.Instance.fightState != FightState.notFighting)
                 {
                     eventIcon.SetActive(false);
                 }
-                else if (!eventIcon.activeInHierarchy && FightController.Instance.fightState == GameState.None)
+                else if (!eventIcon.activeInHierarchy && FightController.Instance.fightState == FightState.notFighting)
                 {
                     eventIcon.SetActive(true);
                 }
@@ -1361,9 +1361,9 @@ public class EventPointData : MonoBehaviour
         }
 
         //如果是自言自语的事件
-        if (nowEventData.autoSelfSpeak != string.Empty && FightController.Instance.fightState == GameState.None)
+        if (nowEventData.autoSelfSpeak != string.Empty && FightController.Instance.fightState == FightState.notFighting)
         {
-            if (GetComponent<NPCNormal>() != null || (GetComponent<NpcArmy>() != null && GetComponent<NpcArmy>().armyState == ArmyNormalState.normal))
+            if (GetComponent<NPCNormal>() != null || (GetComponent<NpcArmy>() != null && GetComponent<NpcArmy>().armyState == ArmyNormalState.idle))
             {
                 // Uses NGUI's real-time delta, so the countdown is not affected by time scaling.
                 autoSelfSpeakTime -= RealTime.deltaTime;
@@ -2718,7 +2718,7 @@ public class EventPointData : MonoBehaviour
                     digAncientTombEvent.eventChoices[2].effectAttri = 3;
                     digAncientTombEvent.eventChoices[2].nowLeftTimes = 1;
                     digAncientTombEvent.eventChoices[2].leftTimes = 1;
-                    digAncientTombEvent.eventChoices[2].costResource = new GetResource((int)ToolType.LightConstruct, 2);
+                    digAncientTombEvent.eventChoices[2].costResource = new GetResource(11, 2);
                     digAncientTombEvent.eventChoices[2].hardLevel = EventChoiceHardLevel.Normal;
                     digAncientTombEvent.eventChoices[2].soundClip = Resources.Load("Sound/MachineLittle") as AudioClip;
                     break;
@@ -3037,7 +3037,7 @@ public class EventPointData : MonoBehaviour
                     digAncientTombEvent.eventChoices[1].nowLeftTimes = 2;
                     digAncientTombEvent.eventChoices[1].leftTimes = 2;
                     digAncientTombEvent.eventChoices[1].effectAttri = 2;
-                    digAncientTombEvent.eventChoices[1].soundClip = Resources.Load("Sound/loadwater") as AudioClip;
+                    digAncientTombEvent.eventChoices[1].soundClip = Resources.Load("Sound/LoadWater") as AudioClip;
                     break;
                 case 14:
                     digAncientTombEvent.eventChoices = new EventChoice[3];

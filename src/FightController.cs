@@ -14,10 +14,6 @@ public class FightController : MonoBehaviour
     {
         _instance = this;
     }
-    public enum FightState
-    {
-        notFighting, fightPrepare, fightStarted
-    }
     public FightState fightState = FightState.notFighting;//战斗状态
 
     // 战斗控制

@@ -22,7 +22,7 @@ public class FoodIcon : MonoBehaviour
 
 			// Greys out and disables any other food icon showing the same recipe as the pot's
 			// current target icon.
-			if(foodIconType == FoodIconType.food && PotUIController.Instance.targetFoodIcon.foodData == foodData
+			if(foodIconType == FoodIconType.recipe && PotUIController.Instance.targetFoodIcon.foodData == foodData
 			   && gameObject != PotUIController.Instance.targetFoodIcon.gameObject)
 			{
 				GetComponent<UISprite>().alpha = 0.2f;
@@ -31,7 +31,7 @@ public class FoodIcon : MonoBehaviour
 
 			if(transform.Find("ExpBar")!=null)
 			{
-				if(foodIconType == FoodIconType.food)
+				if(foodIconType == FoodIconType.recipe)
 				{
 					int foodexp = 0;
 
@@ -85,7 +85,7 @@ public class FoodIcon : MonoBehaviour
 	
 	void OnHover(bool isOver)
 	{
-		if(foodIconType == FoodIconType.food)
+		if(foodIconType == FoodIconType.recipe)
 		{
 			if(foodData!=null && foodData.name!=null && foodData.name!=string.Empty)
 			{
@@ -102,7 +102,7 @@ public class FoodIcon : MonoBehaviour
 	
 	void OnPress(bool bpress)
 	{
-		if(bpress && Input.GetMouseButton(0) && foodData!=null && foodIconType == FoodIconType.food)
+		if(bpress && Input.GetMouseButton(0) && foodData!=null && foodIconType == FoodIconType.recipe)
 		{
 			// Uses the same kitchen level check as the lock icon, so a locked recipe cannot be
 			// sent to the pot.

@@ -111,7 +111,7 @@ public class GambleController : MonoBehaviour
             costLabel.transform.Find("CostSprite").GetComponent<UISprite>().alpha=1;
             costLabel.transform.Find("CostSprite").GetComponent<UISprite>().spriteName="0";
             // The label takes the negative colour when the gold cost can't be paid.
-            if(!RePlayer.Instance.HaveItem(new GetResource((int)RewardType.gold,GlobalData.GambleCost)))
+            if(!RePlayer.Instance.HaveItem(new GetResource(0,GlobalData.GambleCost)))
             {
                 costLabel.GetComponent<UILabel>().color=GlobalData.AttriNegativeColor;
             }
@@ -250,7 +250,7 @@ public class GambleController : MonoBehaviour
 
         if(bet>0)
         {
-            RePlayer.Instance.GetItem(new GetResource((int)RewardType.gold,Mathf.RoundToInt(betBase*bet)),RewardOutPos.position,true);
+            RePlayer.Instance.GetItem(new GetResource(0,Mathf.RoundToInt(betBase*bet)),RewardOutPos.position,true);
             haveReward=true;
         }
 
@@ -498,7 +498,7 @@ public class GambleController : MonoBehaviour
     /// </summary>
     public void StickPulled()
     {
-        if(!isBusy && (ReGameController.Instance.worldData.freeGambleTime>0||ReGameController.Instance.worldData.GambleTicket>0||RePlayer.Instance.HaveItem(new GetResource((int)RewardType.gold,GlobalData.GambleCost))))
+        if(!isBusy && (ReGameController.Instance.worldData.freeGambleTime>0||ReGameController.Instance.worldData.GambleTicket>0||RePlayer.Instance.HaveItem(new GetResource(0,GlobalData.GambleCost))))
         {
             for(int i=0; i<3; i++)
             {
@@ -542,7 +542,7 @@ public class GambleController : MonoBehaviour
                 {
                     ReGameController.Instance.GetMission(MissionController.Instance.branchMissions[13].name).speNumCount+=GlobalData.GambleCost;
                 }
-                RePlayer.Instance.CostItem(new GetResource((int)RewardType.gold,GlobalData.GambleCost));
+                RePlayer.Instance.CostItem(new GetResource(0,GlobalData.GambleCost));
             }
             // Counts every pull, whatever paid for it.
             ReGameDataController.playerPrefData.playerPrefData.SetKey("AchData13",ReGameDataController.playerPrefData.playerPrefData.GetInt("AchData13")+1);

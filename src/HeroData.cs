@@ -280,26 +280,26 @@ public class HeroData : System.ICloneable
 		// same amount in opposite directions.
 		if (age >= 15 && age < 20)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.体格] = -2f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.心智] = 2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.con] = -2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 2f;
 		}
 		else if (age >= 20 && age < 25)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.体格] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.心智] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.con] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 1f;
 		}
 		else if ((age >= 25 && age < 30) || (age >= 30 && age < 35))
 		{
 		}
 		else if (age >= 35 && age < 40)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.体格] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.心智] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.con] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.inte] = -1f;
 		}
 		else if (age >= 40 && age < 46)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.体格] = 2f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.心智] = -2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.con] = 2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.inte] = -2f;
 		}
 
 		return speAdd;
@@ -312,20 +312,20 @@ public class HeroData : System.ICloneable
 		// Only heights from 150 to 190 get a bonus; 165 to 174 is neutral.
 		if (height >= 150 && height < 155)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = -2f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = 3f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = -2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 3f;
 		}
 		else if (height >= 155 && height < 160)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = 2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 2f;
 		}
 		else if (height >= 160 && height < 165)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1f;
 		}
 		else if (height >= 165 && height < 170)
 		{
@@ -335,20 +335,20 @@ public class HeroData : System.ICloneable
 		}
 		else if (height >= 175 && height < 180)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = -1f;
 		}
 		else if (height >= 180 && height < 185)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = -2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = -2f;
 		}
 		else if (height >= 185 && height < 191)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = 2f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = -3f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = 2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = -3f;
 		}
 
 		return speAdd;
@@ -361,20 +361,20 @@ public class HeroData : System.ICloneable
 		// Only weights from 40 to 80 get a bonus; 55 to 64 is neutral.
 		if (weight >= 40 && weight < 45)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = -2f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = 3f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = -2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 3f;
 		}
 		else if (weight >= 45 && weight < 50)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = 2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 2f;
 		}
 		else if (weight >= 50 && weight < 55)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = -1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1f;
 		}
 		else if (weight >= 55 && weight < 60)
 		{
@@ -384,20 +384,20 @@ public class HeroData : System.ICloneable
 		}
 		else if (weight >= 65 && weight < 70)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = -1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = -1f;
 		}
 		else if (weight >= 70 && weight < 75)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = -2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = -2f;
 		}
 		else if (weight >= 75 && weight < 81)
 		{
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.魅力] = 2f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.平衡] = 1f;
-			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.灵巧] = -3f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 2f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1f;
+			speAdd.heroSpeAddData[(int)HeroSpeAddDataType.agl] = -3f;
 		}
 
 		return speAdd;

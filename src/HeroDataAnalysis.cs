@@ -81,7 +81,7 @@ public class HeroDataAnalysis : MonoBehaviour {
 				}
 				// Stance rows appear only during a fight. A stance counts when chosen manually
 				// outside auto-fight, or while its timer is still running.
-				if(FightController.Instance.fightState != FightState.None){
+				if(FightController.Instance.fightState != FightState.notFighting){
 						if ((hero.autoStyle == AutoStyle.Defence && !FightController.Instance.autoFight) || hero.defenceTimeLeft > 0f) {
 						// AutoStyleName index 4 names the defence stance and index 5 the capture
 						// stance, matching the checks above each row.
@@ -109,7 +109,7 @@ public class HeroDataAnalysis : MonoBehaviour {
 						}
 					}
 				}
-				if(FightController.Instance.fightState != FightState.None){
+				if(FightController.Instance.fightState != FightState.notFighting){
 					if ((hero.autoStyle == AutoStyle.Defence && !FightController.Instance.autoFight) || hero.defenceTimeLeft > 0f) {
 						detailText.text += "\n" + GlobalData.LabelPositiveColor + LTLocalization.GetText(GlobalData.AutoStyleName[4]) + " +25%";
 					}

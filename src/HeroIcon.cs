@@ -98,7 +98,7 @@ public class HeroIcon : MonoBehaviour
         }
 
         //正在拖动的处理
-        if (heroIconType == HeroIconType.team && !heroData.isNPC && FightController.Instance.fightState != FightState.fightStarted
+        if (heroIconType == HeroIconType.normal && !heroData.isNPC && FightController.Instance.fightState != FightState.fightStarted
             && !heroData.locked)
         {
             GetComponent<DragDropHeroIcon>().enabled = true;
@@ -179,7 +179,7 @@ public class HeroIcon : MonoBehaviour
         }
         else if (heroData.weapon == null 
             || heroIconType == HeroIconType.cure //在医院界面不显示武器图标和下一次攻击
-            || heroIconType != HeroIconType.team)
+            || heroIconType != HeroIconType.normal)
             transform.Find("WeaponType").GetComponent<UISprite>().alpha = 0.0f;
         else
         {
@@ -232,7 +232,7 @@ public class HeroIcon : MonoBehaviour
         {
             // Morale bars are shown only for team icons on the local map and outside the area
             // start screen.
-            if (ReGameController.Instance.localMap.activeInHierarchy && !AreaGameStartController.Instance.enabled && heroIconType == HeroIconType.team)
+            if (ReGameController.Instance.localMap.activeInHierarchy && !AreaGameStartController.Instance.enabled && heroIconType == HeroIconType.normal)
             {
                 // Own heroes always show morale. NPCs show it only when the camp building at index
                 // 5 is at least level 1.
@@ -288,7 +288,7 @@ public class HeroIcon : MonoBehaviour
         }
         // On team icons, HpAddBar is the instant target and HpBar is animated toward it further
         // down. Other icon types scale HpBar directly.
-        if (heroIconType == HeroIconType.team)
+        if (heroIconType == HeroIconType.normal)
         {
             // Clamped to 1, so hp above maxhp never overdraws the bar. Max(1) guards a zero maxhp.
             transform.Find("HpAddBar").localScale = new Vector3(Mathf.Min(1.0f, heroData.hp / Mathf.Max(1.0f, heroData.maxhp)), 1.0f, 1.0f);
@@ -355,7 +355,7 @@ public class HeroIcon : MonoBehaviour
         // The tweens below share one pattern. A bar that must rise tweens up to its target. A bar
         // that must fall snaps to it, and its follow bar tweens down behind it. A tween is
         // restarted only when it is idle or its target changed, so it is not reset every frame.
-        if (heroIconType == HeroIconType.team)
+        if (heroIconType == HeroIconType.normal)
         {
             if (transform.Find("HpBar").localScale.x < transform.Find("HpAddBar").localScale.x)
             {
@@ -436,7 +436,7 @@ public class HeroIcon : MonoBehaviour
             {
                 // The skill-0 marker is shown only while a fight state is active and the hero has
                 // a live script.
-                if (FightController.Instance.fightState != FightState.fightNone && hero!=null)
+                if (FightController.Instance.fightState != FightState.notFighting && hero!=null)
                 {
                     bool show = hero != null && hero.GetComponent<HeroFightController>().CanUseSkill(0);
                     if (show)
@@ -483,7 +483,7 @@ public class HeroIcon : MonoBehaviour
             }
 
             //恢复生命
-            if (heroIconType == HeroIconType.team && !heroData.isNPC && FightController.Instance.fightState != FightState.fightStarted 
+            if (heroIconType == HeroIconType.normal && !heroData.isNPC && FightController.Instance.fightState != FightState.fightStarted 
                 && heroData.hp < heroData.realmaxhp && (RePlayer.Instance.PlayerData.supply > 0.0f || RePlayer.Instance.PlayerData.tempSupply>0))
             {
                 if (ReGameController.Instance.localMap.activeInHierarchy)
@@ -515,7 +515,7 @@ public class HeroIcon : MonoBehaviour
         if (transform.Find("WeaponType") != null && transform.Find("WeaponType").Find("NextAttack")!=null)
         {
             if (heroData.weapon == null || heroData.weapon.name == null || heroData.weapon.name == string.Empty
-                || heroIconType!=HeroIconType.team) //只有队伍界面才能显示和武器附加属性
+                || heroIconType!=HeroIconType.normal) //只有队伍界面才能显示和武器附加属性
             {
                 transform.Find("WeaponType").Find("NextAttack").GetComponent<UISprite>().alpha = 0.0f;
                 transform.Find("WeaponType").GetComponent<ShowWeaponQuickDetail>().weaponData = null;
@@ -539,7 +539,7 @@ public class HeroIcon : MonoBehaviour
         {
             // The style selector is hidden for NPCs, for heroes outside the formation, outside
             // fights, and until tutorial 26 has finished or is running.
-            if (heroData.isNPC || !RePlayer.Instance.PlayerData.formation.Contains(heroData) || FightController.Instance.fightState == FightState.fightNone 
+            if (heroData.isNPC || !RePlayer.Instance.PlayerData.formation.Contains(heroData) || FightController.Instance.fightState == FightState.notFighting 
                 ||(!ReGameDataController.playerPrefData.playerPrefData.ContainsKey(26 + "TutorialFinished") && TutorialController.Instance.tutorialStarted!=26 ))
                 autoStyle.SetActive(false);
             else
@@ -586,7 +586,7 @@ public class HeroIcon : MonoBehaviour
                 {
                     autoStyle.transform.Find("Cover").GetComponent<UISprite>().alpha = 0.0f;
                     autoStyle.GetComponent<UIButton>().isEnabled = false;
-                    newText = LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.Action]);
+                    newText = LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.AllAuto]);
                 }
                 else
                 {
@@ -623,7 +623,7 @@ public class HeroIcon : MonoBehaviour
             // when the camp building at index 5 is level 5 or higher.
             if (!heroData.isNPC && RePlayer.Instance.PlayerData.formation.Contains(heroData) || ReGameController.Instance.worldData.campBuildingLv[5] >= 5)
             {
-                if (FightController.Instance.fightState != FightState.fightNone)
+                if (FightController.Instance.fightState != FightState.notFighting)
                 {
                     // The tween is triggered only from a fully hidden or fully shown state, so it
                     // is not restarted mid-fade each frame.
@@ -1021,7 +1021,7 @@ public class HeroIcon : MonoBehaviour
         // next press.
         if (bpress == false)
         {
-            if (heroIconType == HeroIconType.team && !draged
+            if (heroIconType == HeroIconType.normal && !draged
                 && FightController.Instance.fightState != FightState.fightStarted)
             {
                 // The greeting sound plays only when switching to a different hero. The detail
@@ -1039,7 +1039,7 @@ public class HeroIcon : MonoBehaviour
         }
         else if (bpress == true)
         {
-            if (heroIconType == HeroIconType.team)
+            if (heroIconType == HeroIconType.normal)
             {
                 // Only the left button acts on team icons. During a fight with a skill armed, the
                 // press confirms the target first.

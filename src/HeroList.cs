@@ -73,7 +73,7 @@ public class HeroList : MonoBehaviour
 
 		// While a formation or backup icon is hovered in camp and nothing is being dragged, the
 		// labels also preview how the team maximum would change.
-		if (ReGameController.Instance.campObj.activeInHierarchy && UICamera.hoveredObject != null && UICamera.hoveredObject.GetComponent<HeroIcon>() != null && UICamera.hoveredObject.GetComponent<HeroIcon>().heroIconType == HeroIconType.icon && !draggingHeroIcon)
+		if (ReGameController.Instance.campObj.activeInHierarchy && UICamera.hoveredObject != null && UICamera.hoveredObject.GetComponent<HeroIcon>() != null && UICamera.hoveredObject.GetComponent<HeroIcon>().heroIconType == HeroIconType.normal && !draggingHeroIcon)
 		{
 			if (RePlayer.Instance.PlayerData.formation.Contains(UICamera.hoveredObject.GetComponent<HeroIcon>().heroData))
 			{

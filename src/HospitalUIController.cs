@@ -97,6 +97,28 @@ public class HospitalUIController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// CraftItemInteract's message: shows the recipe of a craft item id (50 plus the medicine's
+	/// index).
+	/// </summary>
+	public void FindAndShowRecipe(int craftItemID)
+	{
+		ShowMedRecipe(ReGameDataController.Instance.reMedicineData[craftItemID - 50]);
+	}
+
+	/// <summary>
+	/// CraftItemUI's message: shows the recipe at this index of reMedicineData; -1 clears it.
+	/// </summary>
+	public void SetShowRecipeID(int recipeID)
+	{
+		if (recipeID == -1)
+		{
+			ClearMedRecipe();
+			return;
+		}
+		ShowMedRecipe(ReGameDataController.Instance.reMedicineData[recipeID]);
+	}
+
 	private void ClearMedRecipe()
 	{
 		med.transform.Find("CraftOut").GetComponent<MedIcon>().medData = null;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 public class JobIconController : MonoBehaviour
 {

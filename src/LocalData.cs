@@ -518,6 +518,7 @@ public class HeroSpeAddData : ICloneable
     }
 }
 
+[Serializable]
 public class TalentData
 {
     public List<HeroSpeAddData> talentChoice;

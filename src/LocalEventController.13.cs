@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Linq;
 using Object = UnityEngine.Object;
-using DigitalRuby.LightningBolt;
 
 public partial class LocalEventController : MonoBehaviour
 {

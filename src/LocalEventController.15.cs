@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using DG.Tweening;
 /// <summary>
 /// 随机事件控制器
@@ -575,7 +574,7 @@ public partial class LocalEventController : MonoBehaviour {
     }
     private void LeaveBadShopRobber(){
         // The ambush triggers only when no fight is running, so it does not start a second fight.
-        if(FightController.Instance.fightState == FightState.noFight){
+        if(FightController.Instance.fightState == FightState.notFighting){
             PlayerArmy.Instance.PlayerTalk("该死！我们被骗了！");
             AttackEnemy(false,FightAdvantage.sneakAttack,2);
             NpcTalk("不买就想走？给我把钱全留下！");

@@ -171,7 +171,7 @@ public partial class LocalEventController : MonoBehaviour {
                     string speText;
                     speText = ReGameDataController.Instance.GetSpeDescribeText(GetBookSpeAdd(bookName, result), false);
                     RePlayer.Instance.ShowTextAtLevelUpPos(speText, PlayerArmy.Instance.heroSkeleton[heroID].transform.position);
-                    PlayerArmy.Instance.PlayerTalk(heroID,(result == EventInteractResult.BigSuccess? LTLocalization.GetText("我的能力大幅提升了"): LTLocalization.GetText("我的能力提升了")) + ":" + speText);
+                    PlayerArmy.Instance.PlayerTalk(heroID,(result == EventInteractResult.BigSuccess? LTLocalization.GetText("我的能力大幅提升了"): LTLocalization.GetText("我的能力提升了")) + ":" + speText, true);
                 }
             }
             else

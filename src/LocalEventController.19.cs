@@ -248,7 +248,7 @@ public partial class LocalEventController : MonoBehaviour{
                     PlayerArmy.Instance.heroSkeleton[i].GetComponent<Hero>().HeroHeadShow(newText);
                 }                
                 PlayerArmy.Instance.PlayerTalk("味道有点奇怪，但感觉生命力真的变强了");
-                NGUITools.PlaySound(Resources.Load("Sound/drink") as AudioClip);
+                NGUITools.PlaySound(Resources.Load("Sound/Drink") as AudioClip);
                 break;
             case 1:
                 RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.med, GetBaseRewardValue() * 2), GetEventItemPos());

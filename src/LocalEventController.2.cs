@@ -317,7 +317,7 @@ public partial class LocalEventController : MonoBehaviour
         // GlobalData.SuccessText is indexed by the enum value, so its order must match
         // EventInteractResult.
         successText.GetComponent<UILabel>().text =LTLocalization.GetText(GlobalData.SuccessText[(int)(result)]);
-        if (result == EventInteractResult.Success || result == EventInteractResult.QuickSuccess)
+        if (result == EventInteractResult.Success || result == EventInteractResult.BigSuccess)
         {
             successText.GetComponent<UILabel>().gradientTop = new Color(1, 0.9764706f, 0.2784314f);
             successText.GetComponent<UILabel>().gradientBottom = new Color(1, 0.6509804f, 0.04705882f);
@@ -327,14 +327,14 @@ public partial class LocalEventController : MonoBehaviour
             successText.GetComponent<UILabel>().gradientTop = new Color(0.8980392f, 0.8980392f, 0.8980392f);
             successText.GetComponent<UILabel>().gradientBottom = new Color(0.4705882f, 0.4705882f, 0.4705882f);
         }
-        // Success and Fail use size 50. QuickSuccess and BigFail use 60 and also get an extra
+        // Success and Fail use size 50. BigSuccess and BigFail use 60 and also get an extra
         // effect prefab.
         successText.GetComponent<UILabel>().fontSize = (result == EventInteractResult.Success || result == EventInteractResult.Fail) ? 50 : 60;
         successText.GetComponent<TweenAlpha>().ResetToBeginning();
         successText.GetComponent<TweenAlpha>().PlayForward();
         successText.GetComponent<TweenScale>().ResetToBeginning();
         successText.GetComponent<TweenScale>().PlayForward();
-        if (result == EventInteractResult.QuickSuccess)
+        if (result == EventInteractResult.BigSuccess)
         {
             NGUITools.AddChild(successText, RePrefabController.Instance.impactLegendSpePrefab);
         }
@@ -772,7 +772,7 @@ public partial class LocalEventController : MonoBehaviour
             //成功
             if(tempEventChoice.successAnimName != null && tempEventChoice.successAnimName != string.Empty)
             {
-                if (result == EventInteractResult.Success || result == EventInteractResult.QuickSuccess)
+                if (result == EventInteractResult.Success || result == EventInteractResult.BigSuccess)
                 {
                     // The Spine skeleton is looked for on the event object first and then on its
                     // "EventObj" child, one of which must exist. The animation is queued after the
@@ -793,11 +793,11 @@ public partial class LocalEventController : MonoBehaviour
 
             if(tempEventChoice.effectAttri != 0)
             {
-                if(result == EventInteractResult.Success || result == EventInteractResult.QuickSuccess)
+                if(result == EventInteractResult.Success || result == EventInteractResult.BigSuccess)
                 {
                     //加经验值
                     float tempRate = 0.6f + 0.2f * (int)tempEventChoice.hardLevel;
-                    float tempExp = GetBaseExpReward() * tempRate * ((result == EventInteractResult.QuickSuccess) ? 2 : 1);
+                    float tempExp = GetBaseExpReward() * tempRate * ((result == EventInteractResult.BigSuccess) ? 2 : 1);
                     RePlayer.Instance.GetExp(Mathf.RoundToInt(tempExp));
                 }
             }
@@ -819,7 +819,7 @@ public partial class LocalEventController : MonoBehaviour
         //输出剩下的交互结果，如果是结束事件进入结束状态，如果继续事件进入下一共事件
         if(nowEventObject != null && tempEventChoice != null)
         {
-            if(tempEventChoice.endEventType == EndEventType.EndEvent || (tempEventChoice.endEventType == EndEventType.SuccessEndEvent && (result == EventInteractResult.Success || result == EventInteractResult.QuickSuccess)) || (tempEventChoice.endEventType == EndEventType.FailEndEvent && (result == EventInteractResult.Fail || result == EventInteractResult.BigFail)))
+            if(tempEventChoice.endEventType == EndEventType.EndEvent || (tempEventChoice.endEventType == EndEventType.SuccessEndEvent && (result == EventInteractResult.Success || result == EventInteractResult.BigSuccess)) || (tempEventChoice.endEventType == EndEventType.FailEndEvent && (result == EventInteractResult.Fail || result == EventInteractResult.BigFail)))
             {
                 EventEnd();
             }
@@ -829,7 +829,7 @@ public partial class LocalEventController : MonoBehaviour
                 // event 0.
                 if(tempEventChoice.successEventID != 0 && tempEventChoice.successEventID >= -1)
                 {
-                    if (result == EventInteractResult.Success || result == EventInteractResult.QuickSuccess)
+                    if (result == EventInteractResult.Success || result == EventInteractResult.BigSuccess)
                     {
                         int tempEventID = (tempEventChoice.successEventID == -1) ? 0 : tempEventChoice.successEventID;
                         nowEventObject.GetComponent<EventPointData>().SetNowEvent(tempEventID);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TFTool;
 using DG.Tweening;
 
 public partial class LocalEventController : MonoBehaviour
@@ -123,9 +122,9 @@ public partial class LocalEventController : MonoBehaviour
 		if(nowEventObject.GetComponent<EventPointData>().badFridgeData.EatTimeCount >= 3)
 		{
 			int eatNum = nowEventObject.GetComponent<EventPointData>().badFridgeData.EatNumCount;
-			// Eating nothing in total flips the fight to the CaptureAfterDefeat branch with a
+			// Eating nothing in total turns the fight into a player sneak attack with a
 			// fixed value of 1.
-			AttackEnemy(true, 1, eatNum==0?true:false, eatNum==0?FightAdvantage.CaptureAfterDefeat:FightAdvantage.Ambush, eatNum==0?1:(eatNum*0.5f));
+			AttackEnemy(true, 1, eatNum==0?true:false, eatNum==0?FightAdvantage.sneakAttack:FightAdvantage.Poison, eatNum==0?1:(eatNum*0.5f));
 
 			PlayerArmy.Instance.PlayerTalk(eatNum==0?"这果然是个陷阱，还好我们留了一手！":"该死！食物里被下毒了！");
 			NpcTalk(eatNum==0?"该死，居然没上当！这下麻烦了":"哈哈，吃的越多，死得越快！");

@@ -9,7 +9,7 @@ public partial class LocalEventController : MonoBehaviour {
     /// </summary>
     /// <param name="punishmentType">大失败惩罚类型（可以同时包含多个）</param>
     /// <param name="multi">惩罚倍率（因事件而异）</param>
-    public BigFailPunishmentType BigFailPunishment(BigFailPunishmentType punishmentType, float multi)
+    public BigFailPunishmentType BigFailPunishment(BigFailPunishmentType punishmentType, float multi = 1f)
     {
         // Picks exactly one punishment from the flags set in punishmentType and applies it scaled
         // by multi; the chosen single flag is returned so callers can react to what actually
@@ -107,6 +107,32 @@ public partial class LocalEventController : MonoBehaviour {
         // Always one single flag, even when several were passed in.
         return resultType;
 
+    }
+
+    /// <summary>
+    /// Adds the named buff from eventBuffData to the team, for the time its data holds.
+    /// </summary>
+    public HeroBuffData EventAddBuffManager(string buffName)
+    {
+        HeroBuffData buff = eventBuffData.Find(b => b.name == buffName);
+        return EventAddBuffManager(buffName, buff != null ? buff.time : 0f);
+    }
+
+    /// <summary>
+    /// Adds the named buff from eventBuffData to the team for the given hours; its effects are
+    /// multiplied by level. A name the data lacks still adds a buff of that name, with no effect.
+    /// </summary>
+    public HeroBuffData EventAddBuffManager(string buffName, float hours, int level = 1)
+    {
+        HeroBuffData template = eventBuffData.Find(b => b.name == buffName);
+        HeroBuffData buff = template != null ? (HeroBuffData)template.Clone() : new HeroBuffData();
+        buff.name = buffName;
+        buff.time = hours;
+        buff.changeHp *= level;
+        buff.changeMor *= level;
+        buff.changeWound *= level;
+        buff.speAddData = buff.speAddData * level;
+        return RePlayer.Instance.PlayerData.TeamAddBuff(buff);
     }
 
     private void AttackEnemy() {

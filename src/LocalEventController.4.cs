@@ -1,4 +1,3 @@
-using Root_Creator;
 using UnityEngine;
 
 public partial class LocalEventController : MonoBehaviour

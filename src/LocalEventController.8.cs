@@ -814,26 +814,25 @@ public partial class LocalEventController : MonoBehaviour
             case EventInteractResult.BigSuccess:
                 PlayerArmy.Instance.PlayerTalk("这是个陷阱！不过我们反制了敌人的伏击行动");
                 // Only BigSuccess calls AttackEnemy with the positional true argument. Every other
-                // grade passes FightAdvantage.sneakAttack by name.
+                // grade gives the enemy the sneakAttack edge.
                 AttackEnemy(true);
                 break;
             case EventInteractResult.Success:
                 PlayerArmy.Instance.PlayerTalk("这是个陷阱！还好我们有所准备！");
-                AttackEnemy(fightAdvantage: FightAdvantage.sneakAttack);
+                AttackEnemy(false, FightAdvantage.sneakAttack, 1);
                 break;
             case EventInteractResult.Fail:
                 PlayerArmy.Instance.PlayerTalk("这是个陷阱！我们被敌人伏击了！");
                 // Fail issues the same fight as Success, plus a morale loss applied before the
                 // fight starts. BigFail doubles both the morale loss and the enemy strength.
                 BigFailPunishment(BigFailPunishmentType.LoseMor);
-                AttackEnemy(fightAdvantage: FightAdvantage.sneakAttack);
+                AttackEnemy(false, FightAdvantage.sneakAttack, 1);
                 break;
             case EventInteractResult.BigFail:
                 PlayerArmy.Instance.PlayerTalk("这是个陷阱！我们被敌人打了个措手不及！");
                 BigFailPunishment(BigFailPunishmentType.LoseMor, 2);
-                // enemyStrengthRatio 2 applies only on BigFail; other grades leave enemy strength
-                // at its default.
-                AttackEnemy(fightAdvantage: FightAdvantage.sneakAttack, enemyStrengthRatio: 2);
+                // The enemy's edge is strength 2 only on BigFail; other grades use 1.
+                AttackEnemy(false, FightAdvantage.sneakAttack, 2);
                 break;
             default:
                 break;

@@ -33,6 +33,10 @@ public partial class LocalEventController : MonoBehaviour
     public int wirstTestSuccessCount;
     public int truckState;
     public GameObject waterTrapCover;
+    /// <summary>
+    /// The named team buffs that events hand out (EventAddBuffManager), set in the scene.
+    /// </summary>
+    public List<HeroBuffData> eventBuffData;
     int researchSpringBagTime;
 
     private static LocalEventController _instance;
@@ -272,8 +276,8 @@ public partial class LocalEventController : MonoBehaviour
         // The setting is cloned so the item limit and rate changes below do not write back into
         // the event point's own setting.
         RoomController.Instance.indoorSceneSetting = (IndoorSceneSetting)this.nowEventObject.GetComponent<EventPointData>().indoorSceneSetting.Clone();
-        // A limit of 0 is treated as unset and replaced with RESOURCE; any other value is kept.
-        RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit = (RewardTypeLimit)((int)RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit == 0 ? (int)RewardTypeLimit.RESOURCE : (int)RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit);
+        // A limit of 0 is treated as unset and replaced with noLimit (any resource); any other value is kept.
+        RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit = (RewardTypeLimit)((int)RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit == 0 ? (int)RewardTypeLimit.noLimit : (int)RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit);
         // Example: base rate 0.2, treasureLv 4 and a multiplier of 1.5 in localSpeAddData[3] give
         // (1 + 0.2 + 0.05*4) * 1.5 = 2.1.
         RoomController.Instance.indoorSceneSetting.indoorItemRate = (1f + nowEventObject.GetComponent<EventPointData>().indoorSceneSetting.indoorItemRate + 0.05f * ReGameController.Instance.worldData.playerPoint.treasureLv) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[3];
@@ -531,7 +535,7 @@ public partial class LocalEventController : MonoBehaviour
         // transform.
         if (other.transform.parent.GetComponent<NpcArmy>() == null || !other.transform.parent.GetComponent<NpcArmy>().isEnemy)
         {
-            NGUITools.PlaySound(Resources.Load("Sound/event") as AudioClip, 0.6f);
+            NGUITools.PlaySound(Resources.Load("Sound/Event") as AudioClip, 0.6f);
         }
         if (other.GetComponent<EventPointData>().eventIcon != null)
         {

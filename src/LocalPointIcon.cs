@@ -1,5 +1,4 @@
 using UnityEngine;
-using TFTool;
 
 /// <summary>
 /// When justShowNow is false this is a clickable map point icon. When it is true it is the marker
@@ -98,7 +97,7 @@ public class LocalPointIcon : MonoBehaviour {
 	{
 		if(!bPress)
 		{
-			CursorManager.Instance.ChangeCursorType(CursorType.Normal);
+			CursorManager.Instance.ChangeCursorType(CursorType.normal);
 		}
 	}
 		
@@ -114,7 +113,7 @@ public class LocalPointIcon : MonoBehaviour {
 		if(!justShowNow)
 		{
 			MapController.Instance.OnDrag(delta);
-			CursorManager.Instance.ChangeCursorType(CursorType.Normal_Drag);
+			CursorManager.Instance.ChangeCursorType(CursorType.drag);
 		}
 	}
 }

@@ -1,8 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 /// <summary>
 /// Drives one medicine slot from its data every frame, so setting medData or medIconType is enough

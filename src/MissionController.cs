@@ -415,7 +415,7 @@ public class MissionController : MonoBehaviour
         if (ReGameDataController.Instance.Version == Version.DemoVersion)
         {
             ReGameController.Instance.sureMenu.transform.Find("Text").GetComponent<UILabel>().text = LTLocalization.GetText("欢迎来到归家异途2。这段试玩是对于本作的初次窥探，仅开放部分内容及关卡。游戏仍在开发中，不代表最终版本。\n\n[b]请注意，本次试玩流程将在探索10个地点，或是抵达霸主国秘密基地后结束[/b]。");
-            ReGameController.Instance.CallSureMenu("CallSecondSureMenu", string.Empty, string.Empty);
+            ReGameController.Instance.CallSureMenu(string.Empty, string.Empty, string.Empty, false);
         }
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// One entry in the mission log; text and button state are refreshed every frame from missionData.

@@ -118,7 +118,7 @@ public class NPCNormal : MonoBehaviour
             return;
         }
 
-        if (FightController.Instance.fightState != FightState.noFight)
+        if (FightController.Instance.fightState != FightState.notFighting)
         {
             // Fade at 0.2 alpha per second during any fight. From 1 down to a floor of 0.3 takes
             // 3.5 s. If alpha is already below the floor, it snaps up to it.

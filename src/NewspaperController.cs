@@ -195,7 +195,7 @@ public class NewspaperController:MonoBehaviour {
         }
         if (newspaperEvent.randomResourceValueRate != 0) {
             int multi = newspaperEvent.randomResourceValueRate > 0 ? 1 : -1;
-            var rewardLimit = newspaperEvent.randomResourceType == "Material" ? RewardTypeLimit.material : RewardTypeLimit.fuel;
+            var rewardLimit = newspaperEvent.randomResourceType == "Material" ? RewardTypeLimit.material : RewardTypeLimit.oil;
             // A rate of 99 means "scale with resistance": 0.5 + resistStrength * 0.01, so
             // resistStrength 30 gives a factor of 0.8. Any other rate is used directly. The value
             // is forced positive by multi, and the sign is carried by the final bool and the later
@@ -528,7 +528,7 @@ public class NewspaperController:MonoBehaviour {
         buffData.name = "钢铁意志";
         // 999 is used as an effectively permanent buff duration.
         buffData.time = 999;
-        buffData.speAddData.heroSpeAddData[(int)SpeType.willpower] = 5;
+        buffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 5;
         RePlayer.Instance.PlayerData.TeamAddBuff(buffData);
     }
 
@@ -536,7 +536,7 @@ public class NewspaperController:MonoBehaviour {
         var buffData = new HeroBuffData();
         buffData.name = "破碎意志";
         buffData.time = 999;
-        buffData.speAddData.heroSpeAddData[(int)SpeType.willpower] = -5;
+        buffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = -5;
         RePlayer.Instance.PlayerData.TeamAddBuff(buffData);
     }
 

@@ -3,7 +3,6 @@ using Spine.Unity;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class NpcArmy : MonoBehaviour
 {
@@ -96,7 +95,7 @@ public class NpcArmy : MonoBehaviour
                     // While any fight is running elsewhere, idle armies fade down to
                     // GlobalData.hideNPCAlpha at 0.2 per second. They fade back up at the same
                     // rate once fightState returns to noFight.
-                    if (FightController.Instance.fightState != FightState.noFight)
+                    if (FightController.Instance.fightState != FightState.notFighting)
                     {
                         if (heroSkeleton[i].skeleton.a > GlobalData.hideNPCAlpha)
                         {
@@ -797,7 +796,7 @@ public class NpcArmy : MonoBehaviour
         FormationTakeDamage(num);
         HeroBuffData newBuff = new HeroBuffData();
         // The acid slow grows with danger level. For example, dangerLv 4 gives -7 speed.
-        newBuff.speAddData.heroSpeAddData[(int)SpeAddName.speed] = -5f - 0.5f * ReGameController.Instance.worldData.playerPoint.dangerLv;
+        newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.speedAdd] = -5f - 0.5f * ReGameController.Instance.worldData.playerPoint.dangerLv;
         newBuff.time = buffTime;
         for (int i = 0; i < heroSkeleton.Count; i++)
         {
@@ -817,10 +816,10 @@ public class NpcArmy : MonoBehaviour
     {
         FormationTakeDamage(num);
         HeroBuffData newBuff = new HeroBuffData();
-        // Poison deals -2 hp per tick and lowers both damage dealt and damage taken by 0.25.
+        // Poison deals -2 hp per tick and lowers the attack and defence multipliers by 0.25.
         newBuff.changeHp = -2f;
-        newBuff.speAddData.heroSpeAddData[(int)SpeAddName.damage] = -0.25f;
-        newBuff.speAddData.heroSpeAddData[(int)SpeAddName.damageTaken] = -0.25f;
+        newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.atkMulti] = -0.25f;
+        newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.defMulti] = -0.25f;
         newBuff.time = buffTime;
         for (int i = 0; i < heroSkeleton.Count; i++)
         {

@@ -73,7 +73,7 @@ public class PickUp : MonoBehaviour {
 	/// fights the pickup returns to full alpha; in fights outdoors it drops to 0.2.
 	/// </summary>
 	void Update () {
-        if (FightController.Instance.fightState == FightState.NullState)
+        if (FightController.Instance.fightState == FightState.notFighting)
         {
             GetComponent<BoxCollider>().enabled = oringinColliderState;
             if (GetComponent<SpriteRenderer>().color.a < 1f)
@@ -150,7 +150,7 @@ public class PickUp : MonoBehaviour {
     void OnMouseDown()
     {
         // Clicks through UI or during a fight are ignored.
-        if(UICamera.Raycast(Input.mousePosition) == false && FightController.Instance.fightState == FightState.NullState)
+        if(UICamera.Raycast(Input.mousePosition) == false && FightController.Instance.fightState == FightState.notFighting)
         {
             // Only distance to the right is checked. An object 5 units left of the player gives -5
             // < 1 and passes.

@@ -183,7 +183,7 @@ public class PlayerArmy : MonoBehaviour
             FightController.Instance.ShowAreaFailUI(LTLocalization.GetText("糟糕，你的队伍在探索中全军覆没！"));
             playerArmyStopTime = 0f;
         }
-        else if (ReGameController.Instance.worldData.playerPointID == 0 && armyState == ArmyNormalState.walk&&FightController.Instance.fightState == FightState.normal&& LocalEventController.Instance.nowEventObject == null)
+        else if (ReGameController.Instance.worldData.playerPointID == 0 && armyState == ArmyNormalState.walk&&FightController.Instance.fightState == FightState.notFighting&& LocalEventController.Instance.nowEventObject == null)
         {
             playerArmyStopTime += Time.deltaTime;
         }
@@ -325,7 +325,7 @@ public class PlayerArmy : MonoBehaviour
             // Events and NPC armies start only when no event is running and no fight is on.
             // Otherwise the collider stays on, so the event can start once the party is free
             // again.
-            if (LocalEventController.Instance.nowEventObject == null && FightController.Instance.fightState == FightState.normal)
+            if (LocalEventController.Instance.nowEventObject == null && FightController.Instance.fightState == FightState.notFighting)
             {
                 if (other.GetComponent<Door>() == null)
                 {
@@ -762,7 +762,7 @@ public class PlayerArmy : MonoBehaviour
         HeroBuffData heroBuff = new HeroBuffData();
         // Movement penalty that grows with danger level. For example, dangerLv 3 gives -2.5 - 1.5
         // = -4.
-        heroBuff.speAddData.heroSpeAddData[(int)SpeAdditionType.move] = -2.5f- 0.5f * ReGameController.Instance.worldData.playerPoint.dangerLv;
+        heroBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.speedAdd] = -2.5f- 0.5f * ReGameController.Instance.worldData.playerPoint.dangerLv;
         heroBuff.time = buffTime;
         for (int i = 0; i < heroSkeleton.Count; i++)
         {
@@ -786,8 +786,8 @@ public class PlayerArmy : MonoBehaviour
         HeroBuffData heroBuff = new HeroBuffData();
         // Poison drains 2 hp and lowers both recovery stats by 0.25 for buffTime.
         heroBuff.changeHp = -2;
-        heroBuff.speAddData.heroSpeAddData[(int)SpeAdditionType.recoverArmy] = -0.25f;
-        heroBuff.speAddData.heroSpeAddData[(int)SpeAdditionType.recoverHero] = -0.25f;
+        heroBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = -0.25f;
+        heroBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.medMulti] = -0.25f;
         heroBuff.time = buffTime;
         for (int i = 0; i < heroSkeleton.Count; i++)
         {

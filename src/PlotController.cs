@@ -155,6 +155,10 @@ public class PlotController : MonoBehaviour {
 	public void PlotUnlockBuilding7 () {
 		ReGameController.Instance.UnlockBuilding(5);
 	}
+
+	public void GameTotalEnd () {
+		ReGameController.Instance.GameTotalEnd();
+	}
 	
 	/// <summary>
 	/// The fade lasts 0.5 s while skipping and 2.5 s otherwise.

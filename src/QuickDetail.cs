@@ -479,7 +479,7 @@ public class QuickDetail : MonoBehaviour {
 			// Comparison panels are filled only from the main panel (target == decorationDetail)
 			// and only for normal icons. The recursive calls use clones, so they cannot recurse
 			// again. count never passes 2 because only two slots are scanned.
-			if(UICamera.hoveredObject.GetComponent<DecorationIcon>() != null && UICamera.hoveredObject.GetComponent<DecorationIcon>().enabled && UICamera.hoveredObject.GetComponent<DecorationIcon>().decorationIconType == DecorationIconType.normal && target == decorationDetail){
+			if(UICamera.hoveredObject.GetComponent<DecorationIcon>() != null && UICamera.hoveredObject.GetComponent<DecorationIcon>().enabled && UICamera.hoveredObject.GetComponent<DecorationIcon>().decorationIconType == DecorationIconType.equip && target == decorationDetail){
 				int count = 0;
 				for (int i = 0; i < 2; i++) {
 					if(RePlayer.Instance.nowShowHero.decoration[i] != null && RePlayer.Instance.nowShowHero.decoration[i].name != string.Empty && RePlayer.Instance.nowShowHero.decoration[i] != decoration){
@@ -548,7 +548,7 @@ public class QuickDetail : MonoBehaviour {
 				target.transform.Find("Equiped").gameObject.SetActive(false);
 				// The clone is only drawn from the main panel (target != armorDetailClone), which
 				// keeps the recursion to one level.
-				if(UICamera.hoveredObject.GetComponent<ArmorIcon>() != null &&UICamera.hoveredObject.GetComponent<ArmorIcon>().enabled &&  UICamera.hoveredObject.GetComponent<ArmorIcon>().armorIconType == ArmorIconType.normal && target != armorDetailClone) {
+				if(UICamera.hoveredObject.GetComponent<ArmorIcon>() != null &&UICamera.hoveredObject.GetComponent<ArmorIcon>().enabled &&  UICamera.hoveredObject.GetComponent<ArmorIcon>().armorIconType == ArmorIconType.equip && target != armorDetailClone) {
 					if(RePlayer.Instance.nowShowHero.armor != null && RePlayer.Instance.nowShowHero.armor.name != string.Empty)
 						ShowArmorQuickDetail(armorDetailClone,RePlayer.Instance.nowShowHero.armor);
 				}
@@ -635,7 +635,7 @@ public class QuickDetail : MonoBehaviour {
 				target.transform.Find("Equiped").GetComponent<UILabel>().text = LTLocalization.GetText("当前装备");
 			}else{
 				target.transform.Find("Equiped").gameObject.SetActive(false);
-				if(UICamera.hoveredObject.GetComponent<WeaponIcon>() != null &&UICamera.hoveredObject.GetComponent<WeaponIcon>().enabled &&  UICamera.hoveredObject.GetComponent<WeaponIcon>().weaponIconType == WeaponIconType.normal && target != weaponDetailClone) {
+				if(UICamera.hoveredObject.GetComponent<WeaponIcon>() != null &&UICamera.hoveredObject.GetComponent<WeaponIcon>().enabled &&  UICamera.hoveredObject.GetComponent<WeaponIcon>().weaponIconType == WeaponIconType.equip && target != weaponDetailClone) {
 					if(RePlayer.Instance.nowShowHero.weapon != null && RePlayer.Instance.nowShowHero.weapon.name != string.Empty)
 						ShowWeaponQuickDetail(weaponDetailClone,RePlayer.Instance.nowShowHero.weapon);
 				}
@@ -670,7 +670,7 @@ public class QuickDetail : MonoBehaviour {
 		nowShowObject = null;
 		GetComponent<UIPanel>().alpha = 0f;
 		// While a fight is stopping, the enemy list panel is hidden together with the tooltip.
-		if(FightController.Instance.fightState == FightState.fightStoping){
+		if(FightController.Instance.fightEnding){
 			(enemyList.transform.parent.GetComponent<UIPanel>()).alpha = 0f;
 		}
 

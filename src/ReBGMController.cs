@@ -132,14 +132,14 @@ public class ReBGMController : MonoBehaviour
 
         bool FightBGM = false;
         bool BossBGM = false;
-        if (FightController.Instance != null && FightController.Instance.fightState != FightState.None)
+        if (FightController.Instance != null && FightController.Instance.fightState != FightState.notFighting)
         {
             FightBGM = true;
             // A boss level of 2 or more counts as a boss fight; a car fight always counts as a
             // boss fight.
             BossBGM = FightController.Instance.EnemyArmy.bossLv >= 2;
         }
-        if(CarFightController.Instance != null && CarFightController.Instance.carFightState != CarFightState.None)
+        if(CarFightController.Instance != null && CarFightController.Instance.carFightState != FightState.notFighting)
         {
             FightBGM = true;
             BossBGM = true;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Linq;
-using com.ootii.Messages;
 using System.Security.Cryptography;
 using GameAnalyticsSDK;
 using Random = UnityEngine.Random;
@@ -723,7 +722,7 @@ public partial class ReGameController : MonoBehaviour
         {
             if (worldData.Missions[i].missionSourceType == MissionSourceType.diplomacy && worldData.Missions[i].targetPoint == worldData.playerPoint)
             {
-                if (worldData.Missions[i].missionType == MissionType.investigation)
+                if (worldData.Missions[i].missionType == MissionType.reach)
                 {
                     worldData.Missions[i].finished = true;
                 }

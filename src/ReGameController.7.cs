@@ -76,16 +76,16 @@ public partial class ReGameController : MonoBehaviour
             switch (chooseType)
             {
                 case 1:
-                    getR.sourceID = (int)ResourceType.money;
+                    getR.sourceID = 0;
                     // Mathf.Max keeps every reward at least 1, even for a tiny value or rate.
                     getR.num = Mathf.Max(1, Mathf.RoundToInt(value * (skipResourceRate ? 1 : GetResourceRate(RewardTypeLimit.money))));
                     break;
                 case 2:
-                    getR.sourceID = (int)ResourceType.supply;
+                    getR.sourceID = 1;
                     getR.num = Mathf.Max(1, Mathf.RoundToInt(value * (skipResourceRate ? 1 : GetResourceRate(RewardTypeLimit.supply))));
                     break;
                 case 4:
-                    getR.sourceID = (int)ResourceType.oil;
+                    getR.sourceID = 2;
                     // Oil and all material kinds pay a tenth of the value. For example, value 50
                     // with a rate of 1.2 gives RoundToInt(6) = 6, and the result is never below 1.
                     getR.num = Mathf.Max(1, Mathf.RoundToInt(0.1f * value * (skipResourceRate ? 1 : GetResourceRate(RewardTypeLimit.oil))));
@@ -183,24 +183,24 @@ public partial class ReGameController : MonoBehaviour
             case RewardTypeLimit.money:
                 // The specific produce buff and the general resource buff multiply together. For
                 // example, 1.2 times 1.1 gives 1.32.
-                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.moneyProduce] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.resourceProduce];
+                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.moneyRate] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.resourceRate];
                 break;
             case RewardTypeLimit.supply:
-                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.supplyProduce] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.resourceProduce];
+                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.supplyRate] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.resourceRate];
                 break;
             case RewardTypeLimit.oil:
-                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.oilProduce] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.resourceProduce];
+                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.oilRate] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.resourceRate];
                 break;
-            // All material kinds share the MaterialProduce buff.
+            // All material kinds share the materialRate buff.
             case RewardTypeLimit.material:
             case RewardTypeLimit.stone:
             case RewardTypeLimit.wood:
             case RewardTypeLimit.metal:
             case RewardTypeLimit.elec:
-                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.MaterialProduce] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.resourceProduce];
+                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.materialRate] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.resourceRate];
                 break;
             case RewardTypeLimit.med:
-                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.MedicineProduce] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)InSceneBuffType.resourceProduce];
+                resourceRate *= Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.medRate] * Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.resourceRate];
                 break;
         }
         // Each area entry that matches the type multiplies the rate by 1 + rate ×
@@ -222,7 +222,7 @@ public partial class ReGameController : MonoBehaviour
         worldData.medShopItem.Clear();
         // The number of items per shop is the vending machine level + 1, so level 0 stocks one of
         // each. A level of -1 stocks nothing after the lists are cleared.
-        for (int i = 0; i < Instance.worldData.campBuildingLv[(int)CampBuildingType.vendingmachine] + 1; i++)
+        for (int i = 0; i < Instance.worldData.campBuildingLv[4] + 1; i++)
         {
             // The integer range excludes its upper bound, so shopItemLv 3 gives weapon levels 6 to
             // 8.
@@ -246,7 +246,7 @@ public partial class ReGameController : MonoBehaviour
         worldData.heroShopItem.Clear();
         // The cast truncates, so telephone level 3 gives 2.5, which becomes 2. The random pick
         // below then allows 0 to 2 heroes, so the offer may be empty.
-        int heroCount = (int)(worldData.campBuildingLv[(int)CampBuildingType.telephone] * 0.5f + 1);
+        int heroCount = (int)(worldData.campBuildingLv[6] * 0.5f + 1);
         heroCount = Random.Range(0, heroCount + 1);
         for (int i = 0; i < heroCount; i++)
         {
@@ -325,15 +325,15 @@ public partial class ReGameController : MonoBehaviour
                 switch (randomrewardtype)
                 {
                     case RewardTypeLimit.money:
-                        force.nowAskResource = new GetResource((int)ResourceType.money, askNumBase);
+                        force.nowAskResource = new GetResource(0, askNumBase);
                         break;
                     case RewardTypeLimit.supply:
-                        force.nowAskResource = new GetResource((int)ResourceType.supply, askNumBase);
+                        force.nowAskResource = new GetResource(1, askNumBase);
                         break;
                     case RewardTypeLimit.oil:
                         // Oil is requested at a tenth of the base amount, matching the oil scale
                         // in GetRandomResource.
-                        force.nowAskResource = new GetResource((int)ResourceType.oil, Mathf.RoundToInt(0.1f * askNumBase));
+                        force.nowAskResource = new GetResource(2, Mathf.RoundToInt(0.1f * askNumBase));
                         break;
                 }
                 List<RewardTypeLimit> chooseList = new List<RewardTypeLimit>();
@@ -478,7 +478,7 @@ public partial class ReGameController : MonoBehaviour
         {
             worldData.campBuildingLv[id] = 0;
             worldData.campBuildingNew[(int)id] = true;
-            if (id == (int)CampBuildingType.hospital)
+            if (id == 2)
             {
                 // Unlocking the hospital raises the hero cap by one.
                 RePlayer.Instance.PlayerData.ChangeMaxHeroNum(+1);
@@ -675,7 +675,7 @@ public partial class ReGameController : MonoBehaviour
                     price.GetComponent<UILabel>().text = priceNum.ToString();
                     // The buy button is enabled only when the player holds enough money, and the
                     // price turns red otherwise.
-                    if (RePlayer.Instance.HaveItem(new GetResource((int)ResourceType.money, priceNum)))
+                    if (RePlayer.Instance.HaveItem(new GetResource(0, priceNum)))
                     {
                         price.GetComponent<UILabel>().color = Color.white;
                         slotGrid.Find(i.ToString()).Find("BuyButton").GetComponent<UIButton>().isEnabled = true;
@@ -725,11 +725,51 @@ public partial class ReGameController : MonoBehaviour
         LocalEventController.Instance.RemoveCultCurse();
     }
 
-    public IEnumerator PlaySoundDelay(string soundName, float delayTime)
+    public IEnumerator PlaySoundDelay(string soundName, float delayTime, float volume = 1f)
     {
         // Real time is used so the sound still plays while Time.timeScale is 0.
         yield return new WaitForSecondsRealtime(delayTime);
-        NGUITools.PlaySound(Resources.Load(soundName) as AudioClip);
+        NGUITools.PlaySound(Resources.Load(soundName) as AudioClip, volume);
+    }
+
+    /// <summary>
+    /// The hero's place in its side's formation, or -1 when it is not in it.
+    /// </summary>
+    public int GetHeroFormationID(HeroData heroData)
+    {
+        if (heroData.isNPC)
+        {
+            return FightController.Instance.EnemyArmy != null ? FightController.Instance.EnemyArmy.npcFormation.IndexOf(heroData) : -1;
+        }
+        return RePlayer.Instance.PlayerData.formation.IndexOf(heroData);
+    }
+
+    public void PlayerTalkAboutTyre()
+    {
+        PlayerArmy.Instance.PlayerTalk("这就是那台载具留下的轮胎印，看上去可能是辆重型军用卡车");
+    }
+
+    /// <summary>
+    /// Runs the given hours on at the skip-time rate of 5 hours per real second.
+    /// </summary>
+    public IEnumerator QuickPassTime(float hours)
+    {
+        while (hours > 0f)
+        {
+            float step = Mathf.Min(hours, RealTime.deltaTime * 5);
+            ChangeHour(step);
+            hours -= step;
+            yield return null;
+        }
+    }
+
+    /// <summary>
+    /// Showcase restart: the save is dropped and the menu is loaded for a new run.
+    /// </summary>
+    public void SpeShowRestart()
+    {
+        ReGameDataController.DeleteSave();
+        QuitGame();
     }
     #endregion
 }

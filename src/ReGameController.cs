@@ -408,7 +408,7 @@ public partial class ReGameController : MonoBehaviour
             }
         }
     }
-    public void AddNewspaperEventTimeLine(string title, float leftTime)
+    public void AddNewspaperEventTimeLine(string title, float leftTime = 0f)
     {
         AddNewspaperEventTimeLine(title, leftTime, null);
     }

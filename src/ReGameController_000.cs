@@ -360,7 +360,7 @@ public partial class ReGameController : MonoBehaviour {
             && !PlotController.Instance.plotUI.activeInHierarchy
             && TutorialController.Instance.tutorialStarted == -1
             && (!LocalEventController.Instance.stuffUI.activeInHierarchy || LocalEventController.Instance.stuffUI.GetComponent<UIPanel>().alpha == 0)
-            && (CarFightController.Instance == null || CarFightController.Instance.carFightState == CarFightState.Prepare)
+            && (CarFightController.Instance == null || CarFightController.Instance.carFightState == FightState.notFighting)
             && !GambleController.isBusy;
         return haveNoSpeUI;
     }
@@ -785,7 +785,7 @@ public partial class ReGameController : MonoBehaviour {
             TutorialController.Instance.MainTutorialStart(24);
         }
 
-        if (localMap.activeInHierarchy && FightController.Instance.fightState == FightState.SelfTurn)
+        if (localMap.activeInHierarchy && FightController.Instance.fightState == FightState.fightStarted)
         {
             for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
             {
@@ -880,6 +880,6 @@ public partial class ReGameController : MonoBehaviour {
 
         Instance.sureMenu.transform.Find("Text").GetComponent<UILabel>().text = LTLocalization.GetText("试玩版到此结束，感谢游玩！");
         Instance.sureMenu.transform.Find("ShopButton").gameObject.SetActive(true);
-        Instance.CallSureMenu("DemoVersionEnd");
+        Instance.CallSureMenu("QuitGame", string.Empty, string.Empty, false);
     }
 }

@@ -203,7 +203,7 @@ public class RePlayer : MonoBehaviour
 
 
             ReGameController.Instance.sureMenu.transform.Find("Text").GetComponent<UILabel>().text = LTLocalization.GetText("欢迎来到归家异途2。这段试玩是对于本作的初次窥探，游戏仍在开发中，不代表最终版本。\n现在，你的团队遇上了一个棘手的麻烦……");
-            ReGameController.Instance.CallSureMenu("CallSecondSureMenu", string.Empty, string.Empty, false);
+            ReGameController.Instance.CallSureMenu(string.Empty, string.Empty, string.Empty, false);
         }
     }
 
@@ -2780,7 +2780,7 @@ public class RePlayer : MonoBehaviour
 
     #region 角色面板相关内容
 
-    public void UnShowHeroDetail(HeroData useless)
+    public void UnShowHeroDetail(HeroData useless = null)
     {
         if (nowShowHero != null)
         {
@@ -3659,7 +3659,7 @@ public class RePlayer : MonoBehaviour
 
             if (soundOn)
             {
-                NGUITools.PlaySound(resource.sourceID == 0 ? Resources.Load("Sound/buy") as AudioClip : resource.sourceID == 1 ? Resources.Load("Sound/FoodRot") as AudioClip : resource.sourceID == 2 ? Resources.Load("Sound/WaterLittle") as AudioClip : resource.sourceID == 10 ? Resources.Load("Sound/rock") as AudioClip : resource.sourceID == 11 ? Resources.Load("Sound/WeaponBlunt") as AudioClip : resource.sourceID == 12 ? Resources.Load("Sound/WeaponSharp") as AudioClip : resource.sourceID == 13 ? Resources.Load("Sound/IronArmor") as AudioClip : Resources.Load("Sound/discard") as AudioClip, 0.6f);
+                NGUITools.PlaySound(resource.sourceID == 0 ? Resources.Load("Sound/buy") as AudioClip : resource.sourceID == 1 ? Resources.Load("Sound/FoodRot") as AudioClip : resource.sourceID == 2 ? Resources.Load("Sound/WaterLittle") as AudioClip : resource.sourceID == 10 ? Resources.Load("Sound/Rock") as AudioClip : resource.sourceID == 11 ? Resources.Load("Sound/WeaponBlunt") as AudioClip : resource.sourceID == 12 ? Resources.Load("Sound/WeaponSharp") as AudioClip : resource.sourceID == 13 ? Resources.Load("Sound/IronArmor") as AudioClip : Resources.Load("Sound/discard") as AudioClip, 0.6f);
             }
         }
     }
@@ -3741,7 +3741,7 @@ public class RePlayer : MonoBehaviour
     {
         if (soundOn)
         {
-            NGUITools.PlaySound(resource.sourceID == 0 ? Resources.Load("Sound/GetMoney") as AudioClip : resource.sourceID == 1 ? Resources.Load("Sound/GetFood") as AudioClip : resource.sourceID == 2 ? Resources.Load("Sound/GetOil") as AudioClip : resource.sourceID == 10 ? Resources.Load("Sound/rock") as AudioClip : resource.sourceID == 11 ? Resources.Load("Sound/WeaponBlunt") as AudioClip : resource.sourceID == 12 ? Resources.Load("Sound/WeaponSharp") as AudioClip : resource.sourceID == 13 ? Resources.Load("Sound/IronArmor") as AudioClip : Resources.Load("Sound/discard") as AudioClip, 0.7f);
+            NGUITools.PlaySound(resource.sourceID == 0 ? Resources.Load("Sound/GetMoney") as AudioClip : resource.sourceID == 1 ? Resources.Load("Sound/GetFood") as AudioClip : resource.sourceID == 2 ? Resources.Load("Sound/GetOil") as AudioClip : resource.sourceID == 10 ? Resources.Load("Sound/Rock") as AudioClip : resource.sourceID == 11 ? Resources.Load("Sound/WeaponBlunt") as AudioClip : resource.sourceID == 12 ? Resources.Load("Sound/WeaponSharp") as AudioClip : resource.sourceID == 13 ? Resources.Load("Sound/IronArmor") as AudioClip : Resources.Load("Sound/discard") as AudioClip, 0.7f);
         }
 
         if (resource.num != 0)
@@ -3970,7 +3970,7 @@ public class RePlayer : MonoBehaviour
         else
         {
             ReGameController.Instance.ShowTextOnMouse("无法解散锁定中的队员！");
-            NGUITools.PlaySound(Resources.Load("Sound/WrongCLick") as AudioClip);
+            NGUITools.PlaySound(Resources.Load("Sound/WrongClick") as AudioClip);
         }
     }
 
@@ -4006,7 +4006,7 @@ public class RePlayer : MonoBehaviour
         else
         {
             ReGameController.Instance.ShowTextOnMouse("至少需要保留一名探索队员！");
-            NGUITools.PlaySound(Resources.Load("Sound/WrongCLick") as AudioClip);
+            NGUITools.PlaySound(Resources.Load("Sound/WrongClick") as AudioClip);
         }
     }
 

@@ -272,10 +272,10 @@ public class RoomController : MonoBehaviour
                      }
                   }
                }
-               int furnitureDepth = (furnitureData[roomData[roomIDList[i]].randomFurnitureID[k]].depth >= 666 ? furnitureData[roomData[roomIDList[i]].randomFurnitureID[k]].depth - 666 : furnitureData[roomData[roomIDList[i]].randomFurnitureID[k]].depth);
+               int candidateDepth = (furnitureData[roomData[roomIDList[i]].randomFurnitureID[k]].depth >= 666 ? furnitureData[roomData[roomIDList[i]].randomFurnitureID[k]].depth - 666 : furnitureData[roomData[roomIDList[i]].randomFurnitureID[k]].depth);
                // A candidate must be under its duplicate allowance and its depth slot must still
                // have room below maxDepthFurnitureNum.
-               if (sameFurniture < allowNum && depthFurnitureNum[furnitureDepth] < maxDepthFurnitureNum[furnitureDepth])
+               if (sameFurniture < allowNum && depthFurnitureNum[candidateDepth] < maxDepthFurnitureNum[candidateDepth])
                {
                   availableFurniture.Add(roomData[roomIDList[i]].randomFurnitureID[k]);
                }

@@ -30,9 +30,9 @@ public class SettingMenu : MonoBehaviour
 			AudioListener.volume = ReGameDataController.playerPrefData.playerPrefData.GetFloat("GameVolume");
 		}
 		// A stored flag of 1 is cleared and the sound is toggled once.
-		if (ReGameDataController.playerPrefData.playerPrefData.GetInt("soundSetting") == 1)
+		if (ReGameDataController.playerPrefData.playerPrefData.GetInt("SoundSetting") == 1)
 		{
-			ReGameDataController.playerPrefData.playerPrefData.SetKey("soundSetting", 0);
+			ReGameDataController.playerPrefData.playerPrefData.SetKey("SoundSetting", 0);
 			SoundButtonClicked();
 		}
 		// The label starts as the current screen size, so the resolution button cycles from there.

@@ -12,7 +12,7 @@ public class SkipTimeButton : MonoBehaviour {
 	void Update () {
 		bool someUIShowing = false;
 		for(int i = 0; i < ReGameController.Instance.campBuildingController.Length; i++){
-			if(i != (int)BuildingType.job && ReGameController.Instance.campBuildingController[i].buildingUIActive){
+			if(i != 0 && ReGameController.Instance.campBuildingController[i].buildingUIActive){
 				someUIShowing = true;
 				break;
 			}

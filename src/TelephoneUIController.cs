@@ -119,7 +119,7 @@ public class TelephoneUIController : MonoBehaviour
     /// </summary>
     public void AcceptMissionButtonClicked()
     {
-        nowShowForce.nowMission.targetPoint = ReGameController.Instance.GetRandomPointWithLimit(nowShowForce.favorLv * 2 - 2, GlobalData.MissionDistance,nowShowForce.nowMission.missionType == MissionType.battle? true : false);
+        nowShowForce.nowMission.targetPoint = ReGameController.Instance.GetRandomPointWithLimit(nowShowForce.favorLv * 2 - 2, GlobalData.MissionDistance,nowShowForce.nowMission.missionType == MissionType.fight? true : false);
         // A null point means no place fits. The mission is then neither added nor marked, and only
         // a message at the mouse is shown.
         if(nowShowForce.nowMission.targetPoint!= null)

@@ -435,7 +435,7 @@ public class TotalList : MonoBehaviour {
 		}else
 		{
 			ReGameController.Instance.ShowTextOnMouse(LTLocalization.GetText("金钱不足"));
-			NGUITools.PlaySound(Resources.Load("Sound/WrongCLick") as AudioClip);
+			NGUITools.PlaySound(Resources.Load("Sound/WrongClick") as AudioClip);
 		}
 	}
 }

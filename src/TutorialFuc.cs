@@ -4,7 +4,6 @@ public class TutorialFuc : MonoBehaviour {
 
 	void OnClick()
 	{
-		// Sends TutorialGo to the object tagged GameController, which must have a handler for it.
-		GameObject.FindGameObjectWithTag("GameController").SendMessage("TutorialGo");
+		TutorialController.Instance.MainTutorialGo();
 	}
 }

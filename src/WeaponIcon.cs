@@ -44,7 +44,7 @@ public class WeaponIcon : MonoBehaviour
             }
             if (transform.Find("BackBox") != null)
             {
-                if (weaponIconType == WeaponIconType.normal || weaponIconType == WeaponIconType.shop ||
+                if (weaponIconType == WeaponIconType.equip || weaponIconType == WeaponIconType.shop ||
                     weaponIconType == WeaponIconType.enhance || weaponIconType == WeaponIconType.unequip || weaponIconType == WeaponIconType.show)
                 {
                     transform.Find("BackBox").gameObject.SetActive(true);
@@ -112,7 +112,7 @@ public class WeaponIcon : MonoBehaviour
             if (transform.Find("NowEquip") != null)
             {
                 // Compared by reference, so only the exact object the hero holds is marked.
-                if (weaponIconType == WeaponIconType.normal && RePlayer.Instance.nowShowHero != null && RePlayer.Instance.nowShowHero.weapon == weaponData)
+                if (weaponIconType == WeaponIconType.equip && RePlayer.Instance.nowShowHero != null && RePlayer.Instance.nowShowHero.weapon == weaponData)
                 {
                     transform.Find("NowEquip").gameObject.SetActive(true);
                 }
@@ -123,7 +123,7 @@ public class WeaponIcon : MonoBehaviour
             }
             if (transform.Find("Equiped") != null)
             {
-                if (weaponIconType == WeaponIconType.normal || weaponIconType == WeaponIconType.enhance)
+                if (weaponIconType == WeaponIconType.equip || weaponIconType == WeaponIconType.enhance)
                 {
                     if (weaponData.equipHero != null && weaponData.equipHero != string.Empty)
                     {
@@ -142,7 +142,7 @@ public class WeaponIcon : MonoBehaviour
             }
             if (transform.Find("New") != null)
             {
-                transform.Find("New").GetComponent<UISprite>().alpha = (weaponIconType == WeaponIconType.normal && weaponData.isNew) ? 1 : 0;
+                transform.Find("New").GetComponent<UISprite>().alpha = (weaponIconType == WeaponIconType.equip && weaponData.isNew) ? 1 : 0;
             }
             // Level 0 shows nothing and level 3 shows "+3".
             transform.Find("EnhanceLv").GetComponent<UILabel>().text = weaponData.enhanceLv == 0 ? string.Empty : "+" + weaponData.enhanceLv.ToString();
@@ -161,7 +161,7 @@ public class WeaponIcon : MonoBehaviour
 
     void OnHover(bool isOver)
     {
-        if (weaponIconType == WeaponIconType.normal)
+        if (weaponIconType == WeaponIconType.equip)
         {
             // Hovering a normal slot clears its new badge.
             weaponData.isNew = false;
@@ -173,7 +173,7 @@ public class WeaponIcon : MonoBehaviour
         // Acts only on a left-button press, not on release.
         if (bpress && Input.GetMouseButton(0) && weaponData != null)
         {
-            if (weaponIconType == WeaponIconType.normal)
+            if (weaponIconType == WeaponIconType.equip)
             {
                 // Any cursor other than normal throws the item away instead of equipping it.
                 if (CursorManager.Instance.cursorType == CursorType.normal)

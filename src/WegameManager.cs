@@ -1,6 +1,5 @@
 using LitJson;
 using UnityEngine;
-using UnityEngine.UI;
 
 using System;
 using rail;

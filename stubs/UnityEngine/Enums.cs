@@ -1,0 +1,7 @@
+// Stand-in for small engine enums: SendMessageOptions, Space.
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    public enum Space { World = 0, Self = 1 }
+}
