@@ -1085,13 +1085,13 @@ public class EventPointData : MonoBehaviour
                 case 10:
                     target.eventChoices[i].choiceText = "购买车辆配件蓝图";
                     target.eventChoices[i].callSpeFuc = "ShowShopItem";
-                    target.eventChoices[i].callSpeFucParam = "CarPartRecipeType_" + 2 + "_0.9";
+                    target.eventChoices[i].callSpeFucParam = "CarPartRecipeType_2_0.9";
                     target.eventChoices[i].quickReact = true;
                     break;
                 case 11:
                     target.eventChoices[i].choiceText = "购买车载武器";
                     target.eventChoices[i].callSpeFuc = "ShowShopItem";
-                    target.eventChoices[i].callSpeFucParam = "CarWeaponRecipeType_" + 2 + "_0.9";
+                    target.eventChoices[i].callSpeFucParam = "CarWeaponRecipeType_2_0.9";
                     target.eventChoices[i].quickReact = true;
                     break;
                 case 12:

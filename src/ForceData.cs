@@ -367,6 +367,7 @@ public class ForceData
 				tactic.needSpeShow = needSpeShow;
 				tactic.seen = false;
 				tactics.Add(tactic);
+				ReGameDataController.playerPrefData.playerPrefData.SetKey("TacticCollectionID" + tacticName, "1");
 				return;
 			}
 		}

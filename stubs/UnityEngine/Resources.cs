@@ -87,7 +87,8 @@ namespace UnityEngine
                 string file = FindFile(path, TextExtensions);
                 if (file != null) asset = LoadText(file);
                 else if (type == typeof(TextAsset)) return null;
-                else asset = Placeholder(path, typeof(GameObject));
+                // the game keeps its sounds under Sound/: missing ones are blank clips, the rest blank prefabs
+                else asset = Placeholder(path, path.Replace('\\', '/').StartsWith("Sound/", StringComparison.OrdinalIgnoreCase) ? typeof(AudioClip) : typeof(GameObject));
             }
             else asset = Placeholder(path, type);
             if (asset != null) loaded[key] = asset;
