@@ -172,13 +172,13 @@ public class CarBulletController : MonoBehaviour
 		else
 		{
 			num = this.source.GetComponent<CarWeaponController>().carWeaponData.dam * UnityEngine.Random.Range(0.8f, 1.2f) / (float)(this.source.GetComponent<CarWeaponController>().carWeaponData.shootRound * this.source.GetComponent<CarWeaponController>().carWeaponData.bulletPerShoot);
-			// Goodness against heroes is listed as 5 in goodTarget and badTarget; good targets
-			// take 1.5 times damage, bad ones half.
-			if ((this.targetID < 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Contains(this.targetID)) || (this.targetID >= 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Contains(5)))
+			// Goodness against heroes is listed as 4 (crew) in goodTarget and badTarget; good
+			// targets take 1.5 times damage, bad ones half.
+			if ((this.targetID < 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Contains(this.targetID)) || (this.targetID >= 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Contains(4)))
 			{
 				num *= 1.5f;
 			}
-			else if ((this.targetID < 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(this.targetID)) || (this.targetID >= 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(5)))
+			else if ((this.targetID < 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(this.targetID)) || (this.targetID >= 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(4)))
 			{
 				num *= 0.5f;
 			}

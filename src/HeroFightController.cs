@@ -567,6 +567,8 @@ public class HeroFightController : MonoBehaviour
 
 		BulletController bullet = newBullet.GetComponent<BulletController>();
 		bullet.source = hero;
+		// A hero's shot carries no tactic (a tactic's shot has no source hero).
+		bullet.sourceTactic = null;
 		bullet.sourceStateCache = stateCache;
 		bullet.sourceID = GetTargetID(hero);
 		bullet.targetNpc = target.heroData.isNPC;

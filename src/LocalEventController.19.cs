@@ -169,11 +169,11 @@ public partial class LocalEventController : MonoBehaviour{
 
         // Any nonzero change keeps at least one point in its own direction, even after rounding
         // toward zero.
-        if (ConfirmWinChangeNum > 0)
+        if (winChangeNum > 0)
         {
             ConfirmWinChangeNum = Mathf.Max(1, ConfirmWinChangeNum);
         }
-        else if (ConfirmWinChangeNum < 0)
+        else if (winChangeNum < 0)
         {
             ConfirmWinChangeNum = Mathf.Min(-1, ConfirmWinChangeNum);
         }

@@ -718,7 +718,7 @@ public partial class ReGameController : MonoBehaviour
     /// </summary>
     public void ManagePlayerMission()
     {
-        for (int i = 0; i < worldData.Missions.Count; i++)
+        for (int i = worldData.Missions.Count - 1; i >= 0; i--)
         {
             if (worldData.Missions[i].missionSourceType == MissionSourceType.diplomacy && worldData.Missions[i].targetPoint == worldData.playerPoint)
             {
@@ -910,7 +910,7 @@ public partial class ReGameController : MonoBehaviour
         int tmpInt = (int)(worldData.resistStrength / 15);
         if (tmpInt >= 2 && RePlayer.Instance.PlayerData.GetTacticLv("人民战争") < tmpInt - 1)
         {
-            for (int i = 0; i < tmpInt - 1 - RePlayer.Instance.PlayerData.GetTacticLv("人民战争"); i++)
+            for (int i = RePlayer.Instance.PlayerData.GetTacticLv("人民战争"); i < tmpInt - 1; i++)
             {
                 RePlayer.Instance.PlayerData.AddTacticLv("人民战争");
             }

@@ -149,9 +149,7 @@ public class WegameManager : MonoBehaviour {
             {
                 UploadPlayerStateAndAch();//上传状态
                 CheckDLCState();
-                // The task stays pending until both save results report success. Since
-                // staSaveResult is never set to kSuccess in this class, the upload repeats every
-                // frame after the first countdown.
+                // The task stays pending until both save results report success.
                 m_bStoreStats = !(staSaveResult == RailResult.kSuccess && achSaveResult == RailResult.kSuccess);//上传成功则结束上传任务
             }
         }
@@ -160,8 +158,10 @@ public class WegameManager : MonoBehaviour {
     
     void UploadPlayerStateAndAch()//上传玩家状态信息和成就信息
     {
-        // Set up front; a failed trigger is only logged and does not change this value.
+        // Set up front; a failed trigger is only logged and does not change this value. No stats
+        // are kept in this build, so their part succeeds as well.
         achSaveResult = RailResult.kSuccess;
+        staSaveResult = RailResult.kSuccess;
         for (int i = 0; i < ReGameDataController.Instance.reAchievementData.Count; i++)
         {
             // Only indices that have a local AchData key are sent. The key index matches the
@@ -231,6 +231,7 @@ public class WegameManager : MonoBehaviour {
 
     void DownloadPlayerState()
     {
+        playerStaLoaded = true;
     }
     // Add some functions to be a listener.
     public void Instance_OnDLCReceived(RAILEventID event_id, IntPtr data)

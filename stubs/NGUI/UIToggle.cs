@@ -40,4 +40,9 @@ public class UIToggle : MonoBehaviour
 	}
 
 	void Start () { Init(); }
+
+	/// <summary>
+	/// A click (RePlayer.ShowBagUI sends one to a bag tab) flips the state.
+	/// </summary>
+	void OnClick () { if (enabled) value = !value; }
 }

@@ -44,7 +44,7 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        // Destroys every object and resets time, input, PlayerPrefs memory, the scene record and loaded assets.
+        // Destroys every object and resets time, input, PlayerPrefs memory, the scene record, loaded assets and the screen.
         public static void Reset()
         {
             // OnDestroy may make new objects; those go in a second pass, what is left after that is just dropped
@@ -69,6 +69,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             Resources.Reset();
             Application.Reset();
+            Screen.Reset();
         }
 
         // Adds T as loading a scene would: Resources/SceneData/<T>.json is applied with JsonUtility.FromJsonOverwrite before Awake.

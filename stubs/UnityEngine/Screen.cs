@@ -14,5 +14,7 @@ namespace UnityEngine
             Screen.height = height;
             fullScreen = fullscreen;
         }
+
+        internal static void Reset() => SetResolution(1920, 1080, true);
     }
 }

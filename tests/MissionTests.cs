@@ -1,0 +1,238 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MissionTests
+{
+    /// <summary>A camp with points at (x, y, danger); point 0 is the start, point 1 the far end.</summary>
+    internal static ReGameController World(params (float x, float y, int danger)[] points)
+    {
+        GameBoot.Boot();
+        var game = GameBoot.Add<ReGameController>();
+        game.campObj = new GameObject("Camp");
+        game.localMap = new GameObject("LocalMap");
+        game.localMap.SetActive(false);
+        game.nowLocalPoint = new GameObject("NowLocalPoint");
+        GameBoot.Child(game.nowLocalPoint, "Lock");
+        var player = GameBoot.Add<RePlayer>();
+        SpeShowPanel(player);
+        GameBoot.Add<FightController>();
+        GameBoot.Add<CampPlayerArmy>();
+        GameBoot.AddPopInfo();
+        var prefabs = GameBoot.Add<RePrefabController>();
+        prefabs.faceAtlas = new GameObject("FaceAtlas").AddComponent<UIAtlas>();
+        prefabs.heroIconPrefab = new GameObject("HeroIcon");
+        prefabs.heroIconPrefab.AddComponent<HeroIcon>();
+        prefabs.speBonus = new GameObject("SpeBonus");
+        prefabs.speBonus.SetActive(false);
+        prefabs.missionPrefab = new GameObject("MissionIcon");
+        prefabs.missionPrefab.AddComponent<MissionIcon>();
+        prefabs.missionPrefab.SetActive(false);       // prefabs: copied, not run
+        prefabs.heroIconPrefab.SetActive(false);
+        var missions = GameBoot.Add<MissionController>();
+        missions.missionTable = new GameObject("MissionTable");
+        missions.missionTable.AddComponent<UITable>();
+        missions.missionLog = new GameObject("MissionLog");
+        missions.missionLog.AddComponent<TweenScale>();
+        missions.missionLog.AddComponent<TweenPosition>();
+        for (int i = 0; i < points.Length; i++)
+        {
+            var p = new LocalPoint { pointId = i, x = points[i].x, y = points[i].y, dangerLv = points[i].danger, buildingType = -1, speLocalEventID = -1 };
+            var icon = new GameObject("Point" + i);
+            icon.AddComponent<UISprite>();
+            GameBoot.Child(icon, "HaveMission", typeof(UISprite), typeof(SimpleDetailText));
+            GameBoot.Child(icon, "DecorationBack", typeof(UISprite));
+            GameBoot.Child(icon, "Target", typeof(UISprite));
+            GameBoot.Child(icon, "LittleHand");
+            GameBoot.Child(icon, "Lock");
+            game.worldData.localPoints.Add(p);
+            game.localPointsFull.Add(new LocalPointFull { localPoint = p, icon = icon });
+        }
+        game.worldData.playerPoint = game.worldData.lastPoint = game.worldData.localPoints[0];
+        return game;
+    }
+
+    /// <summary>The reward panel with the parts that the get-item and mission-end views fill in.</summary>
+    static void SpeShowPanel(RePlayer player)
+    {
+        var p = player.speShowPanel = new GameObject("SpeShowPanel");
+        p.AddComponent<TweenScale>();
+        p.SetActive(false);
+        GameBoot.Child(p, "GetItem", typeof(UISprite));
+        GameBoot.Child(p, "GetItem/Title", typeof(UILabel));
+        GameBoot.Child(p, "GetItem/SureButton", typeof(UISprite), typeof(TweenScale));
+        GameBoot.Child(p, "GetItem/Icon", typeof(TweenScale), typeof(TweenRotation), typeof(UITable));
+        GameBoot.Child(p, "PicAndText");
+        GameBoot.Child(p, "FinishSearchObj/MedView/MedTable");
+        GameBoot.Child(p, "FinishSearchObj/EquipView/EquipTable");
+        foreach (var label in new[] { "Title", "MissionName", "MissionEndDescribe", "FavorObj/FavorLv", "FavorObj/FavorExp" })
+            GameBoot.Child(p, "MissionObj/" + label, typeof(UILabel));
+        GameBoot.Child(p, "MissionObj/FavorObj/LevelUp");
+        GameBoot.Child(p, "MissionObj/FavorObj/FavorBar");
+        GameBoot.Child(p, "MissionObj/MissionBag", typeof(UIButton), typeof(TweenPosition), typeof(MissionBag));
+        GameBoot.Child(p, "MissionObj/SureButton", typeof(TweenScale));
+        GameBoot.Child(p, "MissionObj/LegacyPoint", typeof(UILabel), typeof(TweenScale));
+    }
+
+    static ReGameController SmallWorld() =>
+        World((0, 0, 1), (800, 0, 9), (190, 0, 3), (210, 0, 2), (250, 0, 3), (400, 0, 5), (650, 0, 9));
+
+    [Fact]
+    public void MainMissionsAreGrantedWithTargetsAndFinishedWithRewards()
+    {
+        var game = SmallWorld();
+        var missions = MissionController.Instance;
+        game.worldData.day = 2;
+        game.worldData.hour = 5;
+
+        missions.GetMainMission1();
+        var first = missions.mainMissions[0];
+        Assert.True(game.HaveMission("广场先遣队"));
+        Assert.Same(game.worldData.localPoints[0], first.targetPoint);
+        Assert.Equal(53f, first.StartHour);
+        Assert.Equal(1, missions.missionTable.transform.childCount);
+        Assert.True(game.localPointsFull[0].icon.transform.Find("HaveMission").gameObject.activeSelf);
+
+        // Mission 2 targets danger 3 at a quarter of the map (200) +-100 from the start, nearest the player.
+        game.worldData.campBuildingLv[3] = 0;       // built already: its unlock (a camp screen) is left out
+        missions.GetMainMission2();
+        var second = missions.mainMissions[1];
+        Assert.Contains(second.targetPoint, new[] { game.worldData.localPoints[2], game.worldData.localPoints[4] });
+        Assert.True(second.targetPoint.dangerLvSeen && second.targetPoint.seen && !second.targetPoint.passed);
+
+        missions.FinishMainMission1();
+        Assert.True(first.finished);
+        Assert.Contains(RePlayer.Instance.PlayerData.heros, h => h.name == game.reSpeNpcData[0].name);
+        Assert.Contains(game.worldData.newspaperEventTimeLine, n => n.title == "通缉犯哈里西流窜作案");
+
+        // The finished mission is then closed (the game does so each frame): dropped, legacy points paid.
+        game.worldData.gameDifficulty = 1;
+        game.FinishMission(first);
+        Assert.False(game.HaveMission("广场先遣队"));
+        Assert.True(game.HaveMission("派系-沙"));
+        Assert.Equal(2f, game.worldData.LegacyPoint);
+        Assert.Equal("2", RePlayer.Instance.speShowPanel.transform.Find("MissionObj/LegacyPoint").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void DiplomacyMissionsFinishAtTheirTargetOrFailAndPayFavour()
+    {
+        var game = SmallWorld();
+        var force = game.worldData.diplomacyForceData[0];
+        force.unlocked = true;
+        force.favorExp = 10;
+        game.worldData.campBuildingLv[6] = 2;
+        ReMissionData Mission(MissionType type, int point) => new ReMissionData
+        {
+            name = type.ToString(), missionSourceType = MissionSourceType.diplomacy, missionType = type,
+            sourceForcceID = 0, hardLv = 3, targetPoint = game.worldData.localPoints[point]
+        };
+        var reach = Mission(MissionType.reach, 2);
+        var explore = Mission(MissionType.explore, 2);
+        var fight = Mission(MissionType.fight, 3);
+        game.worldData.Missions.AddRange(new[] { reach, explore, fight });
+        force.nowMission = fight;
+
+        game.worldData.playerPoint = game.worldData.localPoints[2];
+        game.ManagePlayerMission();
+        Assert.True(reach.finished);
+        Assert.False(explore.finished);
+        game.worldData.playerPoint.passed = true;
+        game.ManagePlayerMission();
+        Assert.True(explore.finished);
+
+        // A fight target passed without the fight fails the mission: dropped, 5 favour lost.
+        game.worldData.playerPoint = game.worldData.localPoints[3];
+        game.worldData.playerPoint.passed = true;
+        game.ManagePlayerMission();
+        Assert.False(game.HaveMission("fight"));
+        Assert.Null(force.nowMission);
+        Assert.Equal(5f, force.favorExp);
+        Assert.Contains(PopInfoManager.Instance.infoList.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith(LTLocalization.GetText("任务失败！")));
+
+        // Finishing pays 20 favour (reach) x (1 + hardLv / 2) = 50: one level up, which brings the weekly support.
+        game.FinishMission(reach);
+        Assert.False(game.HaveMission("reach"));
+        Assert.Equal((1, 0f), (force.favorLv, force.favorExp));
+        Assert.Equal(10f, RePlayer.Instance.PlayerData.moneyPerDay);
+        Assert.True(RePlayer.Instance.speShowPanel.transform.Find("MissionObj/FavorObj/LevelUp").gameObject.activeSelf);
+
+        // Its reward bag: (50..100 + 50 x treasure level) x the force's wealth (1.5) of the reward type, once.
+        NewspaperTests.Hud();
+        reach.rewardType = RewardTypeLimit.supply;
+        reach.treasureLv = 1;
+        game.MissionBagClicked(reach);
+        Assert.InRange(RePlayer.Instance.PlayerData.supply, 150f, 225f);
+        Assert.False(RePlayer.Instance.speShowPanel.transform.Find("MissionObj/MissionBag").GetComponent<UIButton>().isEnabled);
+    }
+
+    [Fact]
+    public void BranchMissionIsGivenOnceAndDroppedWhenFailedUnlessFinished()
+    {
+        var game = SmallWorld();
+        var missions = MissionController.Instance;
+        missions.GetBranchMission(3);
+        missions.GetBranchMission(3);
+        Assert.Single(game.worldData.Missions);
+        Assert.Equal(new[] { 3 }, game.worldData.BranchMissionHappened);
+        // Danger 4 or more within 1.5 x 300 of the player: only point 5 (400, danger 5).
+        Assert.Same(game.worldData.localPoints[5], missions.branchMissions[3].targetPoint);
+
+        missions.BranchMissionFailed("4");
+        Assert.Empty(game.worldData.Missions);
+
+        // Branch mission 0 wants danger 9 from 3/4 of the map (600) to its end.
+        missions.GetBranchMission0();
+        Assert.Contains(missions.branchMissions[0].targetPoint, new[] { game.worldData.localPoints[1], game.worldData.localPoints[6] });
+        Assert.True(missions.branchMissions[0].targetPoint.treasureLvSeen);
+        game.GiveUpMission(missions.branchMissions[0]);
+
+        missions.GetBranchMission(2);
+        missions.FinishBranchMission("3");
+        missions.BranchMissionFailed("3");
+        Assert.True(game.HaveMission(missions.branchMissions[2].name));
+        Assert.True(missions.branchMissions[2].finished);
+    }
+
+    [Fact]
+    public void SimpleMissionsRefillFreeSlotsFromWhatTheCampAndDayAllow()
+    {
+        var game = SmallWorld();
+        var w = game.worldData;
+        w.lastPoint.dangerLv = 5;
+        var busy = (ReSimpleMissionData)game.simpleMissionDataBase[0].Clone();
+        busy.workingHero = new HeroData { name = "x" };
+        w.SimpleMissions[1] = busy;
+
+        game.RegenerateSimpleMission();
+        Assert.Same(busy, w.SimpleMissions[1]);
+        var early = new[] { "野外巡逻", "护送商队", "收集补给", "勘探油井", "宣传革命" };
+        foreach (var m in new[] { w.SimpleMissions[0], w.SimpleMissions[2] })
+        {
+            Assert.Contains(m.name, early);
+            // 48-72 hours x 1.5 at danger 5 x the mission's rate; (4 + 2 x 5) x 2..4 x rate experience.
+            Assert.InRange(m.leftHours, 72f * m.timeCostRate, 108f * m.timeCostRate);
+            Assert.InRange(m.addExp, Mathf.RoundToInt(28 * m.timeCostRate), Mathf.RoundToInt(56 * m.timeCostRate));
+        }
+        Assert.Equal(LTLocalization.GetText("派遣任务已刷新"), PopInfoManager.Instance.infoList.GetComponentInChildren<UILabel>().text);
+
+        // From day 14 and with the telephone built, the later missions come in; favour goes to an unlocked force.
+        w.day = 14;
+        w.campBuildingLv[6] = 0;
+        w.diplomacyForceData[1].unlocked = true;
+        var seen = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 30; i++)
+        {
+            game.RegenerateSimpleMission();
+            foreach (var m in w.SimpleMissions)
+            {
+                seen.Add(m.name);
+                if (m.speRewardType == SimpleMissionSpeRewardTypeLimit.dipFavor) Assert.Equal(1, m.dipForceID);
+            }
+        }
+        Assert.Contains("外交斡旋", seen);
+        Assert.Contains("招募新兵", seen);
+        Assert.DoesNotContain("寻找蓝图", seen);
+    }
+}
