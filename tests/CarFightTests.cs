@@ -7,7 +7,7 @@ public class CarFightTests
 {
     static CarController Car(string name)
     {
-        var car = SquadFightTests.Off(EngineLoop.AddSceneComponent<CarController>(new GameObject(name))); // its Update draws the status bars
+        var car = GameBoot.Off(EngineLoop.AddSceneComponent<CarController>(new GameObject(name))); // its Update draws the status bars
         car.carOnFireObj = new List<GameObject> { null, null, null, null };
         car.carPutOutFireRateCount = new List<float> { 0, 0, 0, 0 };
         return car;
@@ -33,11 +33,11 @@ public class CarFightTests
         prefabs.carHeroStatusUIPrefab = SquadFightTests.Prefab("CarHeroStatus");
         prefabs.carOnFirePrefab = SquadFightTests.Prefab("CarOnFire");
         prefabs.bulletHole = SquadFightTests.Prefab("BulletHole", typeof(SpriteRenderer), typeof(AudioSource));
-        SquadFightTests.Off(GameBoot.Add<QuickDetail>());
-        SquadFightTests.Off(GameBoot.Add<NewspaperController>());
+        GameBoot.Off(GameBoot.Add<QuickDetail>());
+        GameBoot.Off(GameBoot.Add<NewspaperController>());
         var fightObj = new GameObject("CarFight");
         fightObj.SetActive(false);
-        var fight = SquadFightTests.Off(EngineLoop.AddSceneComponent<CarFightController>(fightObj));
+        var fight = GameBoot.Off(EngineLoop.AddSceneComponent<CarFightController>(fightObj));
         fight.back0 = new GameObject("Back0"); fight.back0.AddComponent<SpriteRenderer>();
         fight.back1 = new GameObject("Back1"); fight.back1.AddComponent<SpriteRenderer>();
         fight.playerCar = Car("PlayerCar").gameObject;

@@ -1,17 +1,11 @@
+using static GameBoot;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class DeathAndTombTests
 {
-    static T Off<T>(T c) where T : MonoBehaviour { c.enabled = false; return c; }
 
-    static GameObject Hidden(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
 
     // The main scene's controllers that a death, a defeat and the end of the game reach, with the objects they find by name.
     static RePlayer Scene()

@@ -30,6 +30,17 @@ public static class GameBoot
         return EngineLoop.AddSceneComponent<T>(new GameObject(typeof(T).Name));
     }
 
+    /// <summary>The component, switched off: its Start and Update, which drive the scene's art, don't run.</summary>
+    public static T Off<T>(T c) where T : MonoBehaviour { c.enabled = false; return c; }
+
+    /// <summary>An inactive object of that name: a closed panel or a prefab.</summary>
+    public static GameObject Hidden(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
     /// <summary>PopInfoManager with what AddInfoTab uses: a list with a grid and a tab (fade, InfoPic, InfoLabel).</summary>
     public static PopInfoManager AddPopInfo()
     {

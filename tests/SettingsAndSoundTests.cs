@@ -1,10 +1,10 @@
+using static GameBoot;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class SettingsAndSoundTests
 {
-    static T Off<T>(T c) where T : MonoBehaviour { c.enabled = false; return c; }
 
     // The settings panel with the widgets it reads, woken as the scene would once they are set.
     static SettingMenu Menu()

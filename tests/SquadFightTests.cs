@@ -1,3 +1,4 @@
+using static GameBoot;
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
@@ -6,7 +7,6 @@ using Xunit;
 public class SquadFightTests
 {
     /// <summary>A scene controller kept from running its Start/Update.</summary>
-    internal static T Off<T>(T c) where T : MonoBehaviour { c.enabled = false; return c; }
 
     /// <summary>A prefab as Resources gives one (outside the scene), with the components its copies need.</summary>
     internal static GameObject Prefab(string name, params System.Type[] types)

@@ -1,17 +1,11 @@
+using static GameBoot;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class TutorialTests
 {
-    static T Off<T>(T c) where T : MonoBehaviour { c.enabled = false; return c; }
 
-    static GameObject Hidden(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
 
     // The overlays that MainTutorialStart looks at, closed, and the tutorial screen's own objects.
     static TutorialController Scene()
