@@ -75,7 +75,7 @@ public class CarHeroController : MonoBehaviour
 			}
 			else
 			{
-				GameObject target = GetTarget();
+				GameObject target = CarWeaponController.GetTarget(selfCarObj, targetID);
 				if (target != null)
 				{
 					heroData.attackPower = 0f;
@@ -130,28 +130,6 @@ public class CarHeroController : MonoBehaviour
 				patient.ChangeHp(-GetRepairStrength(), gameObject, false, patient.transform);
 			}
 		}
-	}
-
-	/// <summary>
-	/// The opposite car for a part target, a living crew member of it at random for the crew
-	/// target, or null when no crew member is left.
-	/// </summary>
-	private GameObject GetTarget()
-	{
-		CarController oppositeCar = selfCarObj.GetComponent<CarController>().oppositeCarObj.GetComponent<CarController>();
-		if (targetID < 4)
-		{
-			return oppositeCar.gameObject;
-		}
-		List<GameObject> alive = new List<GameObject>();
-		for (int i = 0; i < oppositeCar.carHeroObj.Count; i++)
-		{
-			if (oppositeCar.carHeroObj[i] != null && oppositeCar.carHeroObj[i].GetComponent<CarHeroController>().heroState != ArmyNormalState.dead)
-			{
-				alive.Add(oppositeCar.carHeroObj[i]);
-			}
-		}
-		return alive.Count > 0 ? alive[Random.Range(0, alive.Count)] : null;
 	}
 
 	private IEnumerator Shoot(GameObject target)

@@ -45,7 +45,7 @@ public class CarWeaponController : MonoBehaviour
 		}
 		if (carWeaponData.cdCount >= carWeaponData.cd && targetID != -1)
 		{
-			GameObject target = GetTarget();
+			GameObject target = GetTarget(selfCarObj, targetID);
 			if (target != null)
 			{
 				carWeaponData.cdCount = 0f;
@@ -58,7 +58,7 @@ public class CarWeaponController : MonoBehaviour
 	/// The opposite car for a part target, a living crew member of it at random for the crew
 	/// target, or null when no crew member is left.
 	/// </summary>
-	private GameObject GetTarget()
+	public static GameObject GetTarget(GameObject selfCarObj, int targetID)
 	{
 		CarController oppositeCar = selfCarObj.GetComponent<CarController>().oppositeCarObj.GetComponent<CarController>();
 		if (targetID < 4)
