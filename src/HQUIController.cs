@@ -7,7 +7,8 @@ using System.Collections.Generic;
 /// ability (ChooseSpePractice) starts that hero's practice; ReGameController counts it down and
 /// adds the ability when it ends. A hero clicked in the mission list is sent on the open mission
 /// in nowActiveSimpleMissionObj, or on the first mission without a hero, and is locked until it
-/// is back; clicking a hero on a running mission calls it back.
+/// is back; clicking a hero on a running mission calls it back. A finished mission pays its hero
+/// and frees the hero and the slot when the screen shows it.
 /// </summary>
 public class HQUIController : MonoBehaviour
 {
@@ -57,6 +58,12 @@ public class HQUIController : MonoBehaviour
 		for (int i = 0; i < simpleMissionObj.Count; i++)
 		{
 			ReSimpleMissionData mission = GetMission(i);
+			if (mission != null && mission.leftHours <= 0 && IsHero(mission.workingHero))
+			{
+				FinishSimpleMission(mission);
+				ReGameController.Instance.worldData.SimpleMissions[i] = null;
+				mission = null;
+			}
 			simpleMissionObj[i].SetActive(mission != null);
 			if (mission == null)
 			{
@@ -175,6 +182,65 @@ public class HQUIController : MonoBehaviour
 
 		RePrefabController.PlayNPCSound(Resources.Load("Sound/NPC/" + heroData.sex.ToString() + "Meet" + UnityEngine.Random.Range(0, 2).ToString()) as AudioClip, 1.0f, heroData.pitch);
 		RefreshUI();
+	}
+
+	/// <summary>
+	/// Pays a finished mission's experience and special reward to its hero and unlocks the hero;
+	/// the emptied slot gets a new mission at the weekly refill.
+	/// </summary>
+	private void FinishSimpleMission(ReSimpleMissionData mission)
+	{
+		HeroData heroData = mission.workingHero;
+		RePlayer.Instance.GetExp(heroData, mission.addExp);
+		// The code gives no amounts for the special rewards: each is a tenth of the mission's experience.
+		float reward = mission.addExp / 10f;
+		switch (mission.speRewardType)
+		{
+		case SimpleMissionSpeRewardTypeLimit.moneyPerDay:
+			RePlayer.Instance.PlayerData.moneyPerDay += reward;
+			break;
+		case SimpleMissionSpeRewardTypeLimit.supplyPerDay:
+			RePlayer.Instance.PlayerData.supplyPerDay += reward;
+			break;
+		case SimpleMissionSpeRewardTypeLimit.oilPerDay:
+			RePlayer.Instance.PlayerData.oilPerDay += reward;
+			break;
+		case SimpleMissionSpeRewardTypeLimit.dipFavor:
+			ReGameController.Instance.ForceChangeFavorExp(ReGameController.Instance.worldData.diplomacyForceData[mission.dipForceID], mission.addExp);
+			break;
+		case SimpleMissionSpeRewardTypeLimit.teamMate:
+			// A recruit of the hero shop's level.
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator(Mathf.Clamp((int)Random.Range(ReGameController.Instance.worldData.lastPoint.dangerLv * 0.25f, ReGameController.Instance.worldData.lastPoint.dangerLv * 0.5f + 1), 1, 5), false));
+			break;
+		case SimpleMissionSpeRewardTypeLimit.resistStrength:
+			ReGameController.Instance.ChangeResistStrength(reward);
+			break;
+		case SimpleMissionSpeRewardTypeLimit.carBluePrint:
+			string carPartRecipe = LocalEventController.Instance.GetRandomCarPartRecipe();
+			if (carPartRecipe != null)
+			{
+				RePlayer.Instance.PlayerData.GetCarPartRecipe(carPartRecipe, false, false);
+			}
+			break;
+		case SimpleMissionSpeRewardTypeLimit.cookRecipe:
+			ReFoodData foodData = LocalEventController.Instance.GetRandomFoodRecipe();
+			if (foodData != null)
+			{
+				RePlayer.Instance.PlayerData.AddFoodRecipe(foodData.name, true);
+			}
+			break;
+		case SimpleMissionSpeRewardTypeLimit.recoverBuff:
+			// As many percent of wound resistance as the reward, for as long as the hero was away.
+			HeroBuffData buff = new HeroBuffData();
+			buff.name = LTLocalization.GetText(GlobalData.SimpleMissionSpeRewardTypeName[(int)mission.speRewardType]);
+			buff.time = heroData.lockTotalTime * 24f;
+			buff.speAddData.heroSpeAddData[7] = reward / 100f;
+			RePlayer.Instance.PlayerData.TeamAddBuff(buff);
+			break;
+		}
+		heroData.locked = false;
+		heroData.lockReason = string.Empty;
+		heroData.lockLeftTime = 0f;
 	}
 
 	/// <summary>

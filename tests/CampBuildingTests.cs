@@ -93,7 +93,7 @@ public static class CampScene
 
 public class CampBuildingTests
 {
-    static BuildingController[] MakeBuildings()
+    internal static BuildingController[] MakeBuildings()
     {
         var pre = RePrefabController.Instance;
         pre.commonBuildingUI = CampScene.Prefab("CommonBuildingUI", "UpgradeButton:BuildingUpgradeButton,SimpleDetailText,UIButton", "UpgradeButton/UpgradeBack:SimpleDetailText",
