@@ -29,6 +29,7 @@ public class CarPartIcon : MonoBehaviour
 				if (CarUIController.Instance.activeCarPart != null
 					&& CarUIController.Instance.activeCarPart.name.Contains("CarPart")
 					&& RePlayer.Instance.PlayerData.carData.carParts.Count > int.Parse(CarUIController.Instance.activeCarPart.name.Replace("CarPart", string.Empty))
+					&& RePlayer.Instance.PlayerData.carData.carParts[int.Parse(CarUIController.Instance.activeCarPart.name.Replace("CarPart", string.Empty))] != null
 					&& RePlayer.Instance.PlayerData.carData.carParts[int.Parse(CarUIController.Instance.activeCarPart.name.Replace("CarPart", string.Empty))].name == this.carPartData.name
 					&& RePlayer.Instance.PlayerData.carData.carParts[int.Parse(CarUIController.Instance.activeCarPart.name.Replace("CarPart", string.Empty))].lv == this.carPartData.lv){
 					

@@ -139,9 +139,11 @@ public class AreaPlanTests
         var game = World(buildingType: 2);
         var player = GameBoot.Add<RePlayer>();
         player.gameObject.AddComponent<AudioListener>();
+        MissionTests.SpeShowPanel(player);
         var area = AreaGame();
         var events = Awoken<LocalEventController>();
         events.eventName = With<TweenScale>();
+        events.eventMenu = new GameObject("EventMenu");
         events.eventButton = new[] { With<TweenScale>(), With<TweenScale>(), With<TweenScale>(), With<TweenScale>() };
         Awoken<FightController>();
         Awoken<AirBombController>();
@@ -149,6 +151,12 @@ public class AreaPlanTests
         sky.gameObject.AddComponent<SpriteRenderer>();
         sky.baseCloud = With<SpriteRenderer>();
         RePrefabController.Instance.water = new GameObject("Water");
+        RePrefabController.Instance.speBonus = GameBoot.Hidden("SpeBonus");
+        NewspaperTests.Hud();
+        HudController.Instance.resistStrength = new GameObject("ResistStrength");
+        GameBoot.Child(HudController.Instance.resistStrength, "Label");
+        GameBoot.AddPopInfo();
+        GameBoot.Add<MissionController>().missionTable = new GameObject("MissionTable", typeof(UITable));
         game.backGroundNow = area.backGroundNow;
         game.backGroundNext = area.backGroundNext;
         game.localMap = new GameObject();
@@ -157,6 +165,7 @@ public class AreaPlanTests
         game.campObj = new GameObject();
         game.campButtonUI = new GameObject();
         game.mapButton = new GameObject();
+        game.blackBack = With<TweenAlpha>();
         game.retreatButton = new GameObject();
         Awoken<HeroList>().showBackupButton = new GameObject();
         AreaGameStartController.Instance.localStartBlack = With<TweenAlpha>();
@@ -164,17 +173,36 @@ public class AreaPlanTests
         Awoken<TempListController>().table = new GameObject();
         ForceData force = player.PlayerData;
         float moneyPerDay = force.moneyPerDay, shopPriceRate = force.shopPriceRate;
+        game.nowLocalPoint = new GameObject("NowLocalPoint");
+        GameBoot.Child(game.nowLocalPoint, "Lock");
+        foreach (var point in game.worldData.localPoints)
+            game.localPointsFull.Add(new LocalPointFull { localPoint = point, icon = MissionTests.PointIcon("Point" + point.pointId) });
+        game.worldData.playerPoint.finishReward = new GetResource(1, 40);   // 40 supply, as the map gives each point
+        force.tempMoney = 30;                                                 // what the walk found
+        float money = force.money, supply = force.supply;
 
-        // The sure menu calls it by name; the finish screen it then shows is not built here.
+        area.enabled = true;                                                  // the walk is planned
+        Assert.NotEmpty(area.localEvent);
+
+        // The sure menu calls it by name; the finish screen shows what was won.
         area.gameObject.SendMessage("WorldEnd", "true");
 
         Assert.Equal(1, game.worldData.playerPoint.conquerLv);
         Assert.Equal(moneyPerDay + 10, force.moneyPerDay);
         Assert.Equal(shopPriceRate - 0.05f, force.shopPriceRate, 5);
+        Assert.Equal((true, 1), (game.worldData.playerPoint.passed, game.worldData.playerPoint.passedTime));
+        Assert.Equal((money + 30, supply + 40), (force.money, force.supply));
+        Assert.Equal((0f, 0f), (force.tempMoney, force.tempSupply));
+        Assert.True(player.speShowPanel.transform.Find("FinishSearchObj/FinishReward").gameObject.activeSelf);
+        Assert.Empty(area.localEvent);
+        Assert.Empty(area.enemyEvent);
+        Assert.Empty(GameBoot.Errors);
 
-        // A building is conquered once: winning there again adds nothing.
+        // A building is conquered once and its reward paid once: winning there again adds nothing.
         area.gameObject.SendMessage("WorldEnd", "true");
         Assert.Equal(moneyPerDay + 10, force.moneyPerDay);
+        Assert.Equal(supply + 40, force.supply);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]

@@ -9,19 +9,12 @@ public static class CampScene
 {
     public static ReGameController Game;
     public static RePlayer Player;
-    public static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
-    static bool listening;
+    public static System.Collections.Generic.List<string> Errors => GameBoot.Errors;
     static GameObject prefabs;
 
     public static void Make()
     {
         GameBoot.Boot();
-        Errors.Clear();
-        if (!listening)
-        {
-            listening = true;
-            Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception || type == LogType.Error) Errors.Add(text + "\n" + trace); };
-        }
         Game = GameBoot.Add<ReGameController>();
         Game.enabled = false; // its Start builds the world map from the scene
         Game.campObj = new GameObject("Camp");

@@ -57,6 +57,30 @@ public class CarTests
         Assert.Equal(0.25f, car.GetPartHpSpeedChange());
         car.ChangeCarPartHp(70f, 2);                            // 70 of 125: two quarters short
         Assert.Equal(0.75f, car.GetPartHpSpeedChange());
+
+        // The garage's part list for the empty body slot: an icon for each body recipe held, drawn.
+        Assert.Null(car.carParts[0]);
+        player.PlayerData.GetCarPartRecipe("0:0", false, false);
+        player.PlayerData.GetCarPartRecipe("0:1", false, false);
+        var screen = GameBoot.Off(GameBoot.Add<CarUIController>()); // its Update draws the whole screen
+        screen.partPanel = new GameObject("PartPanel");
+        GameBoot.Child(screen.partPanel, "MaskPanel/Black", typeof(TweenAlpha));
+        GameBoot.Child(screen.partPanel, "BuildList", typeof(TweenAlpha));
+        GameBoot.Child(screen.partPanel, "BuildList/QuestionMark", typeof(UISprite));
+        var grid = GameBoot.Child(screen.partPanel, "BuildList/BuildList/Grid", typeof(UIGrid));
+        grid.transform.parent.gameObject.AddComponent<UIScrollView>();
+        var prefab = GameBoot.Child(GameBoot.Hidden("Prefabs"), "CarPartIcon", typeof(UISprite), typeof(BoxCollider), typeof(CarPartIcon));
+        GameBoot.Child(prefab, "Icon", typeof(UISprite));
+        GameBoot.Child(prefab, "UpgradeCost", typeof(UILabel));
+        RePrefabController.Instance.carPartIconPrefab = prefab;
+        screen.CarPartButtonClicked(GameBoot.Child(screen.partPanel, "CarPart0", typeof(UISprite)));
+        EngineLoop.Frame();
+        Assert.Equal(2, grid.transform.childCount);
+        var body = grid.transform.GetChild(1).GetComponent<CarPartIcon>();
+        Assert.Equal(body.carPartData.name, body.transform.Find("Icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal(game.rareData[body.carPartData.lv + 1].rareColor, body.GetComponent<UISprite>().color);
+        Assert.Equal(body.carPartData.costMoney.ToString(), body.transform.Find("UpgradeCost").GetComponent<UILabel>().text);
+        Assert.DoesNotContain(GameBoot.Errors, e => e.Contains("CarPartIcon")); // the camp's other controllers have no scene here
     }
 
     [Fact]

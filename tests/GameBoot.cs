@@ -10,9 +10,19 @@ public static class GameBoot
 {
     public static string DataPath { get; private set; }
 
+    /// <summary>What the engine logged as an error or an exception since Boot: a job's test fails on it.</summary>
+    public static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
+    static bool listening;
+
     public static ReGameDataController Boot()
     {
         EngineLoop.Reset();
+        Errors.Clear();
+        if (!listening)
+        {
+            listening = true;
+            Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception || type == LogType.Error) Errors.Add(text + "\n" + trace); };
+        }
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);

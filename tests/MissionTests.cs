@@ -39,22 +39,28 @@ public class MissionTests
         for (int i = 0; i < points.Length; i++)
         {
             var p = new LocalPoint { pointId = i, x = points[i].x, y = points[i].y, dangerLv = points[i].danger, buildingType = -1, speLocalEventID = -1 };
-            var icon = new GameObject("Point" + i);
-            icon.AddComponent<UISprite>();
-            GameBoot.Child(icon, "HaveMission", typeof(UISprite), typeof(SimpleDetailText));
-            GameBoot.Child(icon, "DecorationBack", typeof(UISprite));
-            GameBoot.Child(icon, "Target", typeof(UISprite));
-            GameBoot.Child(icon, "LittleHand");
-            GameBoot.Child(icon, "Lock");
             game.worldData.localPoints.Add(p);
-            game.localPointsFull.Add(new LocalPointFull { localPoint = p, icon = icon });
+            game.localPointsFull.Add(new LocalPointFull { localPoint = p, icon = PointIcon("Point" + i) });
         }
         game.worldData.playerPoint = game.worldData.lastPoint = game.worldData.localPoints[0];
         return game;
     }
 
-    /// <summary>The reward panel with the parts that the get-item and mission-end views fill in.</summary>
-    static void SpeShowPanel(RePlayer player)
+    /// <summary>A point's icon on the world map, with the marks that the map shows on it.</summary>
+    internal static GameObject PointIcon(string name)
+    {
+        var icon = new GameObject(name);
+        icon.AddComponent<UISprite>();
+        GameBoot.Child(icon, "HaveMission", typeof(UISprite), typeof(SimpleDetailText));
+        GameBoot.Child(icon, "DecorationBack", typeof(UISprite));
+        GameBoot.Child(icon, "Target", typeof(UISprite));
+        GameBoot.Child(icon, "LittleHand");
+        GameBoot.Child(icon, "Lock");
+        return icon;
+    }
+
+    /// <summary>The reward panel with the parts that the get-item, area-end and mission-end views fill in.</summary>
+    internal static void SpeShowPanel(RePlayer player)
     {
         var p = player.speShowPanel = new GameObject("SpeShowPanel");
         p.AddComponent<TweenScale>();
@@ -64,8 +70,19 @@ public class MissionTests
         GameBoot.Child(p, "GetItem/SureButton", typeof(UISprite), typeof(TweenScale));
         GameBoot.Child(p, "GetItem/Icon", typeof(TweenScale), typeof(TweenRotation), typeof(UITable));
         GameBoot.Child(p, "PicAndText");
-        GameBoot.Child(p, "FinishSearchObj/MedView/MedTable");
-        GameBoot.Child(p, "FinishSearchObj/EquipView/EquipTable");
+        GameBoot.Child(p, "FinishSearchObj/MedView/MedTable", typeof(UITable)).transform.parent.gameObject.AddComponent<UIScrollView>();
+        GameBoot.Child(p, "FinishSearchObj/EquipView/EquipTable", typeof(UITable)).transform.parent.gameObject.AddComponent<UIScrollView>();
+        foreach (var label in new[] { "Title", "SubTitle", "FinishReward", "ResistStrength", "LegacyPoint" })
+            GameBoot.Child(p, "FinishSearchObj/" + label, typeof(UILabel), typeof(TweenScale));
+        foreach (var stock in new[] { "Money", "Supply", "Oil", "Stone", "Wood", "Metal", "Elec" })
+            GameBoot.Child(p, "FinishSearchObj/" + stock, typeof(UILabel), typeof(TweenText));
+        GameBoot.Child(p, "FinishSearchObj/Title/TitleBack", typeof(UISprite));
+        GameBoot.Child(p, "FinishSearchObj/FailBack");
+        GameBoot.Child(p, "FinishSearchObj/House", typeof(UISprite), typeof(SimpleDetailText));
+        GameBoot.Child(p, "FinishSearchObj/GovArmySprite/GovArmyText", typeof(UILabel));
+        GameBoot.Child(p, "FinishSearchObj/SureButton", typeof(TweenScale));
+        for (int i = 0; i < 6; i++)
+            GameBoot.Child(p, "FinishSearchObj/DisableIconGrid/DisableIcon" + i, typeof(UISprite), typeof(SimpleDetailText), typeof(TweenScale));
         foreach (var label in new[] { "Title", "MissionName", "MissionEndDescribe", "FavorObj/FavorLv", "FavorObj/FavorExp" })
             GameBoot.Child(p, "MissionObj/" + label, typeof(UILabel));
         GameBoot.Child(p, "MissionObj/FavorObj/LevelUp");

@@ -35,7 +35,7 @@ public class TimePassTests
         // the weekly refresh
         Assert.True(w.govArmyCanMove);
         Assert.Equal(1, w.freeGambleTime);
-        Assert.All(w.SimpleMissions, m => Assert.True(m.name != string.Empty && m.leftHours > 0f));
+        Assert.All(w.SimpleMissions.GetRange(0, w.maxSimpleMissionCount), m => Assert.True(m.name != string.Empty && m.leftHours > 0f)); // the open slots
         Assert.InRange(w.localPoints.Count(p => p.speCampEventID == 0), 50, 69);
         Assert.InRange(w.localPoints.Count(p => p.haveCaravan), 20, 24);
         Assert.Equal(1, ReGameDataController.playerPrefData.playerPrefData.GetInt("AchData3"));
