@@ -156,10 +156,6 @@ public class PlotController : MonoBehaviour {
 		ReGameController.Instance.UnlockBuilding(5);
 	}
 
-	public void GameTotalEnd () {
-		ReGameController.Instance.GameTotalEnd();
-	}
-	
 	/// <summary>
 	/// The fade lasts 0.5 s while skipping and 2.5 s otherwise.
 	/// </summary>

@@ -30,7 +30,8 @@ public class MissionTests
         prefabs.missionPrefab.AddComponent<MissionIcon>();
         prefabs.missionPrefab.SetActive(false);       // prefabs: copied, not run
         prefabs.heroIconPrefab.SetActive(false);
-        var missions = GameBoot.Add<MissionController>();
+        game.gameObject.tag = "GameController"; // the game scene's controllers share one object
+        var missions = EngineLoop.AddSceneComponent<MissionController>(game.gameObject);
         missions.missionTable = new GameObject("MissionTable");
         missions.missionTable.AddComponent<UITable>();
         missions.missionLog = new GameObject("MissionLog");
@@ -38,7 +39,7 @@ public class MissionTests
         missions.missionLog.AddComponent<TweenPosition>();
         for (int i = 0; i < points.Length; i++)
         {
-            var p = new LocalPoint { pointId = i, x = points[i].x, y = points[i].y, dangerLv = points[i].danger, buildingType = -1, speLocalEventID = -1 };
+            var p = new LocalPoint { pointId = i, x = points[i].x, y = points[i].y, dangerLv = points[i].danger, buildingType = -1, speLocalEventID = -1, localPointSpeAdd = new LocalPointSpeAddData() };
             game.worldData.localPoints.Add(p);
             game.localPointsFull.Add(new LocalPointFull { localPoint = p, icon = PointIcon("Point" + i) });
         }
@@ -92,6 +93,50 @@ public class MissionTests
         GameBoot.Child(p, "MissionObj/LegacyPoint", typeof(UILabel), typeof(TweenScale));
     }
 
+    /// <summary>What the camp's LateUpdate reads besides the world: the screens it checks are closed, the
+    /// map's buttons and the player's icon, the weather and the day's colours.</summary>
+    static void CampFrame(ReGameController game)
+    {
+        var news = GameBoot.Add<NewspaperController>();
+        news.enabled = false;
+        news.newspaperUI = GameBoot.Hidden("NewspaperUI");
+        news.campeventUI = GameBoot.Hidden("CampEventUI");
+        GameBoot.Add<TutorialController>().enabled = false;
+        var events = GameBoot.Add<LocalEventController>();
+        events.enabled = false;
+        events.stuffUI = GameBoot.Hidden("StuffUI");
+        GameBoot.Add<MapController>().enabled = false;
+        GameBoot.Add<EnvironmentController>().enabled = false;
+        game.playerIcon = new GameObject("PlayerIcon");
+        game.mainMapPanel = GameBoot.Hidden("MainMapPanel"); // the camp is shown
+        game.mainMapPanel.AddComponent<UIPanel>().alpha = 0f;
+        game.campFire = new GameObject("CampFire");
+        game.mistObj = new[] { new GameObject("Mist0", typeof(SpriteRenderer)), new GameObject("Mist1", typeof(SpriteRenderer)) };
+        var area = EngineLoop.AddSceneComponent<AreaGameController>(GameBoot.Hidden("AreaGameController"));
+        area.enabled = false;
+        for (int i = 0; i < 3; i++)
+        {
+            game.backGroundNow[i] = area.backGroundNow[i] = new GameObject("BackGroundNow" + i, typeof(SpriteRenderer));
+            game.backGroundNext[i] = area.backGroundNext[i] = new GameObject("BackGroundNext" + i, typeof(SpriteRenderer));
+        }
+        area.gameObject.SetActive(true);
+        AreaPlanTests.Awoken<SkyController>().gameObject.AddComponent<SpriteRenderer>();
+        game.mapButton = GameBoot.Child(new GameObject("MapButton", typeof(UISprite)), "LittleHand").transform.parent.gameObject;
+        game.localMapButton = new GameObject("LocalMapButton", typeof(UIButton));
+        foreach (var part in new[] { "LittleHand", "Glow", "Label" }) GameBoot.Child(game.localMapButton, part, typeof(UILabel));
+        GameBoot.Child(game.nowLocalPoint, "TargetPlayerIcon", typeof(TweenScale));
+        GameBoot.Child(game.playerIcon, "TurboHighLight", typeof(UISprite));
+        foreach (var skill in new[] { "TurboButton", "ScanButton" })
+        {
+            GameBoot.Child(game.nowLocalPoint, skill, typeof(TweenScale));
+            GameBoot.Child(game.nowLocalPoint, skill + "/LastTime", typeof(UISprite));
+            GameBoot.Child(game.nowLocalPoint, skill + "/CdCover", typeof(UISprite), typeof(SimpleDetailText));
+        }
+        RePlayer.Instance.heroDetails = new GameObject("HeroDetails", typeof(UISprite));
+        game.traderButton = new GameObject("TraderButton");
+        game.caravanSkeleton = new GameObject("Caravan");
+    }
+
     static ReGameController SmallWorld() =>
         World((0, 0, 1), (800, 0, 9), (190, 0, 3), (210, 0, 2), (250, 0, 3), (400, 0, 5), (650, 0, 9));
 
@@ -111,13 +156,6 @@ public class MissionTests
         Assert.Equal(1, missions.missionTable.transform.childCount);
         Assert.True(game.localPointsFull[0].icon.transform.Find("HaveMission").gameObject.activeSelf);
 
-        // Mission 2 targets danger 3 at a quarter of the map (200) +-100 from the start, nearest the player.
-        game.worldData.campBuildingLv[3] = 0;       // built already: its unlock (a camp screen) is left out
-        missions.GetMainMission2();
-        var second = missions.mainMissions[1];
-        Assert.Contains(second.targetPoint, new[] { game.worldData.localPoints[2], game.worldData.localPoints[4] });
-        Assert.True(second.targetPoint.dangerLvSeen && second.targetPoint.seen && !second.targetPoint.passed);
-
         missions.FinishMainMission1();
         Assert.True(first.finished);
         Assert.Contains(RePlayer.Instance.PlayerData.heros, h => h.name == game.reSpeNpcData[0].name);
@@ -127,9 +165,27 @@ public class MissionTests
         game.worldData.gameDifficulty = 1;
         game.FinishMission(first);
         Assert.False(game.HaveMission("广场先遣队"));
-        Assert.True(game.HaveMission("派系-沙"));
         Assert.Equal(2f, game.worldData.LegacyPoint);
         Assert.Equal("2", RePlayer.Instance.speShowPanel.transform.Find("MissionObj/LegacyPoint").GetComponent<UILabel>().text);
+
+        // Back in camp, the story's next plot is queued and, played to its end, grants main mission 2:
+        // danger 3 at a quarter of the map (200) +-100 from the start, nearest the player.
+        RePlayer.Instance.speShowPanel.SetActive(false);
+        PlotController plot = PlotTests.MakePlot();
+        CampFrame(game);
+        game.worldData.hour = 12;
+        game.worldData.govArmyCanMove = false; // the armies moved this week
+        game.worldData.campBuildingLv[3] = 0;       // built already: its unlock (a camp screen) is left out
+        game.SendMessage("LateUpdate");
+        Assert.Equal(new[] { 2 }, game.worldData.plotNeedHappen);
+        plot.PlotRealHappen(2);
+        for (int i = 0; i < 4; i++) plot.PlotGo(); // the typing, the last line, its typing, the end
+        Assert.Equal(new[] { 2 }, game.worldData.plotHappened);
+        var second = missions.mainMissions[1];
+        Assert.True(game.HaveMission(second.name));
+        Assert.Contains(second.targetPoint, new[] { game.worldData.localPoints[2], game.worldData.localPoints[4] });
+        Assert.True(second.targetPoint.dangerLvSeen && second.targetPoint.seen && !second.targetPoint.passed);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]

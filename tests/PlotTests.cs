@@ -3,16 +3,18 @@ using Xunit;
 
 public class PlotTests
 {
-    // The plot screen's objects that PlotRealHappen and PlotGo look up by name, beside the scene's ReGameController.
+    // The plot screen's objects that PlotRealHappen and PlotGo look up by name; PlotController sits with
+    // the scene's ReGameController (and MissionController) on the object tagged "GameController".
     internal static PlotController MakePlot()
     {
         var game = ReGameController.Instance;
+        game.gameObject.tag = "GameController";
         game.blackBack = new GameObject("BlackBack");
         game.blackBack.AddComponent<TweenAlpha>();
         var bgm = GameBoot.Add<ReBGMController>();
         bgm.enabled = false;
         bgm.gameBGM = bgm.gameObject.AddComponent<AudioSource>();
-        var plot = GameBoot.Add<PlotController>();
+        var plot = EngineLoop.AddSceneComponent<PlotController>(game.gameObject);
         plot.enabled = false;
         GameObject ui = plot.plotUI = new GameObject("PlotUI");
         GameBoot.Child(ui, "ScreenBlack", typeof(UISprite), typeof(TweenAlpha));
@@ -70,5 +72,23 @@ public class PlotTests
         ReGameDataController.Instance.Version = Version.SpeShowVersion;
         plot.PlotHappen(4);
         Assert.DoesNotContain(4, world.plotNeedHappen);
+    }
+
+    [Fact]
+    public void ACampPlotPlayedToItsEndOpensItsBuilding()
+    {
+        CampScene.Make();
+        CampBuildingTests.MakeBuildings();
+        PlotController plot = MakePlot();
+        ForceData player = CampScene.Player.PlayerData;
+        int heroes = player.maxMemberNum;
+        Assert.Equal(-1, CampScene.Game.worldData.campBuildingLv[2]);
+
+        plot.PlotHappen(17); // the camp queues it once three areas are passed
+        plot.PlotRealHappen(17);
+        for (int i = 0; i < 4; i++) plot.PlotGo(); // the typing, the last line, its typing, the end
+        Assert.Equal(0, CampScene.Game.worldData.campBuildingLv[2]); // the hospital, with a place for a hero
+        Assert.Equal(heroes + 1, player.maxMemberNum);
+        Assert.Empty(GameBoot.Errors);
     }
 }
