@@ -97,7 +97,11 @@ public class HeadquartersTests
         Assert.True(heroes[1].locked);
 
         var buildings = CampBuildingTests.MakeBuildings();
-        buildings[0].UpgradeBuilding(); // the HQ's first level opens a fourth slot
+        CampScene.Player.PlayerData.stone = 5;
+        buildings[0].UpgradeBuildingButtonClicked(); // the HQ's first level opens a fourth slot
+        game.ChangeHour(12);
+        EngineLoop.Frame();
+        Assert.Equal(4, game.worldData.maxSimpleMissionCount);
         game.RegenerateAllShopsAndMission(); // the weekly refill
         Assert.NotSame(first, game.worldData.SimpleMissions[0]);
         Assert.Null(game.worldData.SimpleMissions[0].workingHero);
