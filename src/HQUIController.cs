@@ -138,9 +138,7 @@ public class HQUIController : MonoBehaviour
 					return;
 				}
 				mission.workingHero = null;
-				heroData.locked = false;
-				heroData.lockReason = string.Empty;
-				heroData.lockLeftTime = 0f;
+				Unlock(heroData);
 				nowActiveSimpleMissionObj = i;
 				NGUITools.PlaySound(Resources.Load("Sound/IronArmor") as AudioClip, 0.5f);
 				RefreshUI();
@@ -238,6 +236,14 @@ public class HQUIController : MonoBehaviour
 			RePlayer.Instance.PlayerData.TeamAddBuff(buff);
 			break;
 		}
+		Unlock(heroData);
+	}
+
+	/// <summary>
+	/// A hero back from a mission, called back or finished, is free again.
+	/// </summary>
+	private void Unlock(HeroData heroData)
+	{
 		heroData.locked = false;
 		heroData.lockReason = string.Empty;
 		heroData.lockLeftTime = 0f;
