@@ -9,7 +9,6 @@ public static class CampScene
 {
     public static ReGameController Game;
     public static RePlayer Player;
-    public static System.Collections.Generic.List<string> Errors => GameBoot.Errors;
     static GameObject prefabs;
 
     public static void Make()
@@ -146,7 +145,7 @@ public class CampBuildingTests
         Assert.True(b[1].BuildingCanUpgrade());
         b[1].UpgradeBuildingButtonClicked();
         Assert.Equal(0, player.wood);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -166,7 +165,7 @@ public class CampBuildingTests
         CampScene.Game.ChangeHour(24);
         EngineLoop.Frame();
         Assert.Equal(1, world.campBuildingLv[0]);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -206,6 +205,6 @@ public class CampBuildingTests
         Assert.Equal(1, player.maxDiplomacyMissionNum); // the library adds missions at levels 2 and 4
         Assert.Equal(13, player.maxItemNum);
         Assert.Equal(1, ReGameDataController.playerPrefData.playerPrefData.GetInt("AchData7"));
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 }

@@ -66,7 +66,7 @@ public class GambleTests
         Assert.Equal(400, player.money); // 20 times the bet base
         Assert.True(machine.BigShineBox.activeSelf);
         Assert.Equal(1, ReGameDataController.playerPrefData.playerPrefData.GetInt("AchData13"));
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -92,7 +92,7 @@ public class GambleTests
         machine.StickPulled();
         Assert.False(GambleController.isBusy);
         Assert.Equal(2, ReGameDataController.playerPrefData.playerPrefData.GetInt("AchData13"));
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -110,6 +110,6 @@ public class GambleTests
         Pull(machine, 8, 8, 1);
         Assert.Equal(10, player.stone + player.wood + player.metal + player.elec); // a tenth of 5 times the base in one material
         Assert.Equal(100, player.money);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 }

@@ -55,7 +55,7 @@ public class HeadquartersTests
         Assert.False(hero.locked);
         Assert.Null(player.practiceHero);
         Assert.Equal(ReGameDataController.Instance.heroSpeDataBase[3].speValue, hero.baseSpeAddData.heroSpeAddData[3]);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -107,7 +107,7 @@ public class HeadquartersTests
         Assert.Null(game.worldData.SimpleMissions[0].workingHero);
         Assert.Same(heroes[1], game.worldData.SimpleMissions[1].workingHero);
         Assert.False(string.IsNullOrEmpty(game.worldData.SimpleMissions[3].name));
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -149,6 +149,6 @@ public class HeadquartersTests
         var buff = player.teamBuff.Find(b => b.name == "临时伤势抗性");
         Assert.Equal((48f, 0.03f), (buff.time, buff.speAddData.heroSpeAddData[7]));
         Assert.All(game.worldData.SimpleMissions.GetRange(0, kinds.Length), Assert.Null);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 }

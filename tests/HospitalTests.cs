@@ -47,7 +47,7 @@ public class HospitalTests
         Assert.Equal(1, player.GetMedNum(53));
         Assert.Equal(0, player.GetMedNum(50) + player.GetMedNum(51) + player.GetMedNum(52));
         Assert.False(hospital.med.transform.Find("CraftButton").GetComponent<UIButton>().isEnabled);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -89,7 +89,7 @@ public class HospitalTests
         Assert.Equal(0f, hero.woundState.CountTotalWound(), 3);
         Assert.False(hero.locked);
         Assert.Null(player.PlayerData.medCureHero[0]);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -120,6 +120,6 @@ public class HospitalTests
         Assert.False(hero.locked);
         Assert.Equal(40f, hero.woundState.Injury);
         Assert.Equal(0, player.supply);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 }

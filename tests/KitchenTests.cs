@@ -69,7 +69,7 @@ public class KitchenTests
         CampScene.Game.ChangeHour(24);
         Assert.Null(player.cookFood);
         Assert.DoesNotContain(player.cookBuff, player.teamBuff);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -98,7 +98,7 @@ public class KitchenTests
         pot.AddFoodExp(sandwich.name, 100, sandwich.lv); // a mastered recipe counts once
         Assert.Equal(1, player.foodRecipeFinished);
         Assert.Equal(77f, pot.GetCookSuccessRate(sandwich)); // + half the exp + the mastery bonus
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -133,6 +133,6 @@ public class KitchenTests
         pot.ChangeSupplyRateSured();
         Assert.Equal(2, player.supplyRateID);
         Assert.DoesNotContain(ration, player.teamBuff);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 }

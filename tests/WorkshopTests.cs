@@ -48,7 +48,7 @@ public class WorkshopTests
         Assert.Equal(watch.decorationType, player.decorations[0].decorationType);
         Assert.Equal(0, player.metal + player.elec);
         Assert.Equal(10, player.decorationExp[0]);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -71,7 +71,7 @@ public class WorkshopTests
         Assert.Equal(0, player.stone + player.wood); // half the cost
         Assert.Equal(3, player.armors[0].rareLv); // a sure success: one rarity up
         Assert.Equal(100, player.armorExp[cloth.armorID]);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 
     [Fact]
@@ -104,6 +104,6 @@ public class WorkshopTests
         workshop.EnhanceButtonClicked(); // no chance left at +10: the metal is spent for nothing
         Assert.Equal(10, armor.enhanceLv);
         Assert.Equal(0, player.metal);
-        Assert.Empty(CampScene.Errors);
+        Assert.Empty(GameBoot.Errors);
     }
 }
