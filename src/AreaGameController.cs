@@ -330,7 +330,7 @@ public class AreaGameController : MonoBehaviour {
 			float spawnedEvent = 0;
 			while (spawnedEvent < eventNum && noEventList.Count > 0) {
 				LocalEvent instance = new LocalEvent ();
-				if (ReGameDataController.Instance.Version != Version.CheckVersion) {
+				if (ReGameDataController.Instance.Version != Version.CheckVersion || indoorNum > 0) {
 					// && binds tighter than ||, so a forced indoor event (indoorNum > 0) is always
 					// taken, even at buff point 33.
 					if ((UnityEngine.Random.value < GlobalData.indoorEventRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData [(int)LocalSpeAddDataType.indoorEventRate]) && ReGameController.Instance.worldData.playerPoint.speLocalBuffID != 33 || indoorNum > 0) {
