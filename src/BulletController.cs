@@ -87,7 +87,7 @@ public class BulletController : MonoBehaviour {
 					// z is set from y so lower dust draws in front.
 					groundDustPrefab.transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.y);
 					bulletHitted = true;
-					if (bulletObj.transform.Find(bulletObjName).GetComponent<AudioSource>() != null)
+					if (bulletObjName != "无" && bulletObj.transform.Find(bulletObjName).GetComponent<AudioSource>() != null)
 					{
 						bulletObj.transform.Find(bulletObjName).GetComponent<AudioSource>().Stop ();
 					}
@@ -297,7 +297,7 @@ public class BulletController : MonoBehaviour {
 						targetSpe.transform.position = new Vector3 (transform.position.x, transform.position.y, -2.5f);
 					}
 					targetSpe.AddComponent<DestructWhenDisable> ();
-				} else if (bulletHitted == true || bulletObjName == "无") {
+				} else if (target.Count > 0 && (bulletHitted == true || bulletObjName == "无")) {
 					groundDustPrefab = target [0].GetComponent<HeroFightController>().HipPos;
 					GameObject targetSpe =  NGUITools.AddChild (groundDustPrefab, Resources.Load ("SpePrefab/" + targetSpeName) as GameObject);
 					if (noRandomTargetSpePos) {
