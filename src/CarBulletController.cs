@@ -88,7 +88,7 @@ public class CarBulletController : MonoBehaviour
 							gameObject2.transform.localPosition = new Vector3(gameObject2.transform.localPosition.x, gameObject2.transform.localPosition.y, -0.02f);
 						}
 						this.bulletHitted = true;
-						if (this.bulletObj.transform.Find(this.bulletObjName).GetComponent<AudioSource>() != null)
+						if (this.bulletObjName != "无" && this.bulletObj.transform.Find(this.bulletObjName).GetComponent<AudioSource>() != null)
 						{
 							this.bulletObj.transform.Find(this.bulletObjName).GetComponent<AudioSource>().Stop();
 						}
