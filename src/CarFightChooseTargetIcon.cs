@@ -36,8 +36,11 @@ public class CarFightChooseTargetIcon : MonoBehaviour
                 {
                     GetComponent<SimpleDetailText>().text = LTLocalization.GetText("维修我方") + GlobalData.GetMiddleSpace(true) + LTLocalization.GetText(GlobalData.CarPartName[targetID]);
 
-                    GetComponent<SimpleDetailText>().text += "\n" + LTLocalization.GetText("每轮耐久") + GlobalData.GetMiddleSpace(true) + GlobalData.LabelPositiveColor +
-                        CursorManager.Instance.nowChooseCarFightTargetSource.GetComponent<CarHeroController>().GetRepairStrength().ToString("+0.##;-0.##;0");
+                    if (CursorManager.Instance.nowChooseCarFightTargetSource.GetComponent<CarHeroController>() != null)
+                    {
+                        GetComponent<SimpleDetailText>().text += "\n" + LTLocalization.GetText("每轮耐久") + GlobalData.GetMiddleSpace(true) + GlobalData.LabelPositiveColor +
+                            CursorManager.Instance.nowChooseCarFightTargetSource.GetComponent<CarHeroController>().GetRepairStrength().ToString("+0.##;-0.##;0");
+                    }
                 }
                 else
                 {
