@@ -35,11 +35,12 @@ public class CarPartIcon : MonoBehaviour
 					
 					this.GetComponent<UISprite>().alpha = 0.5f;
 
-					// The collider is never re-enabled here, so a dimmed recipe stays unclickable
-					// even after the slot changes.
+					// The collider is disabled while dimmed and enabled again once the recipe
+					// no longer matches the active slot.
 					this.GetComponent<BoxCollider>().enabled = false;
 				}else{
 					this.GetComponent<UISprite>().alpha = 1.0f;
+					this.GetComponent<BoxCollider>().enabled = true;
 				}
 			}else{
 				this.GetComponent<UISprite>().alpha = 1.0f;

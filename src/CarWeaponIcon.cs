@@ -27,6 +27,7 @@ public class CarWeaponIcon : MonoBehaviour
 					this.GetComponent<BoxCollider>().enabled = false;
 				}else{
 					this.GetComponent<UISprite>().alpha = 1.0f;
+					this.GetComponent<BoxCollider>().enabled = true;
 				}
 			}else{
 				this.GetComponent<UISprite>().alpha = 1.0f;
