@@ -1083,7 +1083,10 @@ public class FightController : MonoBehaviour
             EnemyArmy.npcFormation[0].heroDetailDirty = true;
             EnemyList.Instance.BuildMenu();
 
-            EnemyArmy.GetComponent<EventPointData>().MangeSaveCaptureEvent();
+            if (EnemyArmy.GetComponent<EventPointData>() != null)
+            {
+                EnemyArmy.GetComponent<EventPointData>().MangeSaveCaptureEvent();
+            }
         }
         else
         {

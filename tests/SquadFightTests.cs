@@ -247,13 +247,19 @@ public class SquadFightTests
         Assert.Equal(ArmyNormalState.dead, army.armyState);
         Assert.False(army.isEnemy);
 
+        // A band with no event of its own that must be captured leaves its survivor all the same.
+        Fighter(true, 1f, 0f);
+        army.armyTypeID = 0;
+        army.mustCapture = true;
+        army.speReward = true;
+        fight.fightState = FightState.fightStarted;
+        fight.PlayerWin();
+        Assert.Single(army.npcFormation);
+
         // A band of two that must be captured leaves one survivor, stripped of gear, and its event
         // turns into the survivor's.
         Fighter(true, 1f, 0f);
         army.gameObject.AddComponent<EventPointData>().enemyLoseForceJumpEventID = -1;
-        army.armyTypeID = 0;
-        army.mustCapture = true;
-        army.speReward = true;
         fight.fightState = FightState.fightStarted;
         fight.PlayerWin();
         Assert.Single(army.npcFormation);
