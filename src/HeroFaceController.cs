@@ -28,13 +28,18 @@ public class HeroFaceController : MonoBehaviour {
 								transform.Find ("-1").GetComponent<UISprite> ().spriteName = string.Empty;
 						}
 				}
-		// Dead heroes are tinted fully black, overlay included. Colours are never reset here, so a
-		// reused face keeps the black tint.
+		// Dead heroes are tinted fully black, overlay included. Living heroes get white restored, so a
+		// reused face drops any earlier black tint.
 		if (nowshowHeroData.dead) {
 			for(int i=0;i<heroData.heroFaceData.faceID.Count;i++){
 				transform.Find(""+i).GetComponent<UISprite>().color = Color.black;
 			}
 			transform.Find("-1").GetComponent<UISprite>().color = Color.black;
+		} else {
+			for(int i=0;i<heroData.heroFaceData.faceID.Count;i++){
+				transform.Find(""+i).GetComponent<UISprite>().color = Color.white;
+			}
+			transform.Find("-1").GetComponent<UISprite>().color = Color.white;
 		}
 	}
 }
