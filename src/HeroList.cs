@@ -194,6 +194,10 @@ public class HeroList : MonoBehaviour
 			GameObject newHeroTab = NGUITools.AddChild(formationGrid, heroPrefab);
 			newHeroTab.GetComponent<HeroIcon>().heroData = RePlayer.Instance.PlayerData.formation[i];
 		}
+		for (int i = 0; i < backupGrid.transform.childCount; i++)
+		{
+			Destroy(backupGrid.transform.GetChild(i).gameObject);
+		}
 		for (int i = 0; i < RePlayer.Instance.PlayerData.backup.Count; i++)
 		{
 			GameObject newHeroTab = NGUITools.AddChild(backupGrid, heroPrefab);
