@@ -32,7 +32,7 @@ public class LittleLockController : MonoBehaviour
     private void FixedUpdate()
     {
         if (targetFurniture != null)
-            keySprite.transform.Rotate(new Vector3(0, 0, RealTime.deltaTime * keySpeed));
+            keySprite.transform.Rotate(new Vector3(0, 0, Time.fixedDeltaTime * keySpeed));
     }
 
     #endregion
