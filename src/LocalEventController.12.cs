@@ -467,7 +467,7 @@ public partial class LocalEventController : MonoBehaviour
 						{
 							// A weapon recipe is picked when no part recipe is available, or at
 							// 50% odds. Picking one skips the tickets.
-							if (carPartRecipeName == null || UnityEngine.Random.value <= 0.5f)
+							if (carPartRecipeName == null || (carWeaponRecipeName != null && UnityEngine.Random.value <= 0.5f))
 							{
 								RePlayer.Instance.PlayerData.GetCarWeaponRecipe(carWeaponRecipeName, false, false);
 								break;
