@@ -201,9 +201,9 @@ public partial class LocalEventController : MonoBehaviour
                 LocalEventController.Instance.SendMessage(nowEventObject.GetComponent<EventPointData>().nowEventData.endFuc);
             }
 
-            // After RemoveAt, the loop still moves on to i+1, so the entry that slid into index i
-            // is skipped. Because of that, two neighbouring Finish triggers do not both fire in
-            // one call. The continue does not change that.
+            // After RemoveAt, the index is stepped back, so the entry that slid into index i
+            // is checked next. Because of that, two neighbouring Finish triggers both fire in
+            // one call.
             for (int i = 0; i < nowEventObject.GetComponent<EventPointData>().plotTriggers.Count; i++)
             {
                 if (nowEventObject.GetComponent<EventPointData>().plotTriggers[i].plotTriggerType == PlotTriggerType.Finish)
@@ -219,6 +219,7 @@ public partial class LocalEventController : MonoBehaviour
                         ReGameController.Instance.SendMessage(nowEventObject.GetComponent<EventPointData>().plotTriggers[i].callFuc, nowEventObject.GetComponent<EventPointData>().plotTriggers[i].callFucParam);
                     }
                     nowEventObject.GetComponent<EventPointData>().plotTriggers.RemoveAt(i);
+                    i--;
                     continue;
                 }
             }
@@ -626,9 +627,10 @@ public partial class LocalEventController : MonoBehaviour
                 }
             }
             // Otherwise everything left is returned, so the list may hold fewer than num entries.
-            if (tempCarRecipe.Count >= num - tempResults.Count)
+            int tempNeedCount = num - tempResults.Count;
+            if (tempCarRecipe.Count >= tempNeedCount)
             {
-                for (int i = 0; i < num - tempResults.Count; i++)
+                for (int i = 0; i < tempNeedCount; i++)
                 {
                     int tempId = Random.Range(0, tempCarRecipe.Count);
                     tempResults.Add(tempCarRecipe[tempId]);

@@ -39,7 +39,10 @@ public class EventChoiceTests
         army.heroSkeleton.Add(figure.GetComponent<Spine.Unity.SkeletonAnimation>());
         Awoken<FightController>();
         Awoken<NewspaperController>().newspaperUI = Node("NewspaperUI", null);
-        Awoken<PlotController>().plotUI = Node("PlotUI", null);
+        // The plots are run from the world's controller object, where the points' triggers send.
+        var plots = EngineLoop.AddSceneComponent<PlotController>(ReGameController.Instance.gameObject);
+        plots.enabled = false;
+        plots.plotUI = Node("PlotUI", null);
         Awoken<TutorialController>();
         // The player has been through the lessons of the event window and of the first find before.
         ReGameDataController.playerPrefData.playerPrefData.SetKey("2TutorialFinished", 1);
@@ -107,6 +110,8 @@ public class EventChoiceTests
         EventChoice spy = Choice("侦察地形", "SpyLocal", effectAttri: 3);
         spy.endEventType = EndEventType.EndEvent;
         var point = Point(null, Scenario("高地", spy));
+        // Two neighbouring Finish triggers of the point both fire as the event ends.
+        point.plotTriggers.AddRange(new[] { "5", "6" }.Select(id => new PlotTrigger { plotTriggerType = PlotTriggerType.Finish, callFuc = "PlotHappen", callFucParam = id }));
         events.EventStart(point.gameObject);
 
         events.EventButtonClicked(events.eventButton[0]);
@@ -125,6 +130,8 @@ public class EventChoiceTests
         // hero's rate of 1.75 for a danger-2 point.
         Assert.Equal((bigSuccess ? 10 : 5) * 1.75f, hero.exp, 3);
         Assert.Null(events.nowEventObject);
+        Assert.Equal(new[] { 5, 6 }, game.worldData.plotNeedHappen);
+        Assert.Empty(point.plotTriggers);
     }
 
     [Fact]
@@ -197,6 +204,8 @@ public class EventChoiceTests
         // other levels once those run out; never one the player holds, never twice.
         force.GetCarPartRecipe("0:3", true, true);
         List<string> parts = events.GetRandomCarPartRecipe(20, 1);
+        // Other levels make up the whole count asked for while enough are left.
+        Assert.Equal(12, events.GetRandomCarPartRecipe(12, 1).Count);
         Assert.DoesNotContain("0:3", parts);
         Assert.Equal(parts.Count, parts.Distinct().Count());
         Assert.Contains("1:3", parts);
