@@ -291,7 +291,7 @@ public partial class LocalEventController : MonoBehaviour {
         switch (result) {
             case EventInteractResult.BigSuccess:
                 PlayerArmy.Instance.PlayerTalk("这个商队是强盗伪装的！还好我们有所准备");
-                AttackEnemy(false, FightAdvantage.sneakAttack, 1); 
+                AttackEnemy(true, FightAdvantage.sneakAttack, 1); 
                 NpcTalk("暴露了吗？我早说这是个馊主意");
                 break;
             case EventInteractResult.Success:
