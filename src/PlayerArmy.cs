@@ -410,12 +410,12 @@ public class PlayerArmy : MonoBehaviour
         if (tacticData.speSoundName != string.Empty && tacticData.speSoundName != null)
         {
             AudioSource auido = NGUITools.PlaySound(Resources.Load("Sound/" + tacticData.speSoundName)as AudioClip);
-            auido.priority = 0;
+            if (auido != null) auido.priority = 0;
         }
         else
         {
             AudioSource auido = NGUITools.PlaySound(Resources.Load("Sound/BigSkill1") as AudioClip);
-            auido.priority = 0;
+            if (auido != null) auido.priority = 0;
         }
         if (tacticData.speSpeName != string.Empty&& tacticData.speSpeName != null)
         {
