@@ -441,10 +441,14 @@ public partial class ReGameController : MonoBehaviour
                         targetPoint.Add(tmpInt);
                     }
                 }
-                // With no candidate at all, the target is left unchanged.
+                // With no candidate at all, the army stays on its current point.
                 if (targetPoint.Count > 0)
                 {
                     worldData.govArmyData[i].targetPoint = worldData.localPoints[targetPoint[Random.Range(0, targetPoint.Count)]];
+                }
+                else
+                {
+                    worldData.govArmyData[i].targetPoint = worldData.govArmyData[i].nowPoint;
                 }
             }
         }

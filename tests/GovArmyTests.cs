@@ -91,5 +91,14 @@ public class GovArmyTests
         Assert.All(w.govArmyData.Skip(2), a => Assert.True(a.nowPoint != player
             && game.PointDistance(points[0], a.nowPoint) / game.GetMaxPointDistance() >= 0.15f + 0.05f * w.day / 7f));
         Assert.True(MapController.Instance.govArmyNeedMove);
+
+        // an army that may not stay on a main mission's point, with every road taken, stays all the same
+        var stuck = points.First(p => game.GetLocalPointGovArmy(p) == null && p != player && p.roads.All(r => points[r.nextPointID] != player));
+        foreach (var road in stuck.roads)
+            if (game.GetLocalPointGovArmy(points[road.nextPointID]) == null) game.AddGovArmyData(0, road.nextPointID);
+        w.Missions.Add(new ReMissionData { missionSourceType = MissionSourceType.main, targetPoint = stuck });
+        game.AddGovArmyData(0, stuck.pointId);
+        game.GenerateGovArmyIcon(true);
+        Assert.Same(stuck, w.govArmyData.Last().targetPoint);
     }
 }
