@@ -594,6 +594,19 @@ public partial class ReGameController : MonoBehaviour {
                 minDistance -= 25;
             }
         }
+        bool anyOpenPoint = false;
+        for (int i = 0; i < worldData.localPoints.Count; i++)
+        {
+            if (worldData.localPoints[i] != worldData.playerPoint && !worldData.localPoints[i].locked)
+            {
+                anyOpenPoint = true;
+                break;
+            }
+        }
+        if (!anyOpenPoint)
+        {
+            return null;
+        }
         // After 50 tries the danger range widens by one on each side, and the search starts again
         // with the widened distances.
         return GetRandomPointWithLimit(minDanger - 1, maxDanger + 1, minDistance, maxDistance);
