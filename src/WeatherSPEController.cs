@@ -92,7 +92,7 @@ public class WeatherSPEController : MonoBehaviour {
                 }
                 // Only the first emitter decides when the ramp ends, and it may overshoot by one
                 // frame's step. An emitter whose own target is zero ends the ramp at once.
-                if (emitters[0].minEmission >= minNums[0])
+                if (emitters[0].maxEmission >= maxNums[0])
                 {
                     starting = false;
                     
@@ -149,7 +149,7 @@ public class WeatherSPEController : MonoBehaviour {
                 weatherSound.volume -= Time.deltaTime / endTime;
             }
             // Only the first particle system is checked.
-            if ((emitters.Length>0 && emitters[0].minEmission <= 0)||
+            if ((emitters.Length>0 && emitters[0].maxEmission <= 0)||
                 (emitters2.Length > 0 && emitters2[0].emission.rateOverTimeMultiplier <=0))
             {
                 endTimeDelay += Time.deltaTime;
