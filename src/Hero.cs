@@ -313,8 +313,8 @@ public class Hero : MonoBehaviour
 
 					StartLean ();
 				}
-				// changeValue is negative here, so morale drops by 80% of the HP fraction lost;
-				// for example losing 10 of 100 HP removes 8% of maxMorale.
+				// changeValue is negative here, so morale rises by 80% of the HP fraction lost;
+				// for example losing 10 of 100 HP adds 8% of maxMorale before moraleRecover.
 				heroData.ChangeMorale(0.8f * -changeValue*heroData.maxMorale/heroData.maxhp);
 			} else {
 				if (!transform.Find ("AUDIO Hurt").GetComponent<AudioSource> ().isPlaying) {
