@@ -465,8 +465,8 @@ public partial class LocalEventController : MonoBehaviour
 						// If both recipe pools are empty, it falls through to the tickets.
 						if (carPartRecipeName != null || carWeaponRecipeName != null)
 						{
-							// A weapon recipe is picked when no part recipe is available, or at
-							// 50% odds. Picking one skips the tickets.
+							// A weapon recipe is picked when no part recipe is available, or, when
+							// one is available, at 50% odds. Picking one skips the tickets.
 							if (carPartRecipeName == null || (carWeaponRecipeName != null && UnityEngine.Random.value <= 0.5f))
 							{
 								RePlayer.Instance.PlayerData.GetCarWeaponRecipe(carWeaponRecipeName, false, false);
