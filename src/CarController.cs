@@ -90,9 +90,9 @@ public class CarController : MonoBehaviour
 
 	private void StartExplodeSelf()
 	{
-		GameObject gameObject = NGUITools.AddChild(base.gameObject, Resources.Load("SpePrefab/小爆炸") as GameObject);
-		gameObject.transform.position = base.transform.position + new Vector3(UnityEngine.Random.Range(-0.2f, 0.2f), UnityEngine.Random.Range(-0.4f, 0.4f), -0.1f);
-		gameObject.AddComponent<DestructWhenDisable>();
+		GameObject explosion = NGUITools.AddChild(base.gameObject, Resources.Load("SpePrefab/小爆炸") as GameObject);
+		explosion.transform.position = base.transform.position + new Vector3(UnityEngine.Random.Range(-0.2f, 0.2f), UnityEngine.Random.Range(-0.4f, 0.4f), -0.1f);
+		explosion.AddComponent<DestructWhenDisable>();
 	}
 
 	private void Update()
@@ -174,32 +174,32 @@ public class CarController : MonoBehaviour
 	/// </summary>
 	public void ManageAICarMoveType()
 	{
-		float num = 0f;
-		int num2 = 0;
+		float preferredDistance = 0f;
+		int weaponCount = 0;
 		for (int i = 0; i < this.carData.carWeapons.Count; i++)
 		{
 			if (this.carData.carWeapons[i] != null)
 			{
-				num += (this.carData.carWeapons[i].distance[0] + this.carData.carWeapons[i].distance[1]) * 0.5f;
-				num2++;
+				preferredDistance += (this.carData.carWeapons[i].distance[0] + this.carData.carWeapons[i].distance[1]) * 0.5f;
+				weaponCount++;
 			}
 		}
-		if (num2 > 0)
+		if (weaponCount > 0)
 		{
-			num /= (float)num2;
-			if (CarFightController.Instance.CarDistance - num > 100f * this.carData.speed)
+			preferredDistance /= weaponCount;
+			if (CarFightController.Instance.CarDistance - preferredDistance > 100f * this.carData.speed)
 			{
 				this.carMoveType = CarMoveType.fullSpeedClose;
 			}
-			else if (CarFightController.Instance.CarDistance - num < -100f * this.carData.speed)
+			else if (CarFightController.Instance.CarDistance - preferredDistance < -100f * this.carData.speed)
 			{
 				this.carMoveType = CarMoveType.fullSpeedFar;
 			}
-			else if (CarFightController.Instance.CarDistance - num > Mathf.Min(50f * this.carData.speed, 100f))
+			else if (CarFightController.Instance.CarDistance - preferredDistance > Mathf.Min(50f * this.carData.speed, 100f))
 			{
 				this.carMoveType = CarMoveType.halfSpeedClose;
 			}
-			else if (CarFightController.Instance.CarDistance - num < -Mathf.Min(50f * this.carData.speed, 100f))
+			else if (CarFightController.Instance.CarDistance - preferredDistance < -Mathf.Min(50f * this.carData.speed, 100f))
 			{
 				this.carMoveType = CarMoveType.halfSpeedFar;
 			}
@@ -284,65 +284,65 @@ public class CarController : MonoBehaviour
 	public void ManageEnemyWeaponAI(GameObject weaponObj)
 	{
 		weaponObj.GetComponent<CarWeaponController>().manageAITime = 0f;
-		CarData carData = this.oppositeCarObj.GetComponent<CarController>().carData;
-		List<int> list = new List<int>();
-		for (int i = 0; i < carData.carPartHpNow.Count; i++)
+		CarData oppositeCarData = this.oppositeCarObj.GetComponent<CarController>().carData;
+		List<int> liveTargets = new List<int>();
+		for (int i = 0; i < oppositeCarData.carPartHpNow.Count; i++)
 		{
-			if (carData.carPartHpNow[i] > 0f)
+			if (oppositeCarData.carPartHpNow[i] > 0f)
 			{
-				list.Add(i);
+				liveTargets.Add(i);
 			}
 		}
 		if (this.oppositeCarObj.GetComponent<CarController>().CountAliveHeroNum() > 0)
 		{
-			list.Add(4);
+			liveTargets.Add(4);
 		}
 		// This is a weighted pool. Each preferred target is added twice here and each neutral
 		// target once below, so goodTarget parts are picked about twice as often as the rest, and
 		// badTarget parts come up only if they also appear in goodTarget.
-		List<int> list2 = new List<int>();
+		List<int> targetPool = new List<int>();
 		for (int j = 0; j < weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Count; j++)
 		{
-			if (list.Contains(weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget[j]))
+			if (liveTargets.Contains(weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget[j]))
 			{
-				list2.Add(weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget[j]);
-				list2.Add(weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget[j]);
+				targetPool.Add(weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget[j]);
+				targetPool.Add(weaponObj.GetComponent<CarWeaponController>().carWeaponData.goodTarget[j]);
 			}
 		}
-		for (int k = 0; k < carData.carPartHpNow.Count; k++)
+		for (int k = 0; k < oppositeCarData.carPartHpNow.Count; k++)
 		{
-			if (list.Contains(k) && !weaponObj.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(k))
+			if (liveTargets.Contains(k) && !weaponObj.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(k))
 			{
-				list2.Add(k);
+				targetPool.Add(k);
 			}
 		}
-		if (list2.Count > 0)
+		if (targetPool.Count > 0)
 		{
-			weaponObj.GetComponent<CarWeaponController>().targetID = list2[UnityEngine.Random.Range(0, list2.Count)];
+			weaponObj.GetComponent<CarWeaponController>().targetID = targetPool[UnityEngine.Random.Range(0, targetPool.Count)];
 		}
 		else
 		{
 			// This fallback picks from every live target. If the enemy has no live part and no
 			// living crew, the list is empty, Range(0,0) returns 0 and the indexer throws.
-			weaponObj.GetComponent<CarWeaponController>().targetID = list[UnityEngine.Random.Range(0, list.Count)];
+			weaponObj.GetComponent<CarWeaponController>().targetID = liveTargets[UnityEngine.Random.Range(0, liveTargets.Count)];
 		}
 	}
 
 	public void ManageEnemyHeroAI(GameObject heroObj)
 	{
 		heroObj.GetComponent<CarHeroController>().manageAITime = 0f;
-		CarData carData = this.oppositeCarObj.GetComponent<CarController>().carData;
-		List<int> list = new List<int>();
-		for (int i = 0; i < carData.carPartHpNow.Count; i++)
+		CarData oppositeCarData = this.oppositeCarObj.GetComponent<CarController>().carData;
+		List<int> candidateTargets = new List<int>();
+		for (int i = 0; i < oppositeCarData.carPartHpNow.Count; i++)
 		{
-			if (carData.carPartHpNow[i] > 0f)
+			if (oppositeCarData.carPartHpNow[i] > 0f)
 			{
-				list.Add(i);
+				candidateTargets.Add(i);
 			}
 		}
 		if (this.oppositeCarObj.GetComponent<CarController>().CountAliveHeroNum() > 0)
 		{
-			list.Add(4);
+			candidateTargets.Add(4);
 		}
 		for (int j = 0; j < this.carData.carPartHpNow.Count; j++)
 		{
@@ -351,43 +351,43 @@ public class CarController : MonoBehaviour
 				// Repair targets on this car are stored as negative values, -j-1, so part 0
 				// becomes -1 and they never clash with enemy part indices 0..3 or the crew target
 				// 4. They are decoded back further down.
-				list.Add(-j - 1);
+				candidateTargets.Add(-j - 1);
 			}
 		}
-		List<int> list2 = new List<int>();
-		for (int k = 0; k < carData.carPartHpNow.Count; k++)
+		List<int> targetPool = new List<int>();
+		for (int k = 0; k < oppositeCarData.carPartHpNow.Count; k++)
 		{
-			if (list.Contains(k) && carData.carPartHpNow[k] <= carData.carPartHp[k] * 0.35f)
+			if (candidateTargets.Contains(k) && oppositeCarData.carPartHpNow[k] <= oppositeCarData.carPartHp[k] * 0.35f)
 			{
-				list2.Add(k);
+				targetPool.Add(k);
 			}
 		}
 		for (int l = 0; l < this.carData.carPartHpNow.Count; l++)
 		{
-			if (list.Contains(-l - 1) && this.carData.carPartHpNow[l] <= this.carData.carPartHp[l] * 0.35f)
+			if (candidateTargets.Contains(-l - 1) && this.carData.carPartHpNow[l] <= this.carData.carPartHp[l] * 0.35f)
 			{
-				list2.Add(-l - 1);
+				targetPool.Add(-l - 1);
 			}
 			// A burning part of this car is added three more times, so putting out a fire is
 			// strongly weighted over the other choices.
 			if (this.carData.carPartOnFire[l])
 			{
-				list2.Add(-l - 1);
-				list2.Add(-l - 1);
-				list2.Add(-l - 1);
+				targetPool.Add(-l - 1);
+				targetPool.Add(-l - 1);
+				targetPool.Add(-l - 1);
 			}
 		}
-		if (list.Contains(4))
+		if (candidateTargets.Contains(4))
 		{
-			list2.Add(4);
+			targetPool.Add(4);
 		}
-		if (list2.Count > 0)
+		if (targetPool.Count > 0)
 		{
-			heroObj.GetComponent<CarHeroController>().targetID = list2[UnityEngine.Random.Range(0, list2.Count)];
+			heroObj.GetComponent<CarHeroController>().targetID = targetPool[UnityEngine.Random.Range(0, targetPool.Count)];
 		}
 		else
 		{
-			heroObj.GetComponent<CarHeroController>().targetID = list[UnityEngine.Random.Range(0, list.Count)];
+			heroObj.GetComponent<CarHeroController>().targetID = candidateTargets[UnityEngine.Random.Range(0, candidateTargets.Count)];
 		}
 		// A negative pick is a repair target on this car: it is decoded back to the part index
 		// (for example -3 becomes 2), and targetSelf tells the hero to act on its own car.
@@ -411,29 +411,29 @@ public class CarController : MonoBehaviour
 		this.carSkeleton.transform.localScale = Vector3.one;
 		this.carSkeleton.GetComponent<SkeletonAnimation>().loop = true;
 		this.carSkeleton.GetComponent<SkeletonAnimation>().AnimationName = "move";
-		int num = 1;
+		int nextSpawnNumber = 1;
 		for (int i = 0; i < this.carData.carWeapons.Count; i++)
 		{
 			if (this.carData.carWeapons[i] != null)
 			{
-				GameObject gameObject = NGUITools.AddChild(base.gameObject, CarFightController.Instance.carWeaponPrefab);
-				gameObject.transform.localPosition = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].weaponPos[i];
+				GameObject carWeapon = NGUITools.AddChild(base.gameObject, CarFightController.Instance.carWeaponPrefab);
+				carWeapon.transform.localPosition = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].weaponPos[i];
 				// Depth is set from x and y so mounted parts layer in screen order. Flipping the
 				// sign of x for the enemy car keeps that ordering right on the mirrored side.
 				// Every component is then divided by 100 on the next line.
-				gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, 0.01f * (-1000f + (float)(isPlayer ? 1 : -1) * gameObject.transform.localPosition.x + gameObject.transform.localPosition.y));
-				gameObject.transform.localPosition *= 0.01f;
-				gameObject.GetComponent<CarWeaponController>().carWeaponData = this.carData.carWeapons[i];
-				gameObject.GetComponent<CarWeaponController>().selfCarObj = base.gameObject;
-				gameObject.GetComponent<CarWeaponController>().carWeaponData.cdCount = 0f;
-				gameObject.GetComponent<CarWeaponController>().targetID = -1;
-				num++;
-				this.carWeaponObj.Add(gameObject);
+				carWeapon.transform.localPosition = new Vector3(carWeapon.transform.localPosition.x, carWeapon.transform.localPosition.y, 0.01f * (-1000f + (isPlayer ? 1 : -1) * carWeapon.transform.localPosition.x + carWeapon.transform.localPosition.y));
+				carWeapon.transform.localPosition *= 0.01f;
+				carWeapon.GetComponent<CarWeaponController>().carWeaponData = this.carData.carWeapons[i];
+				carWeapon.GetComponent<CarWeaponController>().selfCarObj = base.gameObject;
+				carWeapon.GetComponent<CarWeaponController>().carWeaponData.cdCount = 0f;
+				carWeapon.GetComponent<CarWeaponController>().targetID = -1;
+				nextSpawnNumber++;
+				this.carWeaponObj.Add(carWeapon);
 				// In a sneak attack the advantaged side starts with weapons at full cooldown count
 				// and heroes at full attack power, so they can act from the first frame.
 				if (CarFightController.Instance.fightAdvantage == FightAdvantage.sneakAttack && ((CarFightController.Instance.isPlayerAdvantage && base.gameObject == CarFightController.Instance.playerCar) || (!CarFightController.Instance.isPlayerAdvantage && base.gameObject == CarFightController.Instance.enemyCar)))
 				{
-					gameObject.GetComponent<CarWeaponController>().carWeaponData.cdCount = gameObject.GetComponent<CarWeaponController>().carWeaponData.cd;
+					carWeapon.GetComponent<CarWeaponController>().carWeaponData.cdCount = carWeapon.GetComponent<CarWeaponController>().carWeaponData.cd;
 				}
 			}
 			else
@@ -447,19 +447,19 @@ public class CarController : MonoBehaviour
 		{
 			if (this.carData.carHeros[j] != null)
 			{
-				GameObject gameObject2 = NGUITools.AddChild(base.gameObject, CarFightController.Instance.carHeroPrefab);
-				gameObject2.transform.localPosition = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].heroPos[j];
-				gameObject2.transform.localPosition = new Vector3(gameObject2.transform.localPosition.x, gameObject2.transform.localPosition.y, 0.01f * (-1000f + (float)(isPlayer ? 1 : -1) * gameObject2.transform.localPosition.x + gameObject2.transform.localPosition.y));
-				gameObject2.transform.localPosition *= 0.01f;
-				gameObject2.GetComponent<CarHeroController>().heroData = this.carData.carHeros[j];
-				gameObject2.GetComponent<CarHeroController>().selfCarObj = base.gameObject;
-				gameObject2.GetComponent<CarHeroController>().heroData.attackPower = 0f;
-				gameObject2.GetComponent<CarHeroController>().targetID = -1;
-				num++;
-				this.carHeroObj.Add(gameObject2);
+				GameObject carHero = NGUITools.AddChild(base.gameObject, CarFightController.Instance.carHeroPrefab);
+				carHero.transform.localPosition = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].heroPos[j];
+				carHero.transform.localPosition = new Vector3(carHero.transform.localPosition.x, carHero.transform.localPosition.y, 0.01f * (-1000f + (isPlayer ? 1 : -1) * carHero.transform.localPosition.x + carHero.transform.localPosition.y));
+				carHero.transform.localPosition *= 0.01f;
+				carHero.GetComponent<CarHeroController>().heroData = this.carData.carHeros[j];
+				carHero.GetComponent<CarHeroController>().selfCarObj = base.gameObject;
+				carHero.GetComponent<CarHeroController>().heroData.attackPower = 0f;
+				carHero.GetComponent<CarHeroController>().targetID = -1;
+				nextSpawnNumber++;
+				this.carHeroObj.Add(carHero);
 				if (CarFightController.Instance.fightAdvantage == FightAdvantage.sneakAttack && ((CarFightController.Instance.isPlayerAdvantage && base.gameObject == CarFightController.Instance.playerCar) || (!CarFightController.Instance.isPlayerAdvantage && base.gameObject == CarFightController.Instance.enemyCar)))
 				{
-					gameObject2.GetComponent<CarHeroController>().heroData.attackPower = GlobalData.FullAttackPower;
+					carHero.GetComponent<CarHeroController>().heroData.attackPower = GlobalData.FullAttackPower;
 				}
 			}
 			else
@@ -469,15 +469,15 @@ public class CarController : MonoBehaviour
 		}
 		for (int k = 0; k < ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].trackPos.Count; k++)
 		{
-			GameObject gameObject3 = NGUITools.AddChild(base.gameObject, CarFightController.Instance.carTrackPrefab);
-			gameObject3.transform.localPosition = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].trackPos[k] * 0.01f;
-			gameObject3.transform.Find("CarTrack").GetComponent<ParticleSystem>().startSize = gameObject3.transform.Find("CarTrack").GetComponent<ParticleSystem>().startSize * ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].trackScale;
+			GameObject carTrack = NGUITools.AddChild(base.gameObject, CarFightController.Instance.carTrackPrefab);
+			carTrack.transform.localPosition = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].trackPos[k] * 0.01f;
+			carTrack.transform.Find("CarTrack").GetComponent<ParticleSystem>().startSize = carTrack.transform.Find("CarTrack").GetComponent<ParticleSystem>().startSize * ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].trackScale;
 		}
 	}
 
 	public void ChangeHp(float damage, GameObject source, bool isCrit, Transform hitPos, int hitType = 0)
 	{
-		bool flag = false;
+		bool merged = false;
 		// A damage text that has already been destroyed shows up as null and is dropped here. The
 		// loop runs backward so that removing an entry does not skip the next one.
 		for (int i = this.damageTextList.Count - 1; i >= 0; i--)
@@ -489,14 +489,14 @@ public class CarController : MonoBehaviour
 				// merged label may grow up to size 60, while a fresh one is capped at 40.
 				if (source != null && this.damageTextList[i].GetComponent<DamageTextSource>().sourceObj == source)
 				{
-					float num = damage + this.damageTextList[i].GetComponent<DamageTextSource>().damage;
+					float totalDamage = damage + this.damageTextList[i].GetComponent<DamageTextSource>().damage;
 					// The shown number is the negated amount, so healing (negative damage) shows
 					// with a "+" and damage shows as a plain number.
-					this.damageTextList[i].GetComponent<UILabel>().text = ((-num <= 0f) ? string.Empty : "+") + (-num).ToString("f0");
+					this.damageTextList[i].GetComponent<UILabel>().text = ((-totalDamage <= 0f) ? string.Empty : "+") + (-totalDamage).ToString("f0");
 					if (damage >= 0f)
 					{
 						this.damageTextList[i].GetComponent<UILabel>().color = ((!isCrit) ? this.damageTextList[i].GetComponent<UILabel>().color : Color.red);
-						this.damageTextList[i].GetComponent<UILabel>().fontSize += ((!isCrit) ? 0 : 10) + Mathf.Max((int)num, 0);
+						this.damageTextList[i].GetComponent<UILabel>().fontSize += ((!isCrit) ? 0 : 10) + Mathf.Max((int)totalDamage, 0);
 						this.damageTextList[i].GetComponent<UILabel>().fontSize = Mathf.Min(60, this.damageTextList[i].GetComponent<UILabel>().fontSize);
 					}
 					else
@@ -504,11 +504,11 @@ public class CarController : MonoBehaviour
 						this.damageTextList[i].GetComponent<UILabel>().color = Color.green;
 						this.damageTextList[i].GetComponent<UILabel>().fontSize = (isCrit ? 60 : 40);
 					}
-					this.damageTextList[i].GetComponent<DamageTextSource>().damage = num;
+					this.damageTextList[i].GetComponent<DamageTextSource>().damage = totalDamage;
 					this.damageTextList[i].GetComponent<TweenScale>().ResetToBeginning();
 					this.damageTextList[i].GetComponent<TweenScale>().PlayForward();
 					this.damageTextList[i].GetComponent<DamageTextSource>().leftTime = GlobalData.damageTextStayTime;
-					flag = true;
+					merged = true;
 					break;
 				}
 			}
@@ -517,7 +517,7 @@ public class CarController : MonoBehaviour
 				this.damageTextList.Remove(this.damageTextList[i]);
 			}
 		}
-		if (!flag)
+		if (!merged)
 		{
 			this.CarHeadShowDamage(damage, source, isCrit, hitPos.position + new Vector3(UnityEngine.Random.Range(-0.05f, 0.05f), 0f, 0f));
 		}
@@ -540,19 +540,19 @@ public class CarController : MonoBehaviour
 					// The splash damage is 12% of the hit times the effect rate, applied to every
 					// other part and to every crew member still assigned. The part that was hit is
 					// skipped because it already took the full damage.
-					float num2 = damage * (0.12f * source.GetComponent<CarWeaponController>().carWeaponData.speEffectRate);
+					float splashDamage = damage * (0.12f * source.GetComponent<CarWeaponController>().carWeaponData.speEffectRate);
 					for (int j = 0; j < this.carData.carPartHpNow.Count; j++)
 					{
 						if (j != hitType)
 						{
-							this.carData.ChangeCarPartHp(-num2, j);
+							this.carData.ChangeCarPartHp(-splashDamage, j);
 						}
 					}
 					for (int k = 0; k < this.carHeroObj.Count; k++)
 					{
 						if (this.carHeroObj[k] != null)
 						{
-							this.carHeroObj[k].GetComponent<CarHeroController>().heroData.ChangeHp(-num2);
+							this.carHeroObj[k].GetComponent<CarHeroController>().heroData.ChangeHp(-splashDamage);
 						}
 					}
 				}
@@ -568,13 +568,13 @@ public class CarController : MonoBehaviour
 				// quarter of part 3's HP. Example: part 3 at 40% gives (int)(0.4*4)=1, so 3-1=2
 				// and the factor is 2.0; a 50-damage hit on a 500-HP part then gives 0.05*2=0.1, a
 				// 10% chance.
-				float num3 = (0.5f * damage / this.carData.carPartHp[hitType] + ((source.GetComponent<CarWeaponController>() == null || !(source.GetComponent<CarWeaponController>().carWeaponData.speEffect == "火焰")) ? 0f : (0.15f * source.GetComponent<CarWeaponController>().carWeaponData.speEffectRate / ((float)source.GetComponent<CarWeaponController>().carWeaponData.shootRound * (float)source.GetComponent<CarWeaponController>().carWeaponData.bulletPerShoot)))) * (1f + 0.5f * (float)Mathf.Max(0, 3 - (int)(this.carData.carPartHpNow[3] * 4f / this.carData.carPartHp[3])));
-				if (UnityEngine.Random.value < num3)
+				float fireChance = (0.5f * damage / this.carData.carPartHp[hitType] + ((source.GetComponent<CarWeaponController>() == null || !(source.GetComponent<CarWeaponController>().carWeaponData.speEffect == "火焰")) ? 0f : (0.15f * source.GetComponent<CarWeaponController>().carWeaponData.speEffectRate / ((float)source.GetComponent<CarWeaponController>().carWeaponData.shootRound * (float)source.GetComponent<CarWeaponController>().carWeaponData.bulletPerShoot)))) * (1f + 0.5f * Mathf.Max(0, 3 - (int)(this.carData.carPartHpNow[3] * 4f / this.carData.carPartHp[3])));
+				if (UnityEngine.Random.value < fireChance)
 				{
 					this.carData.carPartOnFire[hitType] = true;
 					this.carOnFireObj[hitType] = NGUITools.AddChild(base.gameObject, RePrefabController.Instance.carOnFirePrefab);
-					List<float> list = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].hitBox;
-					this.carOnFireObj[hitType].transform.localPosition = new Vector3(UnityEngine.Random.Range(-list[2] * 0.01f, list[3] * 0.01f), UnityEngine.Random.Range(-list[1] * 0.01f, list[0] * 0.01f), -0.2f);
+					List<float> hitBox = ReGameDataController.Instance.reCarTypeDataBase[this.carData.carTypeID].hitBox;
+					this.carOnFireObj[hitType].transform.localPosition = new Vector3(UnityEngine.Random.Range(-hitBox[2] * 0.01f, hitBox[3] * 0.01f), UnityEngine.Random.Range(-hitBox[1] * 0.01f, hitBox[0] * 0.01f), -0.2f);
 				}
 			}
 			// Taking damage on the player's side from the second car fight onward starts tutorial
@@ -588,15 +588,15 @@ public class CarController : MonoBehaviour
 
 	public int CountAliveHeroNum()
 	{
-		int num = 0;
+		int aliveCount = 0;
 		for (int i = 0; i < this.carHeroObj.Count; i++)
 		{
 			if (this.carHeroObj[i] != null && this.carHeroObj[i].GetComponent<CarHeroController>().heroState != ArmyNormalState.dead)
 			{
-				num++;
+				aliveCount++;
 			}
 		}
-		return num;
+		return aliveCount;
 	}
 
 	private void ManageStatusUI()
@@ -607,41 +607,41 @@ public class CarController : MonoBehaviour
 			this.carStatusUI.transform.Find("Status" + i).Find("Bar").GetComponent<UISprite>().fillAmount = this.carData.carPartHpNow[i] / this.carData.carPartHp[i];
 		}
 		this.carStatusUI.transform.Find("CarHeroStatus").Find("Label").GetComponent<UILabel>().text = this.CountAliveHeroNum() + "/" + this.carData.carHeros.Count;
-		Transform transform = this.carStatusUI.transform.Find("TotalHpBar");
-		transform.Find("Label").GetComponent<UILabel>().text = this.carData.totalHpNow.ToString("f0") + "/" + this.carData.totalHp.ToString("f0");
+		Transform totalHpBar = this.carStatusUI.transform.Find("TotalHpBar");
+		totalHpBar.Find("Label").GetComponent<UILabel>().text = this.carData.totalHpNow.ToString("f0") + "/" + this.carData.totalHp.ToString("f0");
 		// HpAddBar jumps straight to the true ratio, and the total is divided by at least 1 so a
 		// zero total HP cannot divide by zero. HpBar tweens up toward it when healing, while
 		// HpFollowBar tweens down after damage, which leaves a trailing bar showing the lost HP.
-		transform.Find("HpAddBar").localScale = new Vector3(Mathf.Min(1f, this.carData.totalHpNow / Mathf.Max(1f, this.carData.totalHp)), 1f, 1f);
-		if (transform.Find("HpBar").localScale.x < transform.Find("HpAddBar").localScale.x)
+		totalHpBar.Find("HpAddBar").localScale = new Vector3(Mathf.Min(1f, this.carData.totalHpNow / Mathf.Max(1f, this.carData.totalHp)), 1f, 1f);
+		if (totalHpBar.Find("HpBar").localScale.x < totalHpBar.Find("HpAddBar").localScale.x)
 		{
 			// The tween is restarted only when it is idle or its target has changed. Restarting it
 			// every frame would freeze the bar at its starting scale.
-			if (!transform.Find("HpBar").GetComponent<TweenScale>().enabled || transform.Find("HpBar").GetComponent<TweenScale>().to != transform.Find("HpAddBar").localScale)
+			if (!totalHpBar.Find("HpBar").GetComponent<TweenScale>().enabled || totalHpBar.Find("HpBar").GetComponent<TweenScale>().to != totalHpBar.Find("HpAddBar").localScale)
 			{
-				transform.Find("HpBar").GetComponent<TweenScale>().from = transform.Find("HpBar").localScale;
-				transform.Find("HpBar").GetComponent<TweenScale>().to = transform.Find("HpAddBar").localScale;
-				transform.Find("HpBar").GetComponent<TweenScale>().ResetToBeginning();
-				transform.Find("HpBar").GetComponent<TweenScale>().PlayForward();
+				totalHpBar.Find("HpBar").GetComponent<TweenScale>().from = totalHpBar.Find("HpBar").localScale;
+				totalHpBar.Find("HpBar").GetComponent<TweenScale>().to = totalHpBar.Find("HpAddBar").localScale;
+				totalHpBar.Find("HpBar").GetComponent<TweenScale>().ResetToBeginning();
+				totalHpBar.Find("HpBar").GetComponent<TweenScale>().PlayForward();
 			}
 		}
 		else
 		{
-			transform.Find("HpBar").localScale = transform.Find("HpAddBar").localScale;
+			totalHpBar.Find("HpBar").localScale = totalHpBar.Find("HpAddBar").localScale;
 		}
-		if (transform.Find("HpFollowBar").localScale.x > transform.Find("HpAddBar").localScale.x)
+		if (totalHpBar.Find("HpFollowBar").localScale.x > totalHpBar.Find("HpAddBar").localScale.x)
 		{
-			if (!transform.Find("HpFollowBar").GetComponent<TweenScale>().enabled || transform.Find("HpFollowBar").GetComponent<TweenScale>().to != transform.Find("HpAddBar").localScale)
+			if (!totalHpBar.Find("HpFollowBar").GetComponent<TweenScale>().enabled || totalHpBar.Find("HpFollowBar").GetComponent<TweenScale>().to != totalHpBar.Find("HpAddBar").localScale)
 			{
-				transform.Find("HpFollowBar").GetComponent<TweenScale>().from = transform.Find("HpFollowBar").localScale;
-				transform.Find("HpFollowBar").GetComponent<TweenScale>().to = transform.Find("HpAddBar").localScale;
-				transform.Find("HpFollowBar").GetComponent<TweenScale>().ResetToBeginning();
-				transform.Find("HpFollowBar").GetComponent<TweenScale>().PlayForward();
+				totalHpBar.Find("HpFollowBar").GetComponent<TweenScale>().from = totalHpBar.Find("HpFollowBar").localScale;
+				totalHpBar.Find("HpFollowBar").GetComponent<TweenScale>().to = totalHpBar.Find("HpAddBar").localScale;
+				totalHpBar.Find("HpFollowBar").GetComponent<TweenScale>().ResetToBeginning();
+				totalHpBar.Find("HpFollowBar").GetComponent<TweenScale>().PlayForward();
 			}
 		}
 		else
 		{
-			transform.Find("HpFollowBar").localScale = transform.Find("HpAddBar").localScale;
+			totalHpBar.Find("HpFollowBar").localScale = totalHpBar.Find("HpAddBar").localScale;
 		}
 		if (this.carStatusUI.transform.Find("MoveUI") != null)
 		{
@@ -672,11 +672,11 @@ public class CarController : MonoBehaviour
 
 	public void AddBulletHole(Transform hitPos, float scale)
 	{
-		GameObject gameObject = NGUITools.AddChild(base.gameObject, RePrefabController.Instance.bulletHole);
-		gameObject.transform.position = hitPos.position;
-		gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, -0.01f);
-		gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 1f) * UnityEngine.Random.Range(0.6f, 1f) * scale;
-		gameObject.GetComponent<SpriteRenderer>().color = new Color(gameObject.GetComponent<SpriteRenderer>().color.r, gameObject.GetComponent<SpriteRenderer>().color.g, gameObject.GetComponent<SpriteRenderer>().color.b, UnityEngine.Random.Range(0.1f, 0.5f));
+		GameObject bulletHole = NGUITools.AddChild(base.gameObject, RePrefabController.Instance.bulletHole);
+		bulletHole.transform.position = hitPos.position;
+		bulletHole.transform.localPosition = new Vector3(bulletHole.transform.localPosition.x, bulletHole.transform.localPosition.y, -0.01f);
+		bulletHole.transform.localScale = new Vector3(0.1f, 0.1f, 1f) * UnityEngine.Random.Range(0.6f, 1f) * scale;
+		bulletHole.GetComponent<SpriteRenderer>().color = new Color(bulletHole.GetComponent<SpriteRenderer>().color.r, bulletHole.GetComponent<SpriteRenderer>().color.g, bulletHole.GetComponent<SpriteRenderer>().color.b, UnityEngine.Random.Range(0.1f, 0.5f));
 	}
 
 	public void RemoveDamageText(GameObject damageText)
@@ -686,27 +686,27 @@ public class CarController : MonoBehaviour
 
 	public void CarHeadShowDamage(float damage, GameObject source, bool isCrit, Vector3 pos)
 	{
-		GameObject gameObject = NGUITools.AddChild(CarFightController.Instance.carFightUI, RePrefabController.Instance.damageTextPrefab);
-		gameObject.GetComponent<UILabel>().text = ((-damage <= 0f) ? string.Empty : "+") + (-damage).ToString("f0");
+		GameObject damageText = NGUITools.AddChild(CarFightController.Instance.carFightUI, RePrefabController.Instance.damageTextPrefab);
+		damageText.GetComponent<UILabel>().text = ((-damage <= 0f) ? string.Empty : "+") + (-damage).ToString("f0");
 		if (damage >= 0f)
 		{
-			gameObject.GetComponent<UILabel>().color = ((!isCrit) ? gameObject.GetComponent<UILabel>().color : Color.red);
-			gameObject.GetComponent<UILabel>().fontSize += ((!isCrit) ? 0 : 10) + Mathf.Max((int)damage, 0);
-			gameObject.GetComponent<UILabel>().fontSize = Mathf.Min(40, gameObject.GetComponent<UILabel>().fontSize);
+			damageText.GetComponent<UILabel>().color = ((!isCrit) ? damageText.GetComponent<UILabel>().color : Color.red);
+			damageText.GetComponent<UILabel>().fontSize += ((!isCrit) ? 0 : 10) + Mathf.Max((int)damage, 0);
+			damageText.GetComponent<UILabel>().fontSize = Mathf.Min(40, damageText.GetComponent<UILabel>().fontSize);
 		}
 		else
 		{
-			gameObject.GetComponent<UILabel>().color = Color.green;
-			gameObject.GetComponent<UILabel>().fontSize = (isCrit ? 35 : 25);
+			damageText.GetComponent<UILabel>().color = Color.green;
+			damageText.GetComponent<UILabel>().fontSize = (isCrit ? 35 : 25);
 		}
-		gameObject.GetComponent<DamageTextSource>().creater_Car = this;
-		gameObject.GetComponent<DamageTextSource>().sourceObj = source;
-		gameObject.GetComponent<DamageTextSource>().damage = damage;
-		gameObject.GetComponent<DamageTextSource>().leftTime = GlobalData.damageTextStayTime;
-		gameObject.transform.position = new Vector3(pos.x, pos.y, 0f);
+		damageText.GetComponent<DamageTextSource>().creater_Car = this;
+		damageText.GetComponent<DamageTextSource>().sourceObj = source;
+		damageText.GetComponent<DamageTextSource>().damage = damage;
+		damageText.GetComponent<DamageTextSource>().leftTime = GlobalData.damageTextStayTime;
+		damageText.transform.position = new Vector3(pos.x, pos.y, 0f);
 		// The label's lifetime is counted through DamageTextSource.leftTime, which a merge can
 		// refresh, rather than by the timed destroy component.
-		gameObject.GetComponent<DestroyAfterTimeOld>().stopped = true;
-		this.damageTextList.Add(gameObject);
+		damageText.GetComponent<DestroyAfterTimeOld>().stopped = true;
+		this.damageTextList.Add(damageText);
 	}
 }
