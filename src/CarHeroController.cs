@@ -169,19 +169,19 @@ public class CarHeroController : MonoBehaviour
 			}
 			if (source != null && damageTextList[i].GetComponent<DamageTextSource>().sourceObj == source)
 			{
-				float num = damage + damageTextList[i].GetComponent<DamageTextSource>().damage;
-				damageTextList[i].GetComponent<UILabel>().text = ((-num <= 0f) ? string.Empty : "+") + (-num).ToString("f0");
+				float totalDamage = damage + damageTextList[i].GetComponent<DamageTextSource>().damage;
+				damageTextList[i].GetComponent<UILabel>().text = ((-totalDamage <= 0f) ? string.Empty : "+") + (-totalDamage).ToString("f0");
 				if (damage >= 0f)
 				{
 					damageTextList[i].GetComponent<UILabel>().color = isCrit ? Color.red : damageTextList[i].GetComponent<UILabel>().color;
-					damageTextList[i].GetComponent<UILabel>().fontSize = Mathf.Min(60, damageTextList[i].GetComponent<UILabel>().fontSize + (isCrit ? 10 : 0) + Mathf.Max((int)num, 0));
+					damageTextList[i].GetComponent<UILabel>().fontSize = Mathf.Min(60, damageTextList[i].GetComponent<UILabel>().fontSize + (isCrit ? 10 : 0) + Mathf.Max((int)totalDamage, 0));
 				}
 				else
 				{
 					damageTextList[i].GetComponent<UILabel>().color = Color.green;
 					damageTextList[i].GetComponent<UILabel>().fontSize = isCrit ? 60 : 40;
 				}
-				damageTextList[i].GetComponent<DamageTextSource>().damage = num;
+				damageTextList[i].GetComponent<DamageTextSource>().damage = totalDamage;
 				damageTextList[i].GetComponent<TweenScale>().ResetToBeginning();
 				damageTextList[i].GetComponent<TweenScale>().PlayForward();
 				damageTextList[i].GetComponent<DamageTextSource>().leftTime = GlobalData.damageTextStayTime;
