@@ -286,7 +286,7 @@ public class CarFightController : MonoBehaviour
 			// below.
 			enemyCarHeroData.hp = 9999;
 			//根据盖过的装备添加属性
-			int levelUpCount = Mathf.Max(0,enemyCarBossLv + ((int)UnityEngine.Random.Range( (nowDanger-2+ReGameController.Instance.worldData.gameDifficulty)*3,(nowDanger-1+ReGameController.Instance.worldData.gameDifficulty)*3+1 )));
+			int levelUpCount = Mathf.Max(0,enemyCarBossLv + UnityEngine.Random.Range( (nowDanger-2+ReGameController.Instance.worldData.gameDifficulty)*3,(nowDanger-1+ReGameController.Instance.worldData.gameDifficulty)*3+1 ));
 			for(int n = 0;n < levelUpCount;n++)
 			{
 				RePlayer.Instance.LevelUp(enemyCarHeroData,i);	
@@ -386,8 +386,8 @@ public class CarFightController : MonoBehaviour
 		{
 			if(carFightDecorationData[i].worldLimit.Contains(ReGameController.Instance.worldData.lastPoint.areaType))
 			{
-				int num = UnityEngine.Random.Range(carFightDecorationData[i].numLimit[0],carFightDecorationData[i].numLimit[1]+1);
-				for(int j = 0;j < num;j++)
+				int decorationCount = UnityEngine.Random.Range(carFightDecorationData[i].numLimit[0],carFightDecorationData[i].numLimit[1]+1);
+				for(int j = 0;j < decorationCount;j++)
 				{
 					GenerateOneDecoration(parent,i);
 				}
