@@ -171,7 +171,7 @@ public class CarUIController : MonoBehaviour
 			this.skillPanel.transform.Find("Skill").Find("State").GetComponent<UILabel>().text = ReGameController.Instance.GetTurboCDText(false);
 			this.skillPanel.transform.Find("Skill").Find("CdCover").GetComponent<UISprite>().alpha = 1f;
 			// Cooldown is kept in hours, while the base cooldown is in days, hence the times 24.
-			this.skillPanel.transform.Find("Skill").Find("CdCover").GetComponent<UISprite>().fillAmount = Mathf.Min(ReGameController.Instance.worldData.carSkillData.cd / ((float)GlobalData.CarSkillBaseCdDay * 24f), 1f);
+			this.skillPanel.transform.Find("Skill").Find("CdCover").GetComponent<UISprite>().fillAmount = Mathf.Min(ReGameController.Instance.worldData.carSkillData.cd / (GlobalData.CarSkillBaseCdDay * 24f), 1f);
 			this.skillPanel.transform.Find("Skill").Find("HighLight").GetComponent<UISprite>().alpha = 0f;
 		}
 		else
@@ -182,44 +182,44 @@ public class CarUIController : MonoBehaviour
 		}
 		for (int k = 0; k < 4; k++)
 		{
-			Transform transform = this.skillPanel.transform.Find(k.ToString());
-			transform.Find("Lv").GetComponent<UILabel>().text = "Lv." + ReGameController.Instance.worldData.carSkillData.partLv[k];
+			Transform skillSlot = this.skillPanel.transform.Find(k.ToString());
+			skillSlot.Find("Lv").GetComponent<UILabel>().text = "Lv." + ReGameController.Instance.worldData.carSkillData.partLv[k];
 			// Shown effect is rate times level, for example a rate of 2 at level 7 reads 14%.
-			transform.Find("Effect").GetComponent<UILabel>().text = "[000000]" + LTLocalization.GetText(GlobalData.CarPartEffectText[k]) + GlobalData.CarSkillPartAddRate[k] * ReGameController.Instance.worldData.carSkillData.partLv[k] + "%";
+			skillSlot.Find("Effect").GetComponent<UILabel>().text = "[000000]" + LTLocalization.GetText(GlobalData.CarPartEffectText[k]) + GlobalData.CarSkillPartAddRate[k] * ReGameController.Instance.worldData.carSkillData.partLv[k] + "%";
 			// Cost labels are named "10" to "13", one per skill slot k.
-			transform.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().text = "x" + this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[k]);
+			skillSlot.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().text = "x" + this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[k]);
 			bool isEnabled = true;
-			if (RePlayer.Instance.HaveItem(new GetResource(0, (float)this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[k]))))
+			if (RePlayer.Instance.HaveItem(new GetResource(0, this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[k]))))
 			{
-				transform.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().color = Color.white;
+				skillSlot.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().color = Color.white;
 			}
 			else
 			{
 				isEnabled = false;
-				transform.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().color = Color.red;
+				skillSlot.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().color = Color.red;
 			}
 			// Level 60 is the hard cap and overrides the building limit message.
 			if (ReGameController.Instance.worldData.carSkillData.partLv[k] >= 60)
 			{
 				isEnabled = false;
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().alpha = 1f;
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().color = Color.green;
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().text = LTLocalization.GetText("最大");
-				transform.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().alpha = 0f;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().alpha = 1f;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().color = Color.green;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().text = LTLocalization.GetText("最大");
+				skillSlot.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().alpha = 0f;
 			}
 			else if (ReGameController.Instance.worldData.carSkillData.partLv[k] >= 10 * (ReGameController.Instance.worldData.campBuildingLv[3] + 1))
 			{
 				isEnabled = false;
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().alpha = 1f;
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().color = Color.red;
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().text = LTLocalization.GetText("建筑等级不足");
-				transform.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().alpha = 0f;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().alpha = 1f;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().color = Color.red;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().text = LTLocalization.GetText("建筑等级不足");
+				skillSlot.Find("Upgrade").Find("Resource").Find((10 + k).ToString()).GetComponent<UILabel>().alpha = 0f;
 			}
 			else
 			{
-				transform.Find("Upgrade").Find("Label").GetComponent<UILabel>().alpha = 0f;
+				skillSlot.Find("Upgrade").Find("Label").GetComponent<UILabel>().alpha = 0f;
 			}
-			transform.Find("Upgrade").GetComponent<UIButton>().isEnabled = isEnabled;
+			skillSlot.Find("Upgrade").GetComponent<UIButton>().isEnabled = isEnabled;
 		}
 		if (ReGameController.Instance.worldData.campBuildingLv[3] >= 1)
 		{
@@ -242,13 +242,13 @@ public class CarUIController : MonoBehaviour
 	/// </summary>
 	public void FixCarPartButtonClicked(GameObject parentObj)
 	{
-		int num = int.Parse(parentObj.name.Replace("CarPartHp", string.Empty));
+		int partIndex = int.Parse(parentObj.name.Replace("CarPartHp", string.Empty));
 		// Spends the full cost or all remaining supply, whichever is less. One supply restores 4
 		// durability, the inverse of the 0.25 rate below.
-		float value = Mathf.Min(RePlayer.Instance.PlayerData.supply, this.GetRecoverCostSupply(num));
+		float supplyCost = Mathf.Min(RePlayer.Instance.PlayerData.supply, this.GetRecoverCostSupply(partIndex));
 		// At least 1 supply is always charged, even when the computed cost is a fraction of one.
-		RePlayer.Instance.CostItem(new GetResource(1, Mathf.Max(1f, value)));
-		RePlayer.Instance.PlayerData.carData.ChangeCarPartHp(value * 4f, num);
+		RePlayer.Instance.CostItem(new GetResource(1, Mathf.Max(1f, supplyCost)));
+		RePlayer.Instance.PlayerData.carData.ChangeCarPartHp(supplyCost * 4f, partIndex);
 		NGUITools.PlaySound(Resources.Load("Sound/MachineLittle") as AudioClip);
 	}
 
@@ -309,8 +309,8 @@ public class CarUIController : MonoBehaviour
 	/// </summary>
 	public void FreshCarPartBuildList()
 	{
-		GameObject gameObject = this.partPanel.transform.Find("BuildList").Find("BuildList").Find("Grid").gameObject;
-		for (int i = 0; i < gameObject.transform.childCount; i++)
+		GameObject grid = this.partPanel.transform.Find("BuildList").Find("BuildList").Find("Grid").gameObject;
+		for (int i = 0; i < grid.transform.childCount; i++)
 		{
 			switch (this.nowBuildListType)
 			{
@@ -318,24 +318,24 @@ public class CarUIController : MonoBehaviour
 			case 1:
 			case 2:
 			case 3:
-				if (this.hideBuildListLv[gameObject.transform.GetChild(i).GetComponent<CarPartIcon>().carPartData.lv])
+				if (this.hideBuildListLv[grid.transform.GetChild(i).GetComponent<CarPartIcon>().carPartData.lv])
 				{
-					gameObject.transform.GetChild(i).gameObject.SetActive(false);
+					grid.transform.GetChild(i).gameObject.SetActive(false);
 				}
 				else
 				{
-					gameObject.transform.GetChild(i).gameObject.SetActive(true);
+					grid.transform.GetChild(i).gameObject.SetActive(true);
 				}
 				this.partPanel.transform.Find("BuildList").Find("SetHideBuildListLv").gameObject.SetActive(true);
 				break;
 			case 4:
-				if (this.hideBuildListLv[gameObject.transform.GetChild(i).GetComponent<CarWeaponIcon>().carWeaponData.lv])
+				if (this.hideBuildListLv[grid.transform.GetChild(i).GetComponent<CarWeaponIcon>().carWeaponData.lv])
 				{
-					gameObject.transform.GetChild(i).gameObject.SetActive(false);
+					grid.transform.GetChild(i).gameObject.SetActive(false);
 				}
 				else
 				{
-					gameObject.transform.GetChild(i).gameObject.SetActive(true);
+					grid.transform.GetChild(i).gameObject.SetActive(true);
 				}
 				this.partPanel.transform.Find("BuildList").Find("SetHideBuildListLv").gameObject.SetActive(true);
 				break;
@@ -349,11 +349,11 @@ public class CarUIController : MonoBehaviour
 	public void RefreshCarPartBuildList(int buildType)
 	{
 		this.nowBuildListType = buildType;
-		GameObject gameObject = this.partPanel.transform.Find("BuildList").Find("BuildList").Find("Grid").gameObject;
+		GameObject grid = this.partPanel.transform.Find("BuildList").Find("BuildList").Find("Grid").gameObject;
 		this.partPanel.transform.Find("BuildList").Find("QuestionMark").GetComponent<UISprite>().alpha = 0f;
 		// Old entries are cleared before rebuilding; repositioning is deferred two frames so the
 		// new children exist before the grid lays them out.
-		RePrefabController.Instance.ClearAllChild(gameObject, true);
+		RePrefabController.Instance.ClearAllChild(grid, true);
 		switch (buildType)
 		{
 		case 0:
@@ -361,29 +361,29 @@ public class CarUIController : MonoBehaviour
 		case 2:
 		case 3:
 		{
-			int num = 0;
-			while (num < ReGameDataController.Instance.reCarPartDataBase.Count)
+			int partDataIndex = 0;
+			while (partDataIndex < ReGameDataController.Instance.reCarPartDataBase.Count)
 			{
-				if (ReGameDataController.Instance.reCarPartDataBase[num].type == buildType)
+				if (ReGameDataController.Instance.reCarPartDataBase[partDataIndex].type == buildType)
 				{
 					// Recipes are looked up by "typeIndex:level" keys with levels 0 to 5; only
 					// unlocked ones get an entry.
 					for (int i = 0; i < 6; i++)
 					{
-						CarPartAndWeaponUnlockData carPartAndWeaponUnlockData = RePlayer.Instance.PlayerData.FindCarPartRecipe(num + ":" + i);
-						if (carPartAndWeaponUnlockData != null)
+						CarPartAndWeaponUnlockData recipe = RePlayer.Instance.PlayerData.FindCarPartRecipe(partDataIndex + ":" + i);
+						if (recipe != null)
 						{
-							GameObject gameObject2 = NGUITools.AddChild(gameObject, RePrefabController.Instance.carPartIconPrefab);
+							GameObject partIcon = NGUITools.AddChild(grid, RePrefabController.Instance.carPartIconPrefab);
 							// Names start with the level so the grid order groups entries by
 							// level, then by index padded to two digits.
-							gameObject2.name = i + "_" + num.ToString("00");
-							gameObject2.GetComponent<CarPartIcon>().carPartData = ReGameController.Instance.CarPartGenerator(num, i);
-							gameObject2.GetComponent<CarPartIcon>().carPartIconType = CarPartIconType.recipe;
-							gameObject2.GetComponent<CarPartIcon>().targetRecipe = carPartAndWeaponUnlockData;
+							partIcon.name = i + "_" + partDataIndex.ToString("00");
+							partIcon.GetComponent<CarPartIcon>().carPartData = ReGameController.Instance.CarPartGenerator(partDataIndex, i);
+							partIcon.GetComponent<CarPartIcon>().carPartIconType = CarPartIconType.recipe;
+							partIcon.GetComponent<CarPartIcon>().targetRecipe = recipe;
 						}
 					}
 				}
-				num++;
+				partDataIndex++;
 			}
 			break;
 		}
@@ -392,14 +392,14 @@ public class CarUIController : MonoBehaviour
 			{
 				for (int k = 0; k < 6; k++)
 				{
-					CarPartAndWeaponUnlockData carPartAndWeaponUnlockData2 = RePlayer.Instance.PlayerData.FindCarWeaponRecipe(j + ":" + k);
-					if (carPartAndWeaponUnlockData2 != null)
+					CarPartAndWeaponUnlockData weaponRecipe = RePlayer.Instance.PlayerData.FindCarWeaponRecipe(j + ":" + k);
+					if (weaponRecipe != null)
 					{
-						GameObject gameObject2 = NGUITools.AddChild(gameObject, RePrefabController.Instance.carWeaponIconPrefab);
-						gameObject2.name = k + "_" + j.ToString("00");
-						gameObject2.GetComponent<CarWeaponIcon>().carWeaponData = ReGameController.Instance.CarWeaponGenerator(j, k);
-						gameObject2.GetComponent<CarWeaponIcon>().carWeaponIconType = CarPartIconType.recipe;
-						gameObject2.GetComponent<CarWeaponIcon>().targetRecipe = carPartAndWeaponUnlockData2;
+						GameObject weaponIcon = NGUITools.AddChild(grid, RePrefabController.Instance.carWeaponIconPrefab);
+						weaponIcon.name = k + "_" + j.ToString("00");
+						weaponIcon.GetComponent<CarWeaponIcon>().carWeaponData = ReGameController.Instance.CarWeaponGenerator(j, k);
+						weaponIcon.GetComponent<CarWeaponIcon>().carWeaponIconType = CarPartIconType.recipe;
+						weaponIcon.GetComponent<CarWeaponIcon>().targetRecipe = weaponRecipe;
 					}
 				}
 			}
@@ -408,10 +408,10 @@ public class CarUIController : MonoBehaviour
 		case 5:
 			for (int l = 0; l < RePlayer.Instance.PlayerData.heros.Count; l++)
 			{
-				GameObject gameObject2 = NGUITools.AddChild(gameObject, RePrefabController.Instance.heroIconPrefab);
-				gameObject2.name = l.ToString("00");
-				gameObject2.GetComponent<HeroIcon>().heroData = RePlayer.Instance.PlayerData.heros[l];
-				gameObject2.GetComponent<HeroIcon>().heroIconType = HeroIconType.carHero;
+				GameObject heroIcon = NGUITools.AddChild(grid, RePrefabController.Instance.heroIconPrefab);
+				heroIcon.name = l.ToString("00");
+				heroIcon.GetComponent<HeroIcon>().heroData = RePlayer.Instance.PlayerData.heros[l];
+				heroIcon.GetComponent<HeroIcon>().heroIconType = HeroIconType.carHero;
 			}
 			break;
 		}
@@ -421,10 +421,10 @@ public class CarUIController : MonoBehaviour
 	private void RepositionBuildList()
 	{
 		this.FreshCarPartBuildList();
-		GameObject gameObject = this.partPanel.transform.Find("BuildList").Find("BuildList").Find("Grid").gameObject;
+		GameObject grid = this.partPanel.transform.Find("BuildList").Find("BuildList").Find("Grid").gameObject;
 		// Filtering must happen before Reposition so hidden entries take no grid space.
-		gameObject.GetComponent<UIGrid>().Reposition();
-		gameObject.transform.parent.GetComponent<UIScrollView>().ResetPosition();
+		grid.GetComponent<UIGrid>().Reposition();
+		grid.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 	}
 
 	private int GetCostResource(int lv)
@@ -448,23 +448,23 @@ public class CarUIController : MonoBehaviour
 	{
 		// Holding Left Shift tries up to five upgrades in one click; each pass checks cost and the
 		// building limit again, so it stops early without error.
-		int num = (!Input.GetKey(KeyCode.LeftShift)) ? 1 : 5;
-		int num2 = int.Parse(buttonClicked.transform.parent.name);
-		for (int i = 0; i < num; i++)
+		int upgradeTimes = (!Input.GetKey(KeyCode.LeftShift)) ? 1 : 5;
+		int skillIndex = int.Parse(buttonClicked.transform.parent.name);
+		for (int i = 0; i < upgradeTimes; i++)
 		{
 			// The level 60 cap is not checked here, only the building limit, which the button
 			// state in Update covers.
-			if (RePlayer.Instance.HaveItem(new GetResource(0, (float)this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[num2]))) && ReGameController.Instance.worldData.carSkillData.partLv[num2] < 10 * (ReGameController.Instance.worldData.campBuildingLv[3] + 1))
+			if (RePlayer.Instance.HaveItem(new GetResource(0, this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[skillIndex]))) && ReGameController.Instance.worldData.carSkillData.partLv[skillIndex] < 10 * (ReGameController.Instance.worldData.campBuildingLv[3] + 1))
 			{
-				RePlayer.Instance.CostItem(new GetResource(0, (float)this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[num2])), false);
-				ReGameController.Instance.worldData.carSkillData.partLv[num2]++;
+				RePlayer.Instance.CostItem(new GetResource(0, this.GetUpgradeSkillCost(ReGameController.Instance.worldData.carSkillData.partLv[skillIndex])), false);
+				ReGameController.Instance.worldData.carSkillData.partLv[skillIndex]++;
 				// Slots 2 and 3 also change the player's boost fuel and speed rates, by one
 				// percent of their rate per level.
-				if (num2 == 2)
+				if (skillIndex == 2)
 				{
 					RePlayer.Instance.PlayerData.turboOilCostAddRate -= 0.01f * GlobalData.CarSkillPartAddRate[2];
 				}
-				else if (num2 == 3)
+				else if (skillIndex == 3)
 				{
 					RePlayer.Instance.PlayerData.turboSpeedAddRate += 0.01f * GlobalData.CarSkillPartAddRate[3];
 				}
