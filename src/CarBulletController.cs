@@ -77,15 +77,15 @@ public class CarBulletController : MonoBehaviour
 						}
 						else
 						{
-							GameObject gameObject = NGUITools.AddChild(CarFightController.Instance.GetClosestBack(base.gameObject), RePrefabController.Instance.bulletHole);
-							gameObject.transform.position = base.transform.position;
-							gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y, -0.01f);
-							gameObject.transform.localScale = new Vector3(0.2f, 0.2f, 1f) * UnityEngine.Random.Range(0.7f, 0.9f);
-							gameObject.GetComponent<AudioSource>().clip = (Resources.Load("Sound/BulletHitGround/BulletHitGround" + UnityEngine.Random.Range(0, 6)) as AudioClip);
-							gameObject.GetComponent<AudioSource>().Play();
-							GameObject gameObject2 = NGUITools.AddChild(CarFightController.Instance.GetClosestBack(base.gameObject), Resources.Load("SpePrefab/子弹尘土") as GameObject);
-							gameObject2.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, 0f);
-							gameObject2.transform.localPosition = new Vector3(gameObject2.transform.localPosition.x, gameObject2.transform.localPosition.y, -0.02f);
+							GameObject bulletHole = NGUITools.AddChild(CarFightController.Instance.GetClosestBack(base.gameObject), RePrefabController.Instance.bulletHole);
+							bulletHole.transform.position = base.transform.position;
+							bulletHole.transform.localPosition = new Vector3(bulletHole.transform.localPosition.x, bulletHole.transform.localPosition.y, -0.01f);
+							bulletHole.transform.localScale = new Vector3(0.2f, 0.2f, 1f) * UnityEngine.Random.Range(0.7f, 0.9f);
+							bulletHole.GetComponent<AudioSource>().clip = (Resources.Load("Sound/BulletHitGround/BulletHitGround" + UnityEngine.Random.Range(0, 6)) as AudioClip);
+							bulletHole.GetComponent<AudioSource>().Play();
+							GameObject dust = NGUITools.AddChild(CarFightController.Instance.GetClosestBack(base.gameObject), Resources.Load("SpePrefab/子弹尘土") as GameObject);
+							dust.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, 0f);
+							dust.transform.localPosition = new Vector3(dust.transform.localPosition.x, dust.transform.localPosition.y, -0.02f);
 						}
 						this.bulletHitted = true;
 						if (this.bulletObjName != "无" && this.bulletObj.transform.Find(this.bulletObjName).GetComponent<AudioSource>() != null)
@@ -150,59 +150,59 @@ public class CarBulletController : MonoBehaviour
 	{
 		this.bulletArrived = true;
 		this.bulletHitted = false;
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 1f;
-		float num4 = 1f;
+		float damage = 0f;
+		float hitRate = 0f;
+		float damageRate = 1f;
+		float hitRateMultiplier = 1f;
 		// Target IDs below 4 are car parts, 4 and above are heroes. Each part health quarter lost
 		// adds 10%: at 30% health (int)(1.2) is 1, giving 1.2 times damage.
 		if (this.targetID < 4)
 		{
-			num3 = 1f + 0.1f * Mathf.Max(0, 3 - (int)(this.target.GetComponent<CarController>().carData.carPartHpNow[0] * 4f / this.target.GetComponent<CarController>().carData.carPartHp[0]));
-			num4 = 1f + GlobalData.CarPartAccChange[this.targetID] + 0.1f * Mathf.Max(0, 3 - (int)(this.target.GetComponent<CarController>().carData.carPartHpNow[1] * 4f / this.target.GetComponent<CarController>().carData.carPartHp[1]));
+			damageRate = 1f + 0.1f * Mathf.Max(0, 3 - (int)(this.target.GetComponent<CarController>().carData.carPartHpNow[0] * 4f / this.target.GetComponent<CarController>().carData.carPartHp[0]));
+			hitRateMultiplier = 1f + GlobalData.CarPartAccChange[this.targetID] + 0.1f * Mathf.Max(0, 3 - (int)(this.target.GetComponent<CarController>().carData.carPartHpNow[1] * 4f / this.target.GetComponent<CarController>().carData.carPartHp[1]));
 		}
 		if (this.isHeroBullet)
 		{
 			// Hero shots deal half damage to car parts, split over all attacks and bullets per
 			// shot.
-			num = UnityEngine.Random.Range(this.source.GetComponent<CarHeroController>().heroData.minDam, this.source.GetComponent<CarHeroController>().heroData.maxDam) * ((this.targetID >= 4) ? 1f : 0.5f) / (this.source.GetComponent<CarHeroController>().totalAttackTime * this.source.GetComponent<CarHeroController>().bulletPerShoot);
+			damage = UnityEngine.Random.Range(this.source.GetComponent<CarHeroController>().heroData.minDam, this.source.GetComponent<CarHeroController>().heroData.maxDam) * ((this.targetID >= 4) ? 1f : 0.5f) / (this.source.GetComponent<CarHeroController>().totalAttackTime * this.source.GetComponent<CarHeroController>().bulletPerShoot);
 			// Hit chance never falls below 5%.
-			num2 = Mathf.Max(0.05f, this.source.GetComponent<CarHeroController>().heroData.acc * 0.75f);
+			hitRate = Mathf.Max(0.05f, this.source.GetComponent<CarHeroController>().heroData.acc * 0.75f);
 		}
 		else
 		{
-			num = this.source.GetComponent<CarWeaponController>().carWeaponData.dam * UnityEngine.Random.Range(0.8f, 1.2f) / (float)(this.source.GetComponent<CarWeaponController>().carWeaponData.shootRound * this.source.GetComponent<CarWeaponController>().carWeaponData.bulletPerShoot);
+			damage = this.source.GetComponent<CarWeaponController>().carWeaponData.dam * UnityEngine.Random.Range(0.8f, 1.2f) / (this.source.GetComponent<CarWeaponController>().carWeaponData.shootRound * this.source.GetComponent<CarWeaponController>().carWeaponData.bulletPerShoot);
 			// Goodness against heroes is listed as 4 (crew) in goodTarget and badTarget; good
 			// targets take 1.5 times damage, bad ones half.
 			if ((this.targetID < 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Contains(this.targetID)) || (this.targetID >= 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.goodTarget.Contains(4)))
 			{
-				num *= 1.5f;
+				damage *= 1.5f;
 			}
 			else if ((this.targetID < 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(this.targetID)) || (this.targetID >= 4 && this.source.GetComponent<CarWeaponController>().carWeaponData.badTarget.Contains(4)))
 			{
-				num *= 0.5f;
+				damage *= 0.5f;
 			}
-			float num5 = 1f;
+			float distanceAccRate = 1f;
 			// Each unit outside the weapon's distance range loses 0.5% accuracy; 40 units past the
 			// far end gives 0.8.
 			if (CarFightController.Instance.CarDistance > this.source.GetComponent<CarWeaponController>().carWeaponData.distance[1])
 			{
-				num5 = 1f - 0.005f * (CarFightController.Instance.CarDistance - this.source.GetComponent<CarWeaponController>().carWeaponData.distance[1]);
+				distanceAccRate = 1f - 0.005f * (CarFightController.Instance.CarDistance - this.source.GetComponent<CarWeaponController>().carWeaponData.distance[1]);
 			}
 			else if (CarFightController.Instance.CarDistance < this.source.GetComponent<CarWeaponController>().carWeaponData.distance[0])
 			{
-				num5 = 1f - 0.005f * (this.source.GetComponent<CarWeaponController>().carWeaponData.distance[0] - CarFightController.Instance.CarDistance);
+				distanceAccRate = 1f - 0.005f * (this.source.GetComponent<CarWeaponController>().carWeaponData.distance[0] - CarFightController.Instance.CarDistance);
 			}
-			num2 = Mathf.Max(0.05f, this.source.GetComponent<CarWeaponController>().carWeaponData.acc * num5);
+			hitRate = Mathf.Max(0.05f, this.source.GetComponent<CarWeaponController>().carWeaponData.acc * distanceAccRate);
 		}
 		if (this.target.GetComponent<CarHeroController>() != null)
 		{
-			num *= 1f - ReGameController.Instance.GetDefMinusDam(this.target.GetComponent<CarHeroController>().heroData.def) * 0.5f;
+			damage *= 1f - ReGameController.Instance.GetDefMinusDam(this.target.GetComponent<CarHeroController>().heroData.def) * 0.5f;
 		}
-		num *= num3;
-		num2 *= num4;
-		// Accuracy above 1 always hits once num4 is applied.
-		if (UnityEngine.Random.value <= num2)
+		damage *= damageRate;
+		hitRate *= hitRateMultiplier;
+		// Accuracy above 1 always hits once hitRateMultiplier is applied.
+		if (UnityEngine.Random.value <= hitRate)
 		{
 			this.bulletHitted = true;
 		}
@@ -210,11 +210,11 @@ public class CarBulletController : MonoBehaviour
 		{
 			if (this.target.GetComponent<CarHeroController>() != null)
 			{
-				this.target.GetComponent<CarHeroController>().ChangeHp(num, this.source, false, base.transform);
+				this.target.GetComponent<CarHeroController>().ChangeHp(damage, this.source, false, base.transform);
 			}
 			else
 			{
-				this.target.GetComponent<CarController>().ChangeHp(num, this.source, false, base.transform, this.targetID);
+				this.target.GetComponent<CarController>().ChangeHp(damage, this.source, false, base.transform, this.targetID);
 			}
 			if (this.bulletObjName == "普通子弹")
 			{
@@ -241,27 +241,27 @@ public class CarBulletController : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector;
-			List<float> list;
+			Vector3 targetCarPos;
+			List<float> hitBox;
 			if (this.target.GetComponent<CarHeroController>() != null)
 			{
-				vector = this.target.GetComponent<CarHeroController>().selfCarObj.transform.position;
-				list = ReGameDataController.Instance.reCarTypeDataBase[this.target.GetComponent<CarHeroController>().selfCarObj.GetComponent<CarController>().carData.carTypeID].hitBox;
+				targetCarPos = this.target.GetComponent<CarHeroController>().selfCarObj.transform.position;
+				hitBox = ReGameDataController.Instance.reCarTypeDataBase[this.target.GetComponent<CarHeroController>().selfCarObj.GetComponent<CarController>().carData.carTypeID].hitBox;
 			}
 			else
 			{
-				vector = this.target.transform.position;
-				list = ReGameDataController.Instance.reCarTypeDataBase[this.target.GetComponent<CarController>().carData.carTypeID].hitBox;
+				targetCarPos = this.target.transform.position;
+				hitBox = ReGameDataController.Instance.reCarTypeDataBase[this.target.GetComponent<CarController>().carData.carTypeID].hitBox;
 			}
 			// The miss lands beyond the target's hit box, scaled by 0.01 and 0.186, and at least
 			// 0.1 past the shot, up to 2.3 from the centre.
 			if (this.target.transform.position.x > 0f)
 			{
-				this.hitGroundX = UnityEngine.Random.Range(Mathf.Max(vector.x + list[3] * 0.01f * 0.186f, base.transform.position.x + 0.1f), 2.3f);
+				this.hitGroundX = UnityEngine.Random.Range(Mathf.Max(targetCarPos.x + hitBox[3] * 0.01f * 0.186f, base.transform.position.x + 0.1f), 2.3f);
 			}
 			else
 			{
-				this.hitGroundX = UnityEngine.Random.Range(-2.3f, Mathf.Min(vector.x - list[2] * 0.01f * 0.186f, base.transform.position.x - 0.1f));
+				this.hitGroundX = UnityEngine.Random.Range(-2.3f, Mathf.Min(targetCarPos.x - hitBox[2] * 0.01f * 0.186f, base.transform.position.x - 0.1f));
 			}
 		}
 	}
@@ -280,9 +280,9 @@ public class CarBulletController : MonoBehaviour
 
 	public void CreateArriveSpe(GameObject parent)
 	{
-		GameObject gameObject = NGUITools.AddChild(parent, Resources.Load("SpePrefab/" + this.targetSpeName) as GameObject);
-		gameObject.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, -2.5f);
+		GameObject arriveSpe = NGUITools.AddChild(parent, Resources.Load("SpePrefab/" + this.targetSpeName) as GameObject);
+		arriveSpe.transform.position = new Vector3(base.transform.position.x, base.transform.position.y, -2.5f);
 		// The effect destroys itself when it is disabled.
-		gameObject.AddComponent<DestructWhenDisable>();
+		arriveSpe.AddComponent<DestructWhenDisable>();
 	}
 }
