@@ -18,7 +18,7 @@ public class ExplodeCreater : MonoBehaviour
 	}
 	private void Start()
 	{
-		this.nextExplodeTime = (float)UnityEngine.Random.Range(5, 10);
+		this.nextExplodeTime = UnityEngine.Random.Range(5, 10);
 	}
 	private void Update()
 	{
@@ -27,13 +27,13 @@ public class ExplodeCreater : MonoBehaviour
 			if (ReGameController.Instance.worldData.playerPointID == 1)
 			{
 				this.nextExplodeTime -= Time.deltaTime;
-				if ((double)this.nextExplodeTime <= 0.0)
+				if (this.nextExplodeTime <= 0.0)
 				{
 					// Whole seconds from 0 to 24, so bursts can follow on the next frame.
-					this.nextExplodeTime = (float)UnityEngine.Random.Range(0, 25);
+					this.nextExplodeTime = UnityEngine.Random.Range(0, 25);
 					// The integer max is exclusive, so this yields one to three explosions.
-					int num = UnityEngine.Random.Range(1, 4);
-					for (int i = 0; i < num; i++)
+					int explodeCount = UnityEngine.Random.Range(1, 4);
+					for (int i = 0; i < explodeCount; i++)
 					{
 						this.CreateExplode(UnityEngine.Random.Range(1, 2));
 					}
@@ -43,16 +43,16 @@ public class ExplodeCreater : MonoBehaviour
 	}
 	private void CreateExplode(int id)
 	{
-		GameObject gameObject = NGUITools.AddChild(AreaGameController.Instance.backGroundNext[id], this.explodePrefab[UnityEngine.Random.Range(0, this.explodePrefab.Length)]);
+		GameObject explosion = NGUITools.AddChild(AreaGameController.Instance.backGroundNext[id], this.explodePrefab[UnityEngine.Random.Range(0, this.explodePrefab.Length)]);
 		float x = UnityEngine.Random.Range(-1.77f, 1.77f);
-		float num = (id != 1) ? UnityEngine.Random.Range(2f, 2.5f) : UnityEngine.Random.Range(-0.8f, 1.8f);
-		// Higher explosions sit deeper; num 1.8 gives z -0.82.
-		float z = -1f + num / 10f;
+		float y = (id != 1) ? UnityEngine.Random.Range(2f, 2.5f) : UnityEngine.Random.Range(-0.8f, 1.8f);
+		// Higher explosions sit deeper; y 1.8 gives z -0.82.
+		float z = -1f + y / 10f;
 		// World x is set first so that the next line keeps its local equivalent while replacing
 		// local y and z.
-		gameObject.transform.position = new Vector3(x, 0f, 0f);
-		gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, num, z);
-		// Scale falls as height rises: num -0.8 gives 0.5, num 1.8 gives 0.175.
-		AreaGameController.Instance.ScaleLegacyParticleSystems(gameObject, 0.5f * (1f - (num + 0.8f) / 4f));
+		explosion.transform.position = new Vector3(x, 0f, 0f);
+		explosion.transform.localPosition = new Vector3(explosion.transform.localPosition.x, y, z);
+		// Scale falls as height rises: y -0.8 gives 0.5, y 1.8 gives 0.175.
+		AreaGameController.Instance.ScaleLegacyParticleSystems(explosion, 0.5f * (1f - (y + 0.8f) / 4f));
 	}
 }
