@@ -14,10 +14,10 @@ public class MapController : MonoBehaviour
 		if (uiroot != null)
 		{
 			// Converts screen pixels to UIRoot units. With activeHeight 720 on a 1920x1080 screen,
-			// num is 0.667, giving rootHeight 720 and rootWidth 1280.
-			float num = (float)uiroot.activeHeight / (float)Screen.height;
-			this.rootHeight = (float)Mathf.CeilToInt((float)Screen.height * num);
-			this.rootWidth = (float)Mathf.CeilToInt((float)Screen.width * num);
+			// screenToRootScale is 0.667, giving rootHeight 720 and rootWidth 1280.
+			float screenToRootScale = (float)uiroot.activeHeight / Screen.height;
+			this.rootHeight = Mathf.CeilToInt(Screen.height * screenToRootScale);
+			this.rootWidth = Mathf.CeilToInt(Screen.width * screenToRootScale);
 		}
 		for (int i = 0; i < ReGameController.Instance.areaTypeData.Count; i++)
 		{
@@ -26,14 +26,14 @@ public class MapController : MonoBehaviour
 			this.areaTypeIconGrid.transform.Find(i.ToString()).GetComponent<SimpleDetailText>().text = "[b]" + LTLocalization.GetText(ReGameController.Instance.areaTypeData[i].typeName) + "[/b]";
 			for (int j = 0; j < ReGameController.Instance.areaTypeData[i].resourceEarnRate.Count; j++)
 			{
-				SimpleDetailText component = this.areaTypeIconGrid.transform.Find(i.ToString()).GetComponent<SimpleDetailText>();
-				string text = component.text;
+				SimpleDetailText areaTypeDetail = this.areaTypeIconGrid.transform.Find(i.ToString()).GetComponent<SimpleDetailText>();
+				string oldText = areaTypeDetail.text;
 				// resourceType is a power of two; its base-2 log is the name index, so 8 gives
 				// index 3. Positive rates get "+". Zero or negative rates get a space, and a
 				// negative number prints its own minus.
-				component.text = string.Concat(new object[]
+				areaTypeDetail.text = string.Concat(new object[]
 				{
-					text,
+					oldText,
 					"\n",
 					(ReGameController.Instance.areaTypeData[i].resourceEarnRate[j].resourceRate > 0f) ? GlobalData.LabelPositiveColor : GlobalData.LabelNegativeColor,
 					LTLocalization.GetText(GlobalData.ResourceTypeName[(int)Mathf.Log((float)ReGameController.Instance.areaTypeData[i].resourceEarnRate[j].resourceType, 2f)]),
@@ -46,24 +46,24 @@ public class MapController : MonoBehaviour
 		for (int k = 0; k < ReGameController.Instance.RoadTypeData.Count; k++)
 		{
 			this.areaTypeIconGrid.transform.Find("Road" + k.ToString()).GetComponent<SimpleDetailText>().text = "[b]" + LTLocalization.GetText(ReGameController.Instance.RoadTypeData[k].roadTypeName) + "[/b]\n";
-			SimpleDetailText component2 = this.areaTypeIconGrid.transform.Find("Road" + k.ToString()).GetComponent<SimpleDetailText>();
-			string text = component2.text;
+			SimpleDetailText roadSpeedDetail = this.areaTypeIconGrid.transform.Find("Road" + k.ToString()).GetComponent<SimpleDetailText>();
+			string oldText = roadSpeedDetail.text;
 			// Speed below 1 is shown in the negative colour. A rate of 0.8 prints "x80%".
-			component2.text = string.Concat(new object[]
+			roadSpeedDetail.text = string.Concat(new object[]
 			{
-				text,
+				oldText,
 				(ReGameController.Instance.RoadTypeData[k].speedRate < 1f) ? GlobalData.LabelNegativeColor : GlobalData.LabelPositiveColor,
 				LTLocalization.GetText("移动速度"),
 				" x",
 				ReGameController.Instance.RoadTypeData[k].speedRate * 100f,
 				"%[-]\n"
 			});
-			SimpleDetailText component3 = this.areaTypeIconGrid.transform.Find("Road" + k.ToString()).GetComponent<SimpleDetailText>();
-			text = component3.text;
+			SimpleDetailText roadEnemyDetail = this.areaTypeIconGrid.transform.Find("Road" + k.ToString()).GetComponent<SimpleDetailText>();
+			oldText = roadEnemyDetail.text;
 			// Unlike speed, an enemy rate above 1 is the negative case.
-			component3.text = string.Concat(new object[]
+			roadEnemyDetail.text = string.Concat(new object[]
 			{
-				text,
+				oldText,
 				(ReGameController.Instance.RoadTypeData[k].enemyRate > 1f) ? GlobalData.LabelNegativeColor : GlobalData.LabelPositiveColor,
 				LTLocalization.GetText("遇敌概率"),
 				" x",
@@ -80,21 +80,21 @@ public class MapController : MonoBehaviour
 	private Vector3 LimitMapPos(Vector3 originPos, float scale)
 	{
 		Vector3 result = originPos;
-		if (result.x > 0.5f * (float)this.mapSprite.width * scale - 0.5f * this.rootWidth)
+		if (result.x > 0.5f * this.mapSprite.width * scale - 0.5f * this.rootWidth)
 		{
-			result = new Vector3(0.5f * (float)this.mapSprite.width * scale - 0.5f * this.rootWidth, result.y, result.z);
+			result = new Vector3(0.5f * this.mapSprite.width * scale - 0.5f * this.rootWidth, result.y, result.z);
 		}
-		if (result.x < 0.5f * this.rootWidth - 0.5f * (float)this.mapSprite.width * scale)
+		if (result.x < 0.5f * this.rootWidth - 0.5f * this.mapSprite.width * scale)
 		{
-			result = new Vector3(0.5f * this.rootWidth - 0.5f * (float)this.mapSprite.width * scale, result.y, result.z);
+			result = new Vector3(0.5f * this.rootWidth - 0.5f * this.mapSprite.width * scale, result.y, result.z);
 		}
-		if (result.y > 0.5f * (float)this.mapSprite.height * scale - 0.5f * this.rootHeight)
+		if (result.y > 0.5f * this.mapSprite.height * scale - 0.5f * this.rootHeight)
 		{
-			result = new Vector3(result.x, 0.5f * (float)this.mapSprite.height * scale - 0.5f * this.rootHeight, result.z);
+			result = new Vector3(result.x, 0.5f * this.mapSprite.height * scale - 0.5f * this.rootHeight, result.z);
 		}
-		if (result.y < 0.5f * this.rootHeight - 0.5f * (float)this.mapSprite.height * scale)
+		if (result.y < 0.5f * this.rootHeight - 0.5f * this.mapSprite.height * scale)
 		{
-			result = new Vector3(result.x, 0.5f * this.rootHeight - 0.5f * (float)this.mapSprite.height * scale, result.z);
+			result = new Vector3(result.x, 0.5f * this.rootHeight - 0.5f * this.mapSprite.height * scale, result.z);
 		}
 		return result;
 	}
@@ -142,13 +142,13 @@ public class MapController : MonoBehaviour
 				SpringPosition.Begin(base.gameObject, target, ArmyStateData.ChangePosStrength);
 				// The target must be in worldData.localPoints; IndexOf returns -1 otherwise and
 				// the lookup throws.
-				GameObject gameObject = ReGameController.Instance.localPointsFull[ReGameController.Instance.worldData.localPoints.IndexOf(this.tweenFocusTarget)].icon;
-				gameObject.transform.Find("Target").gameObject.SetActive(true);
-				gameObject.transform.Find("Target").GetComponent<TweenAlpha>().ResetToBeginning();
-				gameObject.transform.Find("Target").GetComponent<TweenAlpha>().PlayForward();
-				gameObject.transform.Find("Target").GetComponent<TweenScale>().ResetToBeginning();
-				gameObject.transform.Find("Target").GetComponent<TweenScale>().PlayForward();
-				gameObject.transform.Find("Target").GetComponent<UISprite>().color = this.tweenFocusColor;
+				GameObject targetIcon = ReGameController.Instance.localPointsFull[ReGameController.Instance.worldData.localPoints.IndexOf(this.tweenFocusTarget)].icon;
+				targetIcon.transform.Find("Target").gameObject.SetActive(true);
+				targetIcon.transform.Find("Target").GetComponent<TweenAlpha>().ResetToBeginning();
+				targetIcon.transform.Find("Target").GetComponent<TweenAlpha>().PlayForward();
+				targetIcon.transform.Find("Target").GetComponent<TweenScale>().ResetToBeginning();
+				targetIcon.transform.Find("Target").GetComponent<TweenScale>().PlayForward();
+				targetIcon.transform.Find("Target").GetComponent<UISprite>().color = this.tweenFocusColor;
 				NGUITools.PlaySound(Resources.Load("Sound/Paper") as AudioClip, 0.8f);
 				this.tweenFocusTarget = null;
 			}
@@ -158,8 +158,8 @@ public class MapController : MonoBehaviour
 				// the player icon at scale 2.5.
 				this.nowScale = 2.5f;
 				TweenScale.Begin(base.gameObject, 0.2f, Vector3.one * this.nowScale);
-				Vector3 target2 = this.LimitMapPos(new Vector3(-ReGameController.Instance.playerIcon.transform.localPosition.x * this.nowScale, -ReGameController.Instance.playerIcon.transform.localPosition.y * this.nowScale, 0f), this.nowScale);
-				SpringPosition.Begin(base.gameObject, target2, ArmyStateData.ChangePosStrength * 3f);
+				Vector3 playerTarget = this.LimitMapPos(new Vector3(-ReGameController.Instance.playerIcon.transform.localPosition.x * this.nowScale, -ReGameController.Instance.playerIcon.transform.localPosition.y * this.nowScale, 0f), this.nowScale);
+				SpringPosition.Begin(base.gameObject, playerTarget, ArmyStateData.ChangePosStrength * 3f);
 			}
 		}
 		// Manual zoom eases at 2 scale units per real second and snaps at the end to avoid
@@ -218,8 +218,7 @@ public class MapController : MonoBehaviour
 			// point locks the view on the player.
 			if (ReGameController.Instance.targetPoint == null || ReGameController.Instance.targetPoint.icon == null)
 			{
-				Transform transform = base.transform;
-				transform.localPosition += new Vector3(delta.x, delta.y, 0f);
+				base.transform.localPosition += new Vector3(delta.x, delta.y, 0f);
 			}
 		}
 	}
