@@ -141,20 +141,20 @@ public class SettingMenu : MonoBehaviour
 	{
 		// Cycles to the next entry and wraps to the first. A label that is not in the list gives
 		// IndexOf -1, so the cycle starts at entry 0.
-		int num = GlobalData.ResulotionChoice.IndexOf(resulotionButton.GetComponent<UILabel>().text) + 1;
-		if (num >= GlobalData.ResulotionChoice.Count)
+		int nextResolutionID = GlobalData.ResulotionChoice.IndexOf(resulotionButton.GetComponent<UILabel>().text) + 1;
+		if (nextResolutionID >= GlobalData.ResulotionChoice.Count)
 		{
-			num = 0;
+			nextResolutionID = 0;
 		}
-		SetResolution(num);
+		SetResolution(nextResolutionID);
 	}
 
 	public void SetResolution(int resulotionID)
 	{
 		resulotionButton.GetComponent<UILabel>().text = GlobalData.ResulotionChoice[resulotionID];
 		// Entries must read WIDTHxHEIGHT. The current full-screen mode is kept.
-		string[] array = GlobalData.ResulotionChoice[resulotionID].Split('x');
-		GlobalData.SetResolution(int.Parse(array[0]), int.Parse(array[1]), Screen.fullScreen);
+		string[] widthAndHeight = GlobalData.ResulotionChoice[resulotionID].Split('x');
+		GlobalData.SetResolution(int.Parse(widthAndHeight[0]), int.Parse(widthAndHeight[1]), Screen.fullScreen);
 	}
 
 	public void WindowButtonClicked(GameObject buttonClicked)
