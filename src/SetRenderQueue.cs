@@ -53,11 +53,11 @@ public class SetRenderQueue : MonoBehaviour
 				base.GetComponent<UISprite>().drawCall.renderQueue = renderQueue;
 			}
 			// In UI mode every direct child must carry a UISprite.
-			foreach (Transform child2 in base.transform)
+			foreach (Transform child in base.transform)
 			{
-				if (child2.GetComponent<UISprite>().drawCall != null)
+				if (child.GetComponent<UISprite>().drawCall != null)
 				{
-					child2.GetComponent<UISprite>().drawCall.renderQueue = renderQueue;
+					child.GetComponent<UISprite>().drawCall.renderQueue = renderQueue;
 				}
 			}
 		}
