@@ -64,7 +64,7 @@ public class CampPlayerArmy : MonoBehaviour
 			{
 				// One time in four the hero goes idle, otherwise any of the four states is picked,
 				// so idle comes up about 44% of the time overall.
-				this.heroSkeleton[i].GetComponent<Hero>().heroState = ((!((double)UnityEngine.Random.value < 0.25)) ? ((ArmyNormalState)UnityEngine.Random.Range(0, 4)) : ArmyNormalState.idle);
+				this.heroSkeleton[i].GetComponent<Hero>().heroState = ((!(UnityEngine.Random.value < 0.25)) ? ((ArmyNormalState)UnityEngine.Random.Range(0, 4)) : ArmyNormalState.idle);
 				// StateTimeLimit is indexed by the state's value and must hold a [min, max] pair
 				// for each of the four states.
 				this.heroSkeleton[i].GetComponent<Hero>().lastChangeState = UnityEngine.Random.Range(ArmyStateData.StateTimeLimit[(int)this.heroSkeleton[i].GetComponent<Hero>().heroState][0], ArmyStateData.StateTimeLimit[(int)this.heroSkeleton[i].GetComponent<Hero>().heroState][1]);
@@ -87,51 +87,51 @@ public class CampPlayerArmy : MonoBehaviour
 			{
 				this.heroSkeleton[i].transform.localRotation = this.leftRotation;
 			}
-			float num = 0f;
+			float speedFactor = 0f;
 			switch (this.heroSkeleton[i].GetComponent<Hero>().heroState)
 			{
 			case ArmyNormalState.idle:
-				num = 0f;
+				speedFactor = 0f;
 				break;
 			case ArmyNormalState.run:
-				num = 1.5f;
+				speedFactor = 1.5f;
 				break;
 			case ArmyNormalState.walk:
-				num = 1f;
+				speedFactor = 1f;
 				break;
 			case ArmyNormalState.work:
-				num = 0f;
+				speedFactor = 0f;
 				break;
 			}
 			if (this.heroSkeleton[i].transform.localRotation == Quaternion.identity)
 			{
 				// Identity rotation faces right, so the sign flips and Vector3.left moves the hero
 				// right; for example run at NPCSpeed 2 moves 3 units per second.
-				num = -num;
+				speedFactor = -speedFactor;
 			}
-			if (num != 0f)
+			if (speedFactor != 0f)
 			{
-				this.heroSkeleton[i].transform.localPosition += Vector3.left * UnityEngine.Time.deltaTime * this.NPCSpeed * num;
+				this.heroSkeleton[i].transform.localPosition += Vector3.left * UnityEngine.Time.deltaTime * this.NPCSpeed * speedFactor;
 			}
 		}
 		if (UnityEngine.Input.GetMouseButtonDown(0) || UnityEngine.Input.GetMouseButtonDown(1))
 		{
-			int num2 = -1;
+			int clickedHeroIndex = -1;
 			// Only the first hovered hero answers a click.
 			for (int j = 0; j < this.heroSkeleton.Count; j++)
 			{
 				if (this.heroSkeleton[j].GetComponent<Hero>().mouseIsOver)
 				{
-					num2 = j;
+					clickedHeroIndex = j;
 					break;
 				}
 			}
-			if (num2 != -1)
+			if (clickedHeroIndex != -1)
 			{
 				List<string> availableCampHeroTalkText = this.GetAvailableCampHeroTalkText();
 				// This throws if no talk line fits current progress, since Random.Range(0, 0)
 				// returns 0 on an empty list.
-				this.PlayerTalk(num2, availableCampHeroTalkText[UnityEngine.Random.Range(0, availableCampHeroTalkText.Count)], false);
+				this.PlayerTalk(clickedHeroIndex, availableCampHeroTalkText[UnityEngine.Random.Range(0, availableCampHeroTalkText.Count)], false);
 			}
 		}
 		// Chatter pauses during story UI, in the check version and while the game is paused, but
@@ -143,9 +143,9 @@ public class CampPlayerArmy : MonoBehaviour
 			{
 				// More heroes shorten the gap: with 4 heroes it is 3 to 18 seconds. With 10 or
 				// more heroes the bounds reach zero or below, so a line is spoken every frame.
-				this.nextSelfTalk = ((ReGameDataController.Instance.Version != Version.SpeShowVersion) ? UnityEngine.Random.Range(5f - (float)RePlayer.Instance.PlayerData.heros.Count * 0.5f, 20f - (float)RePlayer.Instance.PlayerData.heros.Count * 0.5f) : UnityEngine.Random.Range(4, 10));
-				List<string> availableCampHeroTalkText2 = this.GetAvailableCampHeroTalkText();
-				this.PlayerTalk(availableCampHeroTalkText2[UnityEngine.Random.Range(0, availableCampHeroTalkText2.Count)]);
+				this.nextSelfTalk = ((ReGameDataController.Instance.Version != Version.SpeShowVersion) ? UnityEngine.Random.Range(5f - RePlayer.Instance.PlayerData.heros.Count * 0.5f, 20f - RePlayer.Instance.PlayerData.heros.Count * 0.5f) : UnityEngine.Random.Range(4, 10));
+				List<string> selfTalkTexts = this.GetAvailableCampHeroTalkText();
+				this.PlayerTalk(selfTalkTexts[UnityEngine.Random.Range(0, selfTalkTexts.Count)]);
 			}
 		}
 		// The tyre mark shows only before the first scene is passed.
@@ -173,17 +173,17 @@ public class CampPlayerArmy : MonoBehaviour
 
 	private List<string> GetAvailableCampHeroTalkText()
 	{
-		List<string> list = new List<string>();
+		List<string> talkTexts = new List<string>();
 		for (int i = 0; i < ReGameDataController.Instance.reCampHeroTalkData.Count; i++)
 		{
 			// A line qualifies when scenePassed lies in [min, max] (max -1 means no upper bound)
 			// and its required building, if any, has level 0 or more.
 			if (RePlayer.Instance.PlayerData.scenePassed >= ReGameDataController.Instance.reCampHeroTalkData[i].minScenePassed && (ReGameDataController.Instance.reCampHeroTalkData[i].maxScenePassed == -1 || RePlayer.Instance.PlayerData.scenePassed <= ReGameDataController.Instance.reCampHeroTalkData[i].maxScenePassed) && (ReGameDataController.Instance.reCampHeroTalkData[i].buildingNeedUnlocked == -1 || ReGameController.Instance.worldData.campBuildingLv[ReGameDataController.Instance.reCampHeroTalkData[i].buildingNeedUnlocked] >= 0))
 			{
-				list.Add(ReGameDataController.Instance.reCampHeroTalkData[i].text);
+				talkTexts.Add(ReGameDataController.Instance.reCampHeroTalkData[i].text);
 			}
 		}
-		return list;
+		return talkTexts;
 	}
 
 	private void StartBuildArmy()
@@ -219,19 +219,19 @@ public class CampPlayerArmy : MonoBehaviour
 		{
 			if (!RePlayer.Instance.PlayerData.heros[j].locked)
 			{
-				bool flag = false;
+				bool hasSkeleton = false;
 				for (int k = 0; k < this.heroSkeleton.Count; k++)
 				{
 					if (this.heroSkeleton[k].GetComponent<Hero>().heroData == RePlayer.Instance.PlayerData.heros[j])
 					{
-						flag = true;
+						hasSkeleton = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!hasSkeleton)
 				{
-					GameObject gameObject = this.AddNewHeroSkeleton(j);
-					ReGameController.Instance.CreateSmoke(base.transform, gameObject.transform.position);
+					GameObject newHeroObject = this.AddNewHeroSkeleton(j);
+					ReGameController.Instance.CreateSmoke(base.transform, newHeroObject.transform.position);
 				}
 			}
 		}
@@ -242,18 +242,18 @@ public class CampPlayerArmy : MonoBehaviour
 		// The skin is set on the shared prefab before cloning, so each clone starts with this
 		// hero's skin; a "f" suffix picks the female skin when sex is not 0.
 		RePrefabController.Instance.heroPrefab.GetComponent<SkeletonAnimation>().initialSkinName = "skin" + ReGameDataController.Instance.GetJobData(RePlayer.Instance.PlayerData.heros[id].jobName).skinID + ((RePlayer.Instance.PlayerData.heros[id].sex != 0) ? "f" : string.Empty);
-		GameObject gameObject = NGUITools.AddChild(base.transform.parent.gameObject, RePrefabController.Instance.heroPrefab);
-		UnityEngine.Object.Destroy(gameObject.GetComponent<Rigidbody>());
-		gameObject.GetComponent<Hero>().heroData = RePlayer.Instance.PlayerData.heros[id];
+		GameObject heroObject = NGUITools.AddChild(base.transform.parent.gameObject, RePrefabController.Instance.heroPrefab);
+		UnityEngine.Object.Destroy(heroObject.GetComponent<Rigidbody>());
+		heroObject.GetComponent<Hero>().heroData = RePlayer.Instance.PlayerData.heros[id];
 		// The same random value is used for y and z so lower heroes sit nearer the camera and draw
 		// in front.
-		float num = UnityEngine.Random.Range(this.heroMoveRange[0].y, this.heroMoveRange[1].y);
-		gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(this.heroMoveRange[0].x, this.heroMoveRange[1].x), num, num);
-		gameObject.transform.localScale = RePlayer.Instance.PlayerData.heros[id].GetHeroSkeletonScale() * 0.85f;
+		float heightAndDepth = UnityEngine.Random.Range(this.heroMoveRange[0].y, this.heroMoveRange[1].y);
+		heroObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(this.heroMoveRange[0].x, this.heroMoveRange[1].x), heightAndDepth, heightAndDepth);
+		heroObject.transform.localScale = RePlayer.Instance.PlayerData.heros[id].GetHeroSkeletonScale() * 0.85f;
 		// Dividing the collider depth by the scale keeps its world depth unchanged after scaling.
-		gameObject.GetComponent<BoxCollider>().size = new Vector3(gameObject.GetComponent<BoxCollider>().size.x, gameObject.GetComponent<BoxCollider>().size.y, gameObject.GetComponent<BoxCollider>().size.z / gameObject.transform.localScale.x);
-		this.heroSkeleton.Add(gameObject.GetComponent<SkeletonAnimation>());
-		return gameObject;
+		heroObject.GetComponent<BoxCollider>().size = new Vector3(heroObject.GetComponent<BoxCollider>().size.x, heroObject.GetComponent<BoxCollider>().size.y, heroObject.GetComponent<BoxCollider>().size.z / heroObject.transform.localScale.x);
+		this.heroSkeleton.Add(heroObject.GetComponent<SkeletonAnimation>());
+		return heroObject;
 	}
 
 	public void PlayerTalk(SkeletonAnimation skeleton, string talkText, bool notranslation)
@@ -272,15 +272,15 @@ public class CampPlayerArmy : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject = NGUITools.AddChild(ReGameController.Instance.GameUI, RePrefabController.Instance.heroTalkUIPrefab);
-			gameObject.GetComponent<HeroTalkUI>().followTarget = skeleton.gameObject;
-			gameObject.transform.Find("TalkText").GetComponent<UILabel>().text = ((!notranslation) ? LTLocalization.GetText(talkText) : talkText);
-			gameObject.transform.localScale = Vector3.zero;
+			GameObject talkUI = NGUITools.AddChild(ReGameController.Instance.GameUI, RePrefabController.Instance.heroTalkUIPrefab);
+			talkUI.GetComponent<HeroTalkUI>().followTarget = skeleton.gameObject;
+			talkUI.transform.Find("TalkText").GetComponent<UILabel>().text = ((!notranslation) ? LTLocalization.GetText(talkText) : talkText);
+			talkUI.transform.localScale = Vector3.zero;
 			// A new bubble starts at zero scale 0.42 units above the hero.
-			gameObject.transform.position = skeleton.transform.position + new Vector3(0f, 0.42f, 0f);
-			skeleton.GetComponent<Hero>().heroTalkUI = gameObject;
-			gameObject.GetComponent<UISprite>().depth = AreaGameController.Instance.NPCTalkUIDepth;
-			gameObject.transform.Find("TalkText").GetComponent<UILabel>().depth = AreaGameController.Instance.NPCTalkUIDepth + 1;
+			talkUI.transform.position = skeleton.transform.position + new Vector3(0f, 0.42f, 0f);
+			skeleton.GetComponent<Hero>().heroTalkUI = talkUI;
+			talkUI.GetComponent<UISprite>().depth = AreaGameController.Instance.NPCTalkUIDepth;
+			talkUI.transform.Find("TalkText").GetComponent<UILabel>().depth = AreaGameController.Instance.NPCTalkUIDepth + 1;
 			// Each new bubble takes two depths, one for the sprite and one for the text, and the
 			// counter wraps back to -300 before reaching 0.
 			AreaGameController.Instance.NPCTalkUIDepth += 2;
@@ -303,35 +303,35 @@ public class CampPlayerArmy : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
-		List<int> list = new List<int>();
+		int talkerIndex = 0;
+		List<int> quietHeroIndexes = new List<int>();
 		for (int i = 0; i < this.heroSkeleton.Count; i++)
 		{
 			// Heroes with no bubble or a fully faded one are chosen first.
 			if (this.heroSkeleton[i].GetComponent<Hero>().heroTalkUI == null || this.heroSkeleton[i].GetComponent<Hero>().heroTalkUI.GetComponent<UISprite>().alpha == 0f)
 			{
-				list.Add(i);
+				quietHeroIndexes.Add(i);
 			}
 		}
-		if (list.Count > 0)
+		if (quietHeroIndexes.Count > 0)
 		{
-			num = list[UnityEngine.Random.Range(0, list.Count)];
+			talkerIndex = quietHeroIndexes[UnityEngine.Random.Range(0, quietHeroIndexes.Count)];
 		}
 		else
 		{
 			// When every hero is talking, the bubble with the largest lastActiveTime is taken
 			// over; index 0 is the fallback.
-			float num2 = 0f;
+			float longestActiveTime = 0f;
 			for (int j = 0; j < this.heroSkeleton.Count; j++)
 			{
-				if (this.heroSkeleton[j].GetComponent<Hero>().heroTalkUI.GetComponent<HeroTalkUI>().lastActiveTime > num2)
+				if (this.heroSkeleton[j].GetComponent<Hero>().heroTalkUI.GetComponent<HeroTalkUI>().lastActiveTime > longestActiveTime)
 				{
-					num2 = this.heroSkeleton[j].GetComponent<Hero>().heroTalkUI.GetComponent<HeroTalkUI>().lastActiveTime;
-					num = j;
+					longestActiveTime = this.heroSkeleton[j].GetComponent<Hero>().heroTalkUI.GetComponent<HeroTalkUI>().lastActiveTime;
+					talkerIndex = j;
 				}
 			}
 		}
-		this.PlayerTalk(this.heroSkeleton[num], talkText, notranslation);
+		this.PlayerTalk(this.heroSkeleton[talkerIndex], talkText, notranslation);
 	}
 
 	public void PlayerTalk(string talkText)
