@@ -496,12 +496,12 @@ public class HeroSpeAddData : ICloneable
     /// </summary>
     public int GetTotalValue()
     {
-        int num = 0;
+        int total = 0;
         for (int i = 0; i < Enum.GetValues(typeof(HeroSpeAddDataType)).Length; i++)
         {
-            num += Mathf.RoundToInt((heroSpeAddData[i] / ReGameDataController.Instance.heroSpeDataBase[i].speValue));
+            total += Mathf.RoundToInt((heroSpeAddData[i] / ReGameDataController.Instance.heroSpeDataBase[i].speValue));
         } 
-        return num;
+        return total;
     }
 
     public object Clone()
