@@ -420,18 +420,18 @@ public class StartMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Splits targetValue across num picks, each worth -5..5 in steps of 5-based units. num is at
+	/// Splits targetValue across pickCount picks, each worth -5..5 in steps of 5-based units. pickCount is at
 	/// least ceil(|target|/5) so the value fits, e.g. target 7 needs at least 2 picks.
 	/// </summary>
 	public void ManageSpeBuffByValue(int targetValue, HeroSpeAddData speAddData, int maxSpeNum){
 		int speValue = 5;
 		int minNum = (int)Mathf.Ceil(Mathf.Abs(targetValue*1f/speValue));
-		int num = UnityEngine.Random.Range(minNum,maxSpeNum+1);
-		// Shifting each pick by +5 makes all parts non-negative: the parts sum to target + 5·num,
+		int pickCount = UnityEngine.Random.Range(minNum,maxSpeNum+1);
+		// Shifting each pick by +5 makes all parts non-negative: the parts sum to target + 5·pickCount,
 		// split by random cut points. Subtracting 5 again restores the target sum.
-		int totalCount = targetValue + speValue * num;
+		int totalCount = targetValue + speValue * pickCount;
 		List<int> tempList = new List<int>();
-		for (int i = 0; i < num - 1; ++i)
+		for (int i = 0; i < pickCount - 1; ++i)
 		{
 			// Re-sorting after each add keeps the cuts ordered, so the differences below are never
 			// negative.
@@ -439,14 +439,14 @@ public class StartMenu : MonoBehaviour {
 			tempList.Sort();
 		}
 		tempList.Add(totalCount);
-		for(int i = num-1; i>0; --i)
+		for(int i = pickCount-1; i>0; --i)
 		{
 			tempList[i] -= tempList[i - 1];
 		}
 
 		int lft = 0;
 		List<int> outList = new List<int>();
-		for(int i = 0; i < num; ++i)
+		for(int i = 0; i < pickCount; ++i)
 		{
 			tempList[i] -= speValue;
 			// A part above 5 is clamped and its surplus goes to the leftover pool. Parts below 5
@@ -476,7 +476,7 @@ public class StartMenu : MonoBehaviour {
 		}
 
 
-		for (int i = 0; i < num; ++i)
+		for (int i = 0; i < pickCount; ++i)
 		{
 			// Each part goes to a random effect type, scaled by that type's speValue. Two parts
 			// may hit the same type and add up.
