@@ -308,7 +308,7 @@ public partial class ReGameController : MonoBehaviour
                 force.nowMission.rewardType = diplomacyForceDataBase[force.id].giveResource[Random.Range(0, diplomacyForceDataBase[force.id].giveResource.Count)];
                 force.nowMission.describe = LTLocalization.GetText(Instance.reMissionTypeData[(int)force.nowMission.missionType].missionDescribe) + "\n\n" +
                     LTLocalization.GetText("任务目标") + ": " + LTLocalization.GetText(Instance.reMissionTypeData[(int)force.nowMission.missionType].missionTypeDescribe) + "\n" +
-                    LTLocalization.GetText("奖励") + ": " + LTLocalization.GetText(GlobalData.ResourceTypeName[(int)Mathf.Log((float)(int)force.nowMission.rewardType, 2)]) + "(" + LTLocalization.GetText(GlobalData.MissionRewardLvName[Mathf.Clamp((int)force.nowMission.treasureLv, 0, GlobalData.MissionRewardLvName.Length - 1)]) + ")";
+                    LTLocalization.GetText("奖励") + ": " + LTLocalization.GetText(GlobalData.ResourceTypeName[(int)Mathf.Log((int)force.nowMission.rewardType, 2)]) + "(" + LTLocalization.GetText(GlobalData.MissionRewardLvName[Mathf.Clamp((int)force.nowMission.treasureLv, 0, GlobalData.MissionRewardLvName.Length - 1)]) + ")";
             }
             #endregion
             #region askResource
@@ -424,15 +424,15 @@ public partial class ReGameController : MonoBehaviour
     }
     public int GetMissionNum(MissionSourceType sourceType)
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < worldData.Missions.Count; i++)
         {
             if (worldData.Missions[i].missionSourceType == sourceType)
             {
-                num++;
+                count++;
             }
         }
-        return num;
+        return count;
     }
     public void GameTotalEnd()
     {
@@ -477,7 +477,7 @@ public partial class ReGameController : MonoBehaviour
         if (worldData.campBuildingLv[id] == -1)
         {
             worldData.campBuildingLv[id] = 0;
-            worldData.campBuildingNew[(int)id] = true;
+            worldData.campBuildingNew[id] = true;
             if (id == 2)
             {
                 // Unlocking the hospital raises the hero cap by one.
