@@ -60,36 +60,36 @@ public partial class LocalEventController : MonoBehaviour
 	} // 搜寻>普通人
 	private void SearchForPeople(EventInteractResult result)
 	{
-		// string.Empty means "no outcome". Every branch that finds a person sets text to a
+		// string.Empty means "no outcome". Every branch that finds a person sets foundPersonState to a
 		// non-empty label.
-		string text = string.Empty;
+		string foundPersonState = string.Empty;
 		switch (result)
 		{
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("幸好动作够快，这家伙只受了点擦伤");
-			text = "轻伤";
+			foundPersonState = "轻伤";
 			break;
 		case EventInteractResult.Success:
 		{
 			PlayerArmy.Instance.PlayerTalk("让我们看看千辛万苦救出来什么人");
 			// Without a parameter, 0.2 is the chance that a living survivor is only lightly hurt.
-			// num2 is a fixed 0.15 chance of finding a corpse, and that roll is made first.
-			float num = 0.2f;
-			float num2 = 0.15f;
+			// corpseChance is a fixed 0.15 chance of finding a corpse, and that roll is made first.
+			float lightWoundChance = 0.2f;
+			float corpseChance = 0.15f;
 			// A non-empty callSpeFucParam on the chosen choice replaces the light-wound chance.
 			// float.Parse throws if the text is not a number.
 			if (this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam != null && this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam != string.Empty)
 			{
-				num = float.Parse(this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam);
+				lightWoundChance = float.Parse(this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam);
 			}
-			if (Random.value <= num2)
+			if (Random.value <= corpseChance)
 			{
-				text = "尸体";
+				foundPersonState = "尸体";
 				break;
 			}
 			// Example with the defaults: corpse 0.15, light 0.85 × 0.2 = 0.17, heavy 0.85 × 0.8 =
 			// 0.68. Each roll calls Random.value again, so the two rolls are independent.
-			text = ((Random.value > num) ? "重伤" : "轻伤");
+			foundPersonState = ((Random.value > lightWoundChance) ? "重伤" : "轻伤");
 			break;
 		}
 		case EventInteractResult.Fail:
@@ -99,7 +99,7 @@ public partial class LocalEventController : MonoBehaviour
 			if (Random.Range(0, 3) == 0)
 			{
 				PlayerArmy.Instance.PlayerTalk("我们顶着危险赶到时，这家伙已经咽气了");
-				text = "尸体";
+				foundPersonState = "尸体";
 			}
 			else
 			{
@@ -111,9 +111,9 @@ public partial class LocalEventController : MonoBehaviour
 			this.BigFailPunishment(BigFailPunishmentType.LoseHp, 1.5f);
 			break;
 		}
-		// An empty text means nobody was recovered. This happens on BigFail and on the
+		// An empty foundPersonState means nobody was recovered. This happens on BigFail and on the
 		// two-in-three Fail rolls, and then the event point is left unchanged.
-		if (text != string.Empty)
+		if (foundPersonState != string.Empty)
 		{
 			// Hostage events hide their EventObj child and leave smoke before the outcome is
 			// shown.
@@ -153,17 +153,17 @@ public partial class LocalEventController : MonoBehaviour
 					// IndexOf returns -1 when nowEventData is missing from allEventData. Index 0
 					// is also turned into -1 below, so "first entry" and "not found" reach
 					// ResetSearchForPeopleEvent as the same value.
-					int num3 = this.nowEventObject.GetComponent<EventPointData>().allEventData.IndexOf(this.nowEventObject.GetComponent<EventPointData>().nowEventData);
-					if (num3 == 0)
+					int nowEventIndex = this.nowEventObject.GetComponent<EventPointData>().allEventData.IndexOf(this.nowEventObject.GetComponent<EventPointData>().nowEventData);
+					if (nowEventIndex == 0)
 					{
-						num3 = -1;
+						nowEventIndex = -1;
 					}
-					this.nowEventObject.GetComponent<EventPointData>().ResetSearchForPeopleEvent(num3);
+					this.nowEventObject.GetComponent<EventPointData>().ResetSearchForPeopleEvent(nowEventIndex);
 				}
 			}
 			// The outcome text is applied after the reset, so it lands on the event that the reset
 			// has just selected.
-			this.nowEventObject.GetComponent<EventPointData>().RefreshSearchForPeopleEvent(text);
+			this.nowEventObject.GetComponent<EventPointData>().RefreshSearchForPeopleEvent(foundPersonState);
 		}
 	} // 事件 - 杀死垂死之人
 	private void KillHurtNpc()
@@ -292,13 +292,13 @@ public partial class LocalEventController : MonoBehaviour
 	} // 杀死战俘
 	private void KillCapture()
 	{
-		string[] array = new string[]
+		string[] killLines = new string[]
 		{
 			"这就是和革命军作对的下场",
 			"下辈子当个好人吧！",
 			"罪孽深重，让真神来审判你吧！"
 		};
-		PlayerArmy.Instance.PlayerTalk(array[Random.Range(0, array.Length)]);
+		PlayerArmy.Instance.PlayerTalk(killLines[Random.Range(0, killLines.Length)]);
 		// Killing a captive gives +60 morale, three times the +20 for a BigSuccess cure.
 		PlayerArmy.Instance.ChangeFormationMor(60f);
 	} // 治疗重伤
@@ -340,8 +340,8 @@ public partial class LocalEventController : MonoBehaviour
 	private void SearchForEquip(EventInteractResult result)
 	{
 		// Gives 0 or 1. Weapons come up half the time, and armor and decorations a quarter each.
-		int num = Random.Range(0, 2);
-		switch (num)
+		int equipRoll = Random.Range(0, 2);
+		switch (equipRoll)
 		{
 		case 0:
 			this.SearchForWeapon(result);
@@ -444,21 +444,21 @@ public partial class LocalEventController : MonoBehaviour
 	} // 长期补给
 	private void SavePeopleGetSupplyLong(EventInteractResult result)
 	{
-		int num = 0;
+		int dailySupplyGain = 0;
 		switch (result)
 		{
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("你这样可靠的合作伙伴，是我们革命军最大的财富");
-			num = 4;
+			dailySupplyGain = 4;
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("眼光放长远点，希望我们能够长期合作");
-			num = 2;
+			dailySupplyGain = 2;
 			break;
 		}
-		// On Fail and BigFail, num stays 0 and supplyPerDay is unchanged.
-		RePlayer.Instance.PlayerData.supplyPerDay += num;
-		PopInfoManager.Instance.AddInfoTab("1", LTLocalization.GetText("补给") + " " + LTLocalization.GetText("每日产出") + GlobalData.LabelPositiveColor + "+" + num);
+		// On Fail and BigFail, dailySupplyGain stays 0 and supplyPerDay is unchanged.
+		RePlayer.Instance.PlayerData.supplyPerDay += dailySupplyGain;
+		PopInfoManager.Instance.AddInfoTab("1", LTLocalization.GetText("补给") + " " + LTLocalization.GetText("每日产出") + GlobalData.LabelPositiveColor + "+" + dailySupplyGain);
 	} // 短期金钱
 	private void SavePeopleGetMoneyShort(EventInteractResult result)
 	{
@@ -476,21 +476,21 @@ public partial class LocalEventController : MonoBehaviour
 	} // 长期金钱
 	private void SavePeopleGetMoneyLong(EventInteractResult result)
 	{
-		int num = 0;
+		int dailyMoneyGain = 0;
 		switch (result)
 		{
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("你这样可靠的合作伙伴，是我们革命军最大的财富");
-			num = 4;
+			dailyMoneyGain = 4;
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("眼光放长远点，希望我们能够长期合作");
-			num = 2;
+			dailyMoneyGain = 2;
 			break;
 		}
 		// Like the supply version: only BigSuccess (+4) and Success (+2) change moneyPerDay.
-		RePlayer.Instance.PlayerData.moneyPerDay += num;
-		PopInfoManager.Instance.AddInfoTab("0", LTLocalization.GetText("金钱") + " " + LTLocalization.GetText("每日产出") + GlobalData.LabelPositiveColor + "+" + num);
+		RePlayer.Instance.PlayerData.moneyPerDay += dailyMoneyGain;
+		PopInfoManager.Instance.AddInfoTab("0", LTLocalization.GetText("金钱") + " " + LTLocalization.GetText("每日产出") + GlobalData.LabelPositiveColor + "+" + dailyMoneyGain);
 	} // 短期石油
 	private void SavePeopleGetOilShort(EventInteractResult result)
 	{
@@ -562,15 +562,15 @@ public partial class LocalEventController : MonoBehaviour
 			break;
 		case 1:
 		{
-			List<string> list = new List<string>
+			List<string> tribeJobNames = new List<string>
 			{
 				"部落勇士",
 				"部落祭司",
 				"部落巫医"
 			};
 			// The hero class is one of the three listed, picked with equal odds. The int overload
-			// of Random.Range excludes list.Count.
-			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator(5, false, list[Random.Range(0, list.Count)]), true);
+			// of Random.Range excludes tribeJobNames.Count.
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator(5, false, tribeJobNames[Random.Range(0, tribeJobNames.Count)]), true);
 			break;
 		}
 		case 2:
@@ -596,13 +596,13 @@ public partial class LocalEventController : MonoBehaviour
 			break;
 		case 1:
 		{
-			List<string> list = new List<string>
+			List<string> churchJobNames = new List<string>
 			{
 				"传教士",
 				"教会战士",
 				"教会牧师"
 			};
-			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator(5, false, list[Random.Range(0, list.Count)]), true);
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator(5, false, churchJobNames[Random.Range(0, churchJobNames.Count)]), true);
 			break;
 		}
 		case 2:
@@ -626,7 +626,7 @@ public partial class LocalEventController : MonoBehaviour
 			// The int overload of Random.Range excludes its max, and treasureLv / 4 is integer
 			// division. Example: treasureLv 9 gives Range(4, 8), so the amount is 4 to 7.
 			// RoundToInt does not change an int that has been cast to float.
-			RePlayer.Instance.GetItem(new GetResource(50, (float)Mathf.RoundToInt((float)Random.Range(2 + this.treasureLv / 4, 6 + this.treasureLv / 4))), this.GetEventItemPos());
+			RePlayer.Instance.GetItem(new GetResource(50, Mathf.RoundToInt((float)Random.Range(2 + this.treasureLv / 4, 6 + this.treasureLv / 4))), this.GetEventItemPos());
 			break;
 		case 1:
 			this.ChangeLocalTreasureLvWithText(1);
@@ -646,11 +646,11 @@ public partial class LocalEventController : MonoBehaviour
 		{
 			// callSpeFucParam is parsed as an index into godData. int.Parse throws on text that is
 			// not an integer, and the godData lookup throws if the index is out of range.
-			int num = int.Parse(this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam);
-			ReGameController.Instance.ChangeGodExp(num, 5);
+			int godID = int.Parse(this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam);
+			ReGameController.Instance.ChangeGodExp(godID, 5);
 			// The buff is added after ChangeGodExp, so GetGodLv already includes the 5 exp just
 			// granted.
-			this.EventAddBuffManager(ReGameController.Instance.godData[num].godName, 24f, ReGameController.Instance.GetGodLv(num));
+			this.EventAddBuffManager(ReGameController.Instance.godData[godID].godName, 24f, ReGameController.Instance.GetGodLv(godID));
 			PlayerArmy.Instance.PlayerTalk("感觉神清气爽，或许还真有点用？");
 			break;
 		}
@@ -695,13 +695,13 @@ public partial class LocalEventController : MonoBehaviour
 		{
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("这可是个好货色");
-			RePlayer.Instance.GetWeapon(ReGameController.Instance.WeaponGenerator((float)this.treasureLv, 2f), true);
+			RePlayer.Instance.GetWeapon(ReGameController.Instance.WeaponGenerator(this.treasureLv, 2f), true);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("还算能用");
 			// The int overload gives 0 or 1, so an ordinary success rolls one of the two lower
 			// quality values. BigSuccess always passes 2.
-			RePlayer.Instance.GetWeapon(ReGameController.Instance.WeaponGenerator((float)this.treasureLv, (float)Random.Range(0, 2)), true);
+			RePlayer.Instance.GetWeapon(ReGameController.Instance.WeaponGenerator(this.treasureLv, Random.Range(0, 2)), true);
 			break;
 		case EventInteractResult.Fail:
 			PlayerArmy.Instance.PlayerTalk("没有一样完好能用的");
@@ -714,22 +714,22 @@ public partial class LocalEventController : MonoBehaviour
 	} // 检索护具
 	private void SearchForArmor(EventInteractResult result)
 	{
-		int num = 0;
+		int armorValueRate = 0;
 		switch (result)
 		{
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("找到了还算不错的护具");
-			num = 1;
+			armorValueRate = 1;
 			// Armor rewards pass Vector3.zero as their position, while the other item rewards here
 			// use the event's position.
 			this.GetRandomItem(new RewardTypeLimit[]
-			{ RewardTypeLimit.armor }, (float)num, Vector3.zero);
+			{ RewardTypeLimit.armor }, armorValueRate, Vector3.zero);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("找到了还算能用的护具");
-			num = 0;
+			armorValueRate = 0;
 			this.GetRandomItem(new RewardTypeLimit[]
-			{ RewardTypeLimit.armor }, (float)num, Vector3.zero);
+			{ RewardTypeLimit.armor }, armorValueRate, Vector3.zero);
 			break;
 		case EventInteractResult.Fail:
 			PlayerArmy.Instance.PlayerTalk("没有一样完好能用的");
@@ -742,21 +742,21 @@ public partial class LocalEventController : MonoBehaviour
 	} // 检索饰品
 	private void SearchForDecoration(EventInteractResult result)
 	{
-		float num = 0f;
+		float rareBonus = 0f;
 		switch (result)
 		{
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("这是件很不错的饰品，赚到了！");
-			num = 1f;
-			// Example: treasureLv 4 with num 1 gives a base of 6. Random.Range(2.1, 3.9) then
-			// rounds to 2 to 4, plus 1 gives level 3 to 5. For Success, num is 0, so the range is
+			rareBonus = 1f;
+			// Example: treasureLv 4 with rareBonus 1 gives a base of 6. Random.Range(2.1, 3.9) then
+			// rounds to 2 to 4, plus 1 gives level 3 to 5. For Success, rareBonus is 0, so the range is
 			// 1.4 to 2.6, which gives level 2 to 4.
-			RePlayer.Instance.GetDecoration(ReGameController.Instance.DecorationGenerator(1 + Mathf.RoundToInt(Random.Range(((float)this.treasureLv + num * 2f) * 0.35f, ((float)this.treasureLv + num * 2f) * 0.65f))), true);
+			RePlayer.Instance.GetDecoration(ReGameController.Instance.DecorationGenerator(1 + Mathf.RoundToInt(Random.Range((this.treasureLv + rareBonus * 2f) * 0.35f, (this.treasureLv + rareBonus * 2f) * 0.65f))), true);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("这件饰品还算能用");
-			num = 0f;
-			RePlayer.Instance.GetDecoration(ReGameController.Instance.DecorationGenerator(1 + Mathf.RoundToInt(Random.Range(((float)this.treasureLv + num * 2f) * 0.35f, ((float)this.treasureLv + num * 2f) * 0.65f))), true);
+			rareBonus = 0f;
+			RePlayer.Instance.GetDecoration(ReGameController.Instance.DecorationGenerator(1 + Mathf.RoundToInt(Random.Range((this.treasureLv + rareBonus * 2f) * 0.35f, (this.treasureLv + rareBonus * 2f) * 0.65f))), true);
 			break;
 		case EventInteractResult.Fail:
 			PlayerArmy.Instance.PlayerTalk("没有一样完好能用的");
