@@ -93,7 +93,7 @@ public partial class LocalEventController : MonoBehaviour
 				// so a discount cannot make a paid choice free. Example: cost 3 at rate 0.5 gives
 				// 1.5, which rounds to 2; cost 1 at 0.5 gives 0.5, which the floor of 1 lifts back
 				// to 1.
-				eventChoices[i].realCostResource.num = (float)Mathf.Max(Mathf.RoundToInt(eventChoices[i].realCostResource.num * resourceRate), 1);
+				eventChoices[i].realCostResource.num = Mathf.Max(Mathf.RoundToInt(eventChoices[i].realCostResource.num * resourceRate), 1);
 			}
 		}
 	}
@@ -242,12 +242,12 @@ public partial class LocalEventController : MonoBehaviour
 			this.NpcTalk("这些钱全都拿去吧，只要别杀我就行");
 			// The payout grows with the chosen option's index. Option 0 pays 1x the base reward
 			// and option 2 pays 3x. Success pays half of that, so option 2 gives 1.5x.
-			RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.money, this.GetBaseRewardValue() * (float)(this.eventChoiceSelectedID + 1)), this.GetEventItemPos());
+			RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.money, this.GetBaseRewardValue() * (this.eventChoiceSelectedID + 1)), this.GetEventItemPos());
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("很好，识时务者为俊杰");
 			this.NpcTalk("这些钱拿去吧，求你们别再骚扰我了");
-			RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.money, this.GetBaseRewardValue() * 0.5f * (float)(this.eventChoiceSelectedID + 1)), this.GetEventItemPos());
+			RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.money, this.GetBaseRewardValue() * 0.5f * (this.eventChoiceSelectedID + 1)), this.GetEventItemPos());
 			break;
 		case EventInteractResult.Fail:
 			PlayerArmy.Instance.PlayerTalk("似乎榨不出什么油水");
@@ -367,7 +367,7 @@ public partial class LocalEventController : MonoBehaviour
 				// The hero level is drawn from a float range and then truncated toward zero. With
 				// treasureLv 8 the range is 2 to 6, and the result is 2 to 5, because Random.Range
 				// with float bounds can return the upper bound only in rare cases.
-				RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.25f, (float)this.treasureLv * 0.5f + 2f), false), true);
+				RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.25f, this.treasureLv * 0.5f + 2f), false), true);
 			}
 			// Only the big success gives resist strength. A plain success still recruits, but adds
 			// none.
@@ -382,7 +382,7 @@ public partial class LocalEventController : MonoBehaviour
 			}
 			else
 			{
-				RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.25f, (float)this.treasureLv * 0.5f + 2f), false), true);
+				RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.25f, this.treasureLv * 0.5f + 2f), false), true);
 			}
 			break;
 		case EventInteractResult.Fail:
@@ -399,7 +399,7 @@ public partial class LocalEventController : MonoBehaviour
 
 	private void GetHeroWithJob()
 	{
-		RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.25f, (float)this.treasureLv * 0.5f + 2f), false, this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam), true);
+		RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.25f, this.treasureLv * 0.5f + 2f), false, this.nowEventObject.GetComponent<EventPointData>().nowEventData.eventChoices[this.eventChoiceSelectedID].callSpeFucParam), true);
 	}
 
 	private void BuyHurtSlave(EventInteractResult result)
@@ -409,12 +409,12 @@ public partial class LocalEventController : MonoBehaviour
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("购买了一名受伤的奴隶");
 			this.NpcTalk("摸着良心说，买下这家伙你们算赚大了");
-			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.3f, (float)this.treasureLv * 0.5f + 2f), false, (float)UnityEngine.Random.Range(75, 150)), true);
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.3f, this.treasureLv * 0.5f + 2f), false, UnityEngine.Random.Range(75, 150)), true);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("购买了一名受伤的奴隶");
 			this.NpcTalk("这是我们前两天才抓到的好货色");
-			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.2f, (float)this.treasureLv * 0.4f + 2f), false, (float)UnityEngine.Random.Range(75, 150)), true);
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.2f, this.treasureLv * 0.4f + 2f), false, UnityEngine.Random.Range(75, 150)), true);
 			break;
 		}
 	}
@@ -426,12 +426,12 @@ public partial class LocalEventController : MonoBehaviour
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("招募了一名受伤的雇佣兵");
 			this.NpcTalk("摸着良心说，这家伙是我们当中最强的一个");
-			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.4f, (float)this.treasureLv * 0.6f + 2f), false, (float)UnityEngine.Random.Range(75, 150)), true);
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.4f, this.treasureLv * 0.6f + 2f), false, UnityEngine.Random.Range(75, 150)), true);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("招募了一名受伤的雇佣兵");
 			this.NpcTalk("很好，我的人稍候会去你们营地报道");
-			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range((float)this.treasureLv * 0.3f, (float)this.treasureLv * 0.5f + 2f), false, (float)UnityEngine.Random.Range(75, 150)), true);
+			RePlayer.Instance.GetHero(ReGameController.Instance.HeroGenerator((int)UnityEngine.Random.Range(this.treasureLv * 0.3f, this.treasureLv * 0.5f + 2f), false, UnityEngine.Random.Range(75, 150)), true);
 			break;
 		}
 	}
@@ -543,12 +543,12 @@ public partial class LocalEventController : MonoBehaviour
 			this.NpcTalk("下次小心点，年轻人");
 			// Wound reduction grows with the area's treasure level. At treasureLv 5, a big success
 			// gives -50 and a success gives -25.
-			PlayerArmy.Instance.FormationChangeWound((float)(-40 - 2 * this.treasureLv));
+			PlayerArmy.Instance.FormationChangeWound(-40 - 2 * this.treasureLv);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("呼，部分伤势康复了");
 			this.NpcTalk("下次小心点，年轻人");
-			PlayerArmy.Instance.FormationChangeWound((float)(-20 - this.treasureLv));
+			PlayerArmy.Instance.FormationChangeWound(-20 - this.treasureLv);
 			break;
 		}
 	}
@@ -621,13 +621,13 @@ public partial class LocalEventController : MonoBehaviour
 		case EventInteractResult.BigSuccess:
 			PlayerArmy.Instance.PlayerTalk("总觉得哪里不太对劲");
 			this.NpcTalk("完美的治疗");
-			PlayerArmy.Instance.FormationChangeWound((float)(-40 - 2 * this.treasureLv));
+			PlayerArmy.Instance.FormationChangeWound(-40 - 2 * this.treasureLv);
 			this.EventAddBuffManager(badBuff, 12f);
 			break;
 		case EventInteractResult.Success:
 			PlayerArmy.Instance.PlayerTalk("总觉得哪里不太对劲");
 			this.NpcTalk("完美的治疗");
-			PlayerArmy.Instance.FormationChangeWound((float)(-20 - this.treasureLv));
+			PlayerArmy.Instance.FormationChangeWound(-20 - this.treasureLv);
 			this.EventAddBuffManager(badBuff, 24f);
 			break;
 		}
@@ -674,19 +674,19 @@ public partial class LocalEventController : MonoBehaviour
 	{
 		// Falls back to the enemy army during a fight, when no event object is set. If the object
 		// has neither component, the line is dropped without notice.
-		GameObject gameObject = this.nowEventObject;
-		if (gameObject == null)
+		GameObject speakerObject = this.nowEventObject;
+		if (speakerObject == null)
 		{
-			gameObject = FightController.Instance.EnemyArmy.gameObject;
+			speakerObject = FightController.Instance.EnemyArmy.gameObject;
 		}
-		if (gameObject.GetComponent<NpcArmy>() != null)
+		if (speakerObject.GetComponent<NpcArmy>() != null)
 		{
-			gameObject.GetComponent<NpcArmy>().HeroTalk(talkText, notranslation);
+			speakerObject.GetComponent<NpcArmy>().HeroTalk(talkText, notranslation);
 			return;
 		}
-		if (gameObject.GetComponent<NPCNormal>() != null)
+		if (speakerObject.GetComponent<NPCNormal>() != null)
 		{
-			gameObject.GetComponent<NPCNormal>().HeroTalk(talkText, notranslation);
+			speakerObject.GetComponent<NPCNormal>().HeroTalk(talkText, notranslation);
 		}
 	}
 
@@ -702,20 +702,20 @@ public partial class LocalEventController : MonoBehaviour
 
 	public void NpcTalk(string talkText, int id, bool notranslation)
 	{
-		GameObject gameObject = this.nowEventObject;
-		if (gameObject == null)
+		GameObject speakerObject = this.nowEventObject;
+		if (speakerObject == null)
 		{
-			gameObject = FightController.Instance.EnemyArmy.gameObject;
+			speakerObject = FightController.Instance.EnemyArmy.gameObject;
 		}
-		if (gameObject.GetComponent<NpcArmy>() != null)
+		if (speakerObject.GetComponent<NpcArmy>() != null)
 		{
 			// Only NpcArmy uses the speaker id. NPCNormal ignores it.
-			gameObject.GetComponent<NpcArmy>().HeroTalk(id, talkText, notranslation);
+			speakerObject.GetComponent<NpcArmy>().HeroTalk(id, talkText, notranslation);
 			return;
 		}
-		if (gameObject.GetComponent<NPCNormal>() != null)
+		if (speakerObject.GetComponent<NPCNormal>() != null)
 		{
-			gameObject.GetComponent<NPCNormal>().HeroTalk(talkText, notranslation);
+			speakerObject.GetComponent<NPCNormal>().HeroTalk(talkText, notranslation);
 		}
 	}
 
@@ -723,15 +723,15 @@ public partial class LocalEventController : MonoBehaviour
 	{
 		// param must be a number that float.Parse accepts in the current culture, otherwise it
 		// throws before any reward is given. The value multiplies the base reward.
-		float num = float.Parse(param);
-		RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.money, this.GetBaseRewardValue() * num), this.GetEventItemPos());
+		float rewardRate = float.Parse(param);
+		RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.money, this.GetBaseRewardValue() * rewardRate), this.GetEventItemPos());
 		PlayerArmy.Instance.PlayerTalk("那我们就收下了，下次小心点");
 	}
 
 	private void AcceptRewardSupply(string param)
 	{
-		float num = float.Parse(param);
-		RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.supply, this.GetBaseRewardValue() * num), this.GetEventItemPos());
+		float rewardRate = float.Parse(param);
+		RePlayer.Instance.GetItem(ReGameController.Instance.GetRandomResource(RewardTypeLimit.supply, this.GetBaseRewardValue() * rewardRate), this.GetEventItemPos());
 		PlayerArmy.Instance.PlayerTalk("那我们就收下了，下次小心点");
 	}
 
