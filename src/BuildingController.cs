@@ -221,7 +221,7 @@ public class BuildingController : MonoBehaviour {
         if (ReGameController.Instance.worldData.testVersion && ReGameDataController.Instance.Version != Version.SpeShowVersion) {
             // The up-arrow key skips payment and timing, up to level 5, and only in a test world
             // outside SpeShowVersion.
-            if (Input.GetKeyUp(KeyCode.UpArrow) && ReGameController.Instance.worldData.campBuildingLv[buildingID] < 5) {
+            if (Input.GetKeyUp(KeyCode.UpArrow) && ReGameController.Instance.worldData.campBuildingLv[buildingID] < GlobalData.MaxBuildingLv) {
                 UpgradeBuilding();
             }
         }
