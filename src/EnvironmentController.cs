@@ -195,7 +195,7 @@ public class EnvironmentController : MonoBehaviour
                         {
                             // The weight of "晴" is scaled by the local point's modifier at index
                             // 10 and is at least 1.
-                            weatherWeight = Mathf.Max(1, Mathf.RoundToInt(weathers[candidateWeatherIDs[i]].baseWeight * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[10]));
+                            weatherWeight = Mathf.Max(1, Mathf.RoundToInt(weathers[candidateWeatherIDs[i]].baseWeight * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.goodWeatherRate]));
                         }
                         if (weathers[candidateWeatherIDs[i]].oftenShowAreaType.Contains(nowAreaTypeName) == true)
                         {

@@ -280,7 +280,7 @@ public partial class LocalEventController : MonoBehaviour
         RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit = (RewardTypeLimit)((int)RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit == 0 ? (int)RewardTypeLimit.noLimit : (int)RoomController.Instance.indoorSceneSetting.indoorItemTypeLimit);
         // Example: base rate 0.2, treasureLv 4 and a multiplier of 1.5 in localSpeAddData[3] give
         // (1 + 0.2 + 0.05*4) * 1.5 = 2.1.
-        RoomController.Instance.indoorSceneSetting.indoorItemRate = (1f + nowEventObject.GetComponent<EventPointData>().indoorSceneSetting.indoorItemRate + 0.05f * ReGameController.Instance.worldData.playerPoint.treasureLv) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[3];
+        RoomController.Instance.indoorSceneSetting.indoorItemRate = (1f + nowEventObject.GetComponent<EventPointData>().indoorSceneSetting.indoorItemRate + 0.05f * ReGameController.Instance.worldData.playerPoint.treasureLv) * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.indoorItemRate];
 
         // A bgm ID of 0 means the indoor scene keeps the current music. FinishLeaveIndoorScene
         // uses the same test to decide whether to stop it.

@@ -267,7 +267,7 @@ public partial class ReGameController : MonoBehaviour {
             var rewardReg = areaTypeData[worldData.localPoints[i].areaType].rewardTypeLimit[UnityEngine.Random.Range(0, areaTypeData[worldData.localPoints[i].areaType].rewardTypeLimit.Count)];
             // The reward scales by 1 + 0.5 × mapSizeID, so size 2 doubles the base value for the
             // treasure level. Entry 13 of the point's modifiers multiplies it further.
-            worldData.localPoints[i].finishReward = GetRandomResource(rewardReg, LocalEventController.Instance.GetBaseRewardValue(worldData.localPoints[i].treasureLv, false) * (1f + worldData.localPoints[i].mapSizeID * 0.5f) * worldData.localPoints[i].localPointSpeAdd.localSpeAddData[13]);
+            worldData.localPoints[i].finishReward = GetRandomResource(rewardReg, LocalEventController.Instance.GetBaseRewardValue(worldData.localPoints[i].treasureLv, false) * (1f + worldData.localPoints[i].mapSizeID * 0.5f) * worldData.localPoints[i].localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.finishSearchRewardRate]);
         }
     }
     float ClosestDistance(LocalPoint tryPoint)

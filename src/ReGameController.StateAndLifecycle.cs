@@ -800,14 +800,14 @@ public partial class ReGameController : MonoBehaviour {
         // localSpeAddData[12] equal to 1 means no scenery effect. Otherwise its offset from 1
         // becomes the team buff value; 1.2 gives 0.2. At a neutral point, or with no point, all
         // four scenery buffs are removed.
-        if (worldData.playerPoint != null && worldData.playerPoint.localPointSpeAdd.localSpeAddData[12] != 1)
+        if (worldData.playerPoint != null && worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.environmentChangeMoraleRate] != 1)
         {
             if (!RePlayer.Instance.PlayerData.TeamHaveBuff(ReGameDataController.Instance.reLocalBuffData[worldData.playerPoint.speLocalBuffID].buffName))
             {
                 HeroBuffData newBuff = new HeroBuffData();
                 newBuff.name = ReGameDataController.Instance.reLocalBuffData[worldData.playerPoint.speLocalBuffID].buffName;
                 newBuff.time = 999;
-                newBuff.speAddData.heroSpeAddData[8] = worldData.playerPoint.localPointSpeAdd.localSpeAddData[12] - 1;
+                newBuff.speAddData.heroSpeAddData[8] = worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.environmentChangeMoraleRate] - 1;
                 RePlayer.Instance.PlayerData.TeamAddBuff(newBuff);
             }
         }

@@ -537,11 +537,11 @@ public class RoomController : MonoBehaviour
          {
             // The first room never gets an enemy or an NPC. The enemy roll is checked first, and
             // an NPC is rolled only if it fails, so a room gets at most one of them.
-            if (UnityEngine.Random.Range(0f, 1f) < roomData[roomIDList[i]].EnemyRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[0] * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[1] * (1 + indoorSceneSetting.enemyRateChange))//生成敌人
+            if (UnityEngine.Random.Range(0f, 1f) < roomData[roomIDList[i]].EnemyRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.humanRate] * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.enemyRate] * (1 + indoorSceneSetting.enemyRateChange))//生成敌人
             {
                CreateRoomNPC(true, rooms[i], 0);
             }
-            else if (UnityEngine.Random.Range(0f, 1f) < roomData[roomIDList[i]].NPCRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[0] * (1 + indoorSceneSetting.npcRateChange))//生成中立NPC
+            else if (UnityEngine.Random.Range(0f, 1f) < roomData[roomIDList[i]].NPCRate * ReGameController.Instance.worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.humanRate] * (1 + indoorSceneSetting.npcRateChange))//生成中立NPC
             {
                CreateRoomNPC(false, rooms[i], 0);
             }
