@@ -232,7 +232,7 @@ public class HQUIController : MonoBehaviour
 			HeroBuffData buff = new HeroBuffData();
 			buff.name = LTLocalization.GetText(GlobalData.SimpleMissionSpeRewardTypeName[(int)mission.speRewardType]);
 			buff.time = heroData.lockTotalTime * 24f;
-			buff.speAddData.heroSpeAddData[7] = reward / 100f;
+			buff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.woundResist] = reward / 100f;
 			RePlayer.Instance.PlayerData.TeamAddBuff(buff);
 			break;
 		}

@@ -22,40 +22,40 @@ public partial class LocalEventController : MonoBehaviour {
                 // UnityEngine.Random.Range with ints excludes the max, so flat stat beans give 2
                 // to 10. The percentage beans below use Range(4,21)/100f, which gives 0.04 to
                 // 0.20.
-                heroBuffData.speAddData.heroSpeAddData[0] = UnityEngine.Random.Range(2, 11);
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.str] = UnityEngine.Random.Range(2, 11);
                 break;
             case 1:
-                heroBuffData.speAddData.heroSpeAddData[3] = UnityEngine.Random.Range(2, 11);
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.con] = UnityEngine.Random.Range(2, 11);
                 break;
             case 2:
-                heroBuffData.speAddData.heroSpeAddData[1] = UnityEngine.Random.Range(2, 11);
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.agl] = UnityEngine.Random.Range(2, 11);
                 break;
             case 3:
-                heroBuffData.speAddData.heroSpeAddData[2] = UnityEngine.Random.Range(2, 11);
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.inte] = UnityEngine.Random.Range(2, 11);
                 break;
             case 4:
-                heroBuffData.speAddData.heroSpeAddData[4] = UnityEngine.Random.Range(2, 11);
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = UnityEngine.Random.Range(2, 11);
                 break;
             case 5:
-                heroBuffData.speAddData.heroSpeAddData[10] = UnityEngine.Random.Range(4, 21) / 100f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.atkMulti] = UnityEngine.Random.Range(4, 21) / 100f;
                 break;
             case 6:
-                heroBuffData.speAddData.heroSpeAddData[16] = UnityEngine.Random.Range(4, 21) / 100f; ;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] = UnityEngine.Random.Range(4, 21) / 100f; ;
                 break;
             case 7:
-                heroBuffData.speAddData.heroSpeAddData[6] = UnityEngine.Random.Range(4, 21) / 100f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.maxHpMulti] = UnityEngine.Random.Range(4, 21) / 100f;
                 break;
             case 8:
-                heroBuffData.speAddData.heroSpeAddData[8] = UnityEngine.Random.Range(4, 21) / 100f; ;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = UnityEngine.Random.Range(4, 21) / 100f; ;
                 break;
             case 9:
-                heroBuffData.speAddData.heroSpeAddData[13] = UnityEngine.Random.Range(4, 21) / 100f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.defMulti] = UnityEngine.Random.Range(4, 21) / 100f;
                 break;
             case 10:
-                heroBuffData.speAddData.heroSpeAddData[15] = UnityEngine.Random.Range(4, 21) / 100f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.speedMulti] = UnityEngine.Random.Range(4, 21) / 100f;
                 break;
             case 11:
-                heroBuffData.speAddData.heroSpeAddData[17] = UnityEngine.Random.Range(4, 21) / 100f; ;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.evadeAdd] = UnityEngine.Random.Range(4, 21) / 100f; ;
                 break;
             // IDs above 11 still set the flag and apply a 120-long buff with no stat change.
             default:
@@ -82,30 +82,30 @@ public partial class LocalEventController : MonoBehaviour {
             case 0:
                 // One roll of 1 to 5 is shared by all five base stats, so they rise together.
                 speValue = UnityEngine.Random.Range(1, 6);
-                heroBuffData.speAddData.heroSpeAddData[0] = speValue;
-                heroBuffData.speAddData.heroSpeAddData[1] = speValue;
-                heroBuffData.speAddData.heroSpeAddData[2] = speValue;
-                heroBuffData.speAddData.heroSpeAddData[3] = speValue;
-                heroBuffData.speAddData.heroSpeAddData[4] = speValue;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.str] = speValue;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.agl] = speValue;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.inte] = speValue;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.con] = speValue;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = speValue;
                 break;
             case 1:
                 // Range(4,41)/100f gives 0.04 to 0.40.
-                heroBuffData.speAddData.heroSpeAddData[17] = UnityEngine.Random.Range(4, 41) / 100f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.evadeAdd] = UnityEngine.Random.Range(4, 41) / 100f;
                 break;
             case 2:
                 // One roll feeds three stats at different scales. A roll of 6 gives 3 to slot 9
                 // and 0.06 to slots 16 and 14.
                 speValue = UnityEngine.Random.Range(1, 11);
-                heroBuffData.speAddData.heroSpeAddData[9] = speValue / 2f;
-                heroBuffData.speAddData.heroSpeAddData[16] = speValue / 100f;
-                heroBuffData.speAddData.heroSpeAddData[14] = speValue / 100f;       
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.atkAdd] = speValue / 2f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] = speValue / 100f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.speedAdd] = speValue / 100f;       
                 break;
             case 3:
                 // A roll of 5 gives 5 to slot 12 and 0.1 to slots 21 and 20.
                 speValue = UnityEngine.Random.Range(1, 11);
-                heroBuffData.speAddData.heroSpeAddData[12] = speValue;
-                heroBuffData.speAddData.heroSpeAddData[21] = speValue/50f;
-                heroBuffData.speAddData.heroSpeAddData[20] = speValue/50f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.defAdd] = speValue;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.blockRateAdd] = speValue/50f;
+                heroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.antiCritRateAdd] = speValue/50f;
                 break;
             default:
                 break;
@@ -211,66 +211,66 @@ public partial class LocalEventController : MonoBehaviour {
         switch (bookName)
         {
             case "特种兵训练法":
-                returnData.heroSpeAddData[0] = 1;
-                returnData.heroSpeAddData[1] = 1;
-                returnData.heroSpeAddData[2] = 1;
-                returnData.heroSpeAddData[3] = 1;
-                returnData.heroSpeAddData[4] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.con] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1;
                 break;
             case "健身并不难":
-                returnData.heroSpeAddData[0] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1;
                 break;
             case "智力训练二十讲":
-                returnData.heroSpeAddData[2] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 1;
                 break;
             case "巧手指南":
-                returnData.heroSpeAddData[1] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1;
                 break;
             case "30分钟负重训练法":
-                returnData.heroSpeAddData[3] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.con] = 1;
                 break;
             case "加油！你能行！":
-                returnData.heroSpeAddData[4] = 1;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1;
                 break;
             case "三天学会土制炸弹":
-                returnData.heroSpeAddData[10] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.atkMulti] = 0.02f;
                 break;
             case "世界枪械大全":
-                returnData.heroSpeAddData[16] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] = 0.02f;
                 break;
             case "枪王教你快速装弹":
-                returnData.heroSpeAddData[15] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.speedMulti] = 0.02f;
                 break;
             case "金属锻造与强化":
-                returnData.heroSpeAddData[13] = 0.04f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.defMulti] = 0.04f;
                 break;
             case "跟电影主角学习躲子弹":
-                returnData.heroSpeAddData[17] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.evadeAdd] = 0.02f;
                 break;
             case "射击学与人体解剖":
-                returnData.heroSpeAddData[18] = 0.01f;
-                returnData.heroSpeAddData[19] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.critRateAdd] = 0.01f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.critDamAdd] = 0.02f;
                 break;
             case "军事心理学":
-                returnData.heroSpeAddData[8] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = 0.02f;
                 break;
             case "中世纪铠甲格斗":
-                returnData.heroSpeAddData[21] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.blockRateAdd] = 0.02f;
                 break;
             case "掩体射击教学":
-                returnData.heroSpeAddData[20] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.antiCritRateAdd] = 0.02f;
                 break;
             case "战地急救手册":
-                returnData.heroSpeAddData[7] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.woundResist] = 0.02f;
                 break;
             case "高效学习法":
-                returnData.heroSpeAddData[22] = 0.04f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.expRateMulti] = 0.04f;
                 break;
             case "图解外科手术入门":
-                returnData.heroSpeAddData[23] = 0.02f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.medMulti] = 0.02f;
                 break;
             case "忍饥挨饿100天":
-                returnData.heroSpeAddData[24] = -0.06f;
+                returnData.heroSpeAddData[(int)HeroSpeAddDataType.supMulti] = -0.06f;
                 break;
             default:
                 // A null return marks a good book with no stat gain. ReadBook then falls back to
@@ -429,11 +429,11 @@ public partial class LocalEventController : MonoBehaviour {
                 string speText;
                 PlayerArmy.Instance.PlayerTalk("卓有成效");
                 HeroSpeAddData heroAdd2 = new HeroSpeAddData();
-                heroAdd2.heroSpeAddData[0] = 1;
-                heroAdd2.heroSpeAddData[1] = 1;
-                heroAdd2.heroSpeAddData[2] = 1;
-                heroAdd2.heroSpeAddData[3] = 1;
-                heroAdd2.heroSpeAddData[4] = 1;
+                heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1;
+                heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1;
+                heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 1;
+                heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.con] = 1;
+                heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1;
                 // heroSkeleton is indexed in step with formation, so it must hold at least
                 // formation.Count entries.
                 for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
@@ -599,11 +599,11 @@ public partial class LocalEventController : MonoBehaviour {
                     PlayerArmy.Instance.PlayerTalk("感觉前所未有的强大");
                     string speText;
                     HeroSpeAddData heroAdd2 = new HeroSpeAddData();
-                    heroAdd2.heroSpeAddData[0] = 1;
-                    heroAdd2.heroSpeAddData[1] = 1;
-                    heroAdd2.heroSpeAddData[2] = 1;
-                    heroAdd2.heroSpeAddData[3] = 1;
-                    heroAdd2.heroSpeAddData[4] = 1;
+                    heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1;
+                    heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1;
+                    heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 1;
+                    heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.con] = 1;
+                    heroAdd2.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1;
                     for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
                     {
                         RePlayer.Instance.PlayerData.formation[i].baseSpeAddData += heroAdd2;

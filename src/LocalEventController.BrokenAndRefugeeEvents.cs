@@ -279,7 +279,7 @@ public partial class LocalEventController : MonoBehaviour
 		case 0:
 			NGUITools.PlaySound(Resources.Load("Sound/WeaponSound/狙击步枪/3") as AudioClip);
 			HeroSpeAddData addData = new HeroSpeAddData();
-			addData.heroSpeAddData[8] = 0.02f;
+			addData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = 0.02f;
 			string describe = ReGameDataController.Instance.GetSpeDescribeText(addData, false);
 			// Assumes heroSkeleton is indexed in step with formation.
 			for(int i=0; i<RePlayer.Instance.PlayerData.formation.Count; i++){

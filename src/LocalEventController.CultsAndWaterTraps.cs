@@ -127,7 +127,7 @@ public partial class LocalEventController : MonoBehaviour
             HeroSpeAddData heroSpeAddData = new HeroSpeAddData();
             // Only stat slot 4 is raised, by 1. The same data is added to every formation member's
             // base stats.
-            heroSpeAddData.heroSpeAddData[4] = 1;
+            heroSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = 1;
 
             string s = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData, false);
 

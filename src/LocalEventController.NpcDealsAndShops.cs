@@ -113,13 +113,13 @@ public partial class LocalEventController : MonoBehaviour {
                     speak = "有力的";
                     // The stat gain is half the level, at least 1, truncated toward zero.
                     // treasureLv 0 or 1 gives 1, 5 gives 2, and 6 gives 3.
-                    newHeroBuffData.speAddData.heroSpeAddData[0] = (int)(Mathf.Max(1,treasureLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.str] = (int)(Mathf.Max(1,treasureLv/2f));
                     isBuff = true;
                 }else{//减少身体
                     speak = "无力的";
                     // The penalty uses the same formula, negated. dangerLv 3 gives -1, and 8 gives
                     // -4.
-                    newHeroBuffData.speAddData.heroSpeAddData[0] = -(int)(Mathf.Max(1,dangerLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.str] = -(int)(Mathf.Max(1,dangerLv/2f));
                     isBuff = false;
                 }
                 // isBuff tells TeamAddBuff whether this buff is positive or negative. It must
@@ -129,11 +129,11 @@ public partial class LocalEventController : MonoBehaviour {
             case 4:
                 if(getPositive || UnityEngine.Random.Range(0,2)==0){//提升速度
                     speak = "快捷的";
-                    newHeroBuffData.speAddData.heroSpeAddData[1] = (int)(Mathf.Max(1,treasureLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.agl] = (int)(Mathf.Max(1,treasureLv/2f));
                     isBuff = true;
                 }else{//减少速度
                     speak = "繁重的";
-                    newHeroBuffData.speAddData.heroSpeAddData[1] =  -(int)(Mathf.Max(1,dangerLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.agl] =  -(int)(Mathf.Max(1,dangerLv/2f));
                     isBuff = false;
                 }
                 RePlayer.Instance.PlayerData.TeamAddBuff(newHeroBuffData,isBuff);
@@ -141,11 +141,11 @@ public partial class LocalEventController : MonoBehaviour {
             case 5:
                 if(getPositive || UnityEngine.Random.Range(0,2)==0){//提升思考
                     speak = "清醒的";
-                    newHeroBuffData.speAddData.heroSpeAddData[2] = (int)(Mathf.Max(1,treasureLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.inte] = (int)(Mathf.Max(1,treasureLv/2f));
                     isBuff = true;
                 }else{//减少思考
                     speak = "混乱的";
-                    newHeroBuffData.speAddData.heroSpeAddData[2] =  -(int)(Mathf.Max(1,dangerLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.inte] =  -(int)(Mathf.Max(1,dangerLv/2f));
                     isBuff = false;
                 }
                 RePlayer.Instance.PlayerData.TeamAddBuff(newHeroBuffData,isBuff);
@@ -153,11 +153,11 @@ public partial class LocalEventController : MonoBehaviour {
             case 6:
                 if(getPositive || UnityEngine.Random.Range(0,2)==0){//健康
                     speak = "健康的";
-                    newHeroBuffData.speAddData.heroSpeAddData[3] = (int)(Mathf.Max(1,treasureLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.con] = (int)(Mathf.Max(1,treasureLv/2f));
                     isBuff = true;
                 }else{//虚弱
                     speak = "虚弱的";
-                    newHeroBuffData.speAddData.heroSpeAddData[3] =  -(int)(Mathf.Max(1,dangerLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.con] =  -(int)(Mathf.Max(1,dangerLv/2f));
                     isBuff = false;
                 }
                 RePlayer.Instance.PlayerData.TeamAddBuff(newHeroBuffData,isBuff);
@@ -165,11 +165,11 @@ public partial class LocalEventController : MonoBehaviour {
             case 7:
                 if(getPositive || UnityEngine.Random.Range(0,2)==0){//提神
                     speak = "提神的";
-                    newHeroBuffData.speAddData.heroSpeAddData[4] = (int)(Mathf.Max(1,treasureLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] = (int)(Mathf.Max(1,treasureLv/2f));
                     isBuff = true;
                 }else{//昏睡
                     speak = "催眠的";
-                    newHeroBuffData.speAddData.heroSpeAddData[4] =  -(int)(Mathf.Max(1,dangerLv/2f));
+                    newHeroBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.wil] =  -(int)(Mathf.Max(1,dangerLv/2f));
                     isBuff = false;
                 }
                 RePlayer.Instance.PlayerData.TeamAddBuff(newHeroBuffData,isBuff);

@@ -220,7 +220,7 @@ public partial class LocalEventController : MonoBehaviour
 			HeroSpeAddData heroSpeAddData = new HeroSpeAddData();
 			// Index 5 of the stat array gets the bonus: 3, 2 or 1 for the three better outcomes.
 			// BigFail leaves addValue at 0, so nothing is added.
-			heroSpeAddData.heroSpeAddData[5] = (float)addValue;
+			heroSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.maxHpAdd] = (float)addValue;
 			string speDescribeText = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData, false);
 			int i = 0;
 			// formation and heroSkeleton are indexed together, so they must stay the same length
@@ -283,7 +283,7 @@ public partial class LocalEventController : MonoBehaviour
 			HeroSpeAddData heroSpeAddData = new HeroSpeAddData();
 			// This practice raises index 3 instead of 5 and gives at most 2. Failures only cost
 			// HP.
-			heroSpeAddData.heroSpeAddData[3] = (float)addValue;
+			heroSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.con] = (float)addValue;
 			string speDescribeText = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData, false);
 			int i = 0;
 			while (i < RePlayer.Instance.PlayerData.formation.Count)
@@ -612,7 +612,7 @@ public partial class LocalEventController : MonoBehaviour
 			HeroSpeAddData heroSpeAddData = new HeroSpeAddData();
 			// Index 1 is the stat the follow-up line announces as agility; the 25 and 15 tiers use
 			// index 16 instead, which is announced as accuracy.
-			heroSpeAddData.heroSpeAddData[1] = 2f;
+			heroSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 2f;
 			string speDescribeText = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData, false);
 			for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
 			{
@@ -625,7 +625,7 @@ public partial class LocalEventController : MonoBehaviour
 		{
 			PlayerArmy.Instance.PlayerTalk(LTLocalization.GetText("一共#FinalResult#环?相当惊人的成绩！我都不知道自己是怎么做到的").Replace("#FinalResult#", this.nowEventObject.GetComponent<EventPointData>().shootPracticeData.shootRingCount.ToString()), true);
 			HeroSpeAddData heroSpeAddData2 = new HeroSpeAddData();
-			heroSpeAddData2.heroSpeAddData[1] = 1f;
+			heroSpeAddData2.heroSpeAddData[(int)HeroSpeAddDataType.agl] = 1f;
 			string speDescribeText2 = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData2, false);
 			for (int j = 0; j < RePlayer.Instance.PlayerData.formation.Count; j++)
 			{
@@ -638,7 +638,7 @@ public partial class LocalEventController : MonoBehaviour
 		{
 			PlayerArmy.Instance.PlayerTalk(LTLocalization.GetText("一共#FinalResult#环?优秀的成绩，看来我们还挺有射击天赋的嘛！").Replace("#FinalResult#", this.nowEventObject.GetComponent<EventPointData>().shootPracticeData.shootRingCount.ToString()), true);
 			HeroSpeAddData heroSpeAddData3 = new HeroSpeAddData();
-			heroSpeAddData3.heroSpeAddData[16] = 2f;
+			heroSpeAddData3.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] = 2f;
 			string speDescribeText3 = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData3, false);
 			for (int k = 0; k < RePlayer.Instance.PlayerData.formation.Count; k++)
 			{
@@ -651,7 +651,7 @@ public partial class LocalEventController : MonoBehaviour
 		{
 			PlayerArmy.Instance.PlayerTalk(LTLocalization.GetText("一共#FinalResult#环?成绩一般，我们本来能做的更好").Replace("#FinalResult#", this.nowEventObject.GetComponent<EventPointData>().shootPracticeData.shootRingCount.ToString()), true);
 			HeroSpeAddData heroSpeAddData4 = new HeroSpeAddData();
-			heroSpeAddData4.heroSpeAddData[16] = 1f;
+			heroSpeAddData4.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] = 1f;
 			string speDescribeText4 = ReGameDataController.Instance.GetSpeDescribeText(heroSpeAddData4, false);
 			for (int l = 0; l < RePlayer.Instance.PlayerData.formation.Count; l++)
 			{

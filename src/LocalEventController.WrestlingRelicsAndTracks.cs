@@ -238,7 +238,7 @@ public partial class LocalEventController : MonoBehaviour{
         {
             case 0:
                 HeroSpeAddData tempHeroSpeAddData = new HeroSpeAddData();
-                tempHeroSpeAddData.heroSpeAddData[5] = 1;
+                tempHeroSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.maxHpAdd] = 1;
                 string newText = ReGameDataController.Instance.GetSpeDescribeText(tempHeroSpeAddData, false);
                 // heroSkeleton is indexed in parallel with formation, so it must have at least as
                 // many entries as formation has heroes.
@@ -262,7 +262,7 @@ public partial class LocalEventController : MonoBehaviour{
                 break;
             case 3:
                 HeroSpeAddData tempHeroSpeAddData2 = new HeroSpeAddData();
-                tempHeroSpeAddData2.heroSpeAddData[0] = 1;
+                tempHeroSpeAddData2.heroSpeAddData[(int)HeroSpeAddDataType.str] = 1;
                 string newText2 = ReGameDataController.Instance.GetSpeDescribeText(tempHeroSpeAddData2, false);
                 for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
                 {
@@ -466,7 +466,7 @@ public partial class LocalEventController : MonoBehaviour{
                 case "20":
                     PlayerArmy.Instance.PlayerTalk("泛着蓝光的奇特液体，喝下去之后感觉头脑异常清醒");
                     HeroSpeAddData tempHeroSpeAddData = new HeroSpeAddData();
-                    tempHeroSpeAddData.heroSpeAddData[2] = 1;
+                    tempHeroSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.inte] = 1;
                     string newText = ReGameDataController.Instance.GetSpeDescribeText(tempHeroSpeAddData, false);
                     for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
                     {
@@ -504,7 +504,7 @@ public partial class LocalEventController : MonoBehaviour{
                 case "32":
                     PlayerArmy.Instance.PlayerTalk("掉下几块闪耀着奇特光泽，且异常坚固的金属，加装到护甲上好了");
                     HeroSpeAddData tempHeroSpeAddData2 = new HeroSpeAddData();
-                    tempHeroSpeAddData2.heroSpeAddData[12] = 0.5f;
+                    tempHeroSpeAddData2.heroSpeAddData[(int)HeroSpeAddDataType.defAdd] = 0.5f;
                     string newText2 = ReGameDataController.Instance.GetSpeDescribeText(tempHeroSpeAddData2, false);
                     for (int i = 0; i < RePlayer.Instance.PlayerData.formation.Count; i++)
                     {

@@ -207,10 +207,10 @@ public class PotUIController : MonoBehaviour {
 			newBuff.time = 999f;
 			// Scales with distance from level 2: id 4 gives +0.2 on slots 7, 8, 22 and +0.5 on
 			// slot 24; id 0 gives -0.2 and -0.5.
-			newBuff.speAddData.heroSpeAddData[7] = (tar - 2) * 0.1f;
-			newBuff.speAddData.heroSpeAddData[8] = (tar - 2) * 0.1f;
-			newBuff.speAddData.heroSpeAddData[22] = (tar - 2) * 0.1f;
-			newBuff.speAddData.heroSpeAddData[24] = (tar - 2) * 0.25f;
+			newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.woundResist] = (tar - 2) * 0.1f;
+			newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = (tar - 2) * 0.1f;
+			newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.expRateMulti] = (tar - 2) * 0.1f;
+			newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.supMulti] = (tar - 2) * 0.25f;
     		RePlayer.Instance.PlayerData.TeamAddBuff(newBuff);
     	}
     }

@@ -807,7 +807,7 @@ public partial class ReGameController : MonoBehaviour {
                 HeroBuffData newBuff = new HeroBuffData();
                 newBuff.name = ReGameDataController.Instance.reLocalBuffData[worldData.playerPoint.speLocalBuffID].buffName;
                 newBuff.time = 999;
-                newBuff.speAddData.heroSpeAddData[8] = worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.environmentChangeMoraleRate] - 1;
+                newBuff.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = worldData.playerPoint.localPointSpeAdd.localSpeAddData[(int)LocalSpeAddDataType.environmentChangeMoraleRate] - 1;
                 RePlayer.Instance.PlayerData.TeamAddBuff(newBuff);
             }
         }

@@ -399,8 +399,8 @@ public class RePlayer : MonoBehaviour
                 teamBuffData.name = "补给库存告罄";
                 teamBuffData.time = 999;
 
-                teamBuffData.speAddData.heroSpeAddData[8] = -0.5f;
-                teamBuffData.speAddData.heroSpeAddData[22] = -0.5f;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = -0.5f;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.expRateMulti] = -0.5f;
 
                 Instance.PlayerData.TeamAddBuff(teamBuffData);
             }
@@ -421,8 +421,8 @@ public class RePlayer : MonoBehaviour
                 teamBuffData.name = "补给库存过低";
                 teamBuffData.time = 999;
 
-                teamBuffData.speAddData.heroSpeAddData[8] = -0.25f;
-                teamBuffData.speAddData.heroSpeAddData[22] = -0.25f;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] = -0.25f;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.expRateMulti] = -0.25f;
 
                 Instance.PlayerData.TeamAddBuff(teamBuffData);
             }
@@ -450,7 +450,7 @@ public class RePlayer : MonoBehaviour
                 teamBuffData.name = "夜晚";
                 teamBuffData.time = 999;
 
-                teamBuffData.speAddData.heroSpeAddData[16] = -0.15f;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] = -0.15f;
 
                 Instance.PlayerData.TeamAddBuff(teamBuffData);
             }
@@ -577,7 +577,7 @@ public class RePlayer : MonoBehaviour
                     Instance.PlayerData.TeamRemoveBuff(LTLocalization.GetText(ReGameDataController.Instance.reTechData[techID].name) + "Lv." + (PlayerData.technologyLv[techID] - 1));
                 }
                 teamBuffData.name = LTLocalization.GetText(ReGameDataController.Instance.reTechData[techID].name) + "Lv." + PlayerData.technologyLv[techID];
-                teamBuffData.speAddData.heroSpeAddData[24] = PlayerData.technologyLv[techID] * ReGameDataController.Instance.reTechData[techID].changePerLv;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.supMulti] = PlayerData.technologyLv[techID] * ReGameDataController.Instance.reTechData[techID].changePerLv;
                 Instance.PlayerData.TeamAddBuff(teamBuffData);
                 AllHeroDetailDirty = true;
                 break;
@@ -599,7 +599,7 @@ public class RePlayer : MonoBehaviour
                     Instance.PlayerData.TeamRemoveBuff(LTLocalization.GetText(ReGameDataController.Instance.reTechData[techID].name) + "Lv." + (PlayerData.technologyLv[techID] - 1));
                 }
                 teamBuffData.name = LTLocalization.GetText(ReGameDataController.Instance.reTechData[techID].name) + "Lv." + PlayerData.technologyLv[techID];
-                teamBuffData.speAddData.heroSpeAddData[7] = PlayerData.technologyLv[techID] * ReGameDataController.Instance.reTechData[techID].changePerLv;
+                teamBuffData.speAddData.heroSpeAddData[(int)HeroSpeAddDataType.woundResist] = PlayerData.technologyLv[techID] * ReGameDataController.Instance.reTechData[techID].changePerLv;
                 Instance.PlayerData.TeamAddBuff(teamBuffData);
                 AllHeroDetailDirty = true;
                 break;
@@ -1038,30 +1038,30 @@ public class RePlayer : MonoBehaviour
 
         // Attributes feed secondary bonuses after they are totalled, so these derived bonuses
         // never feed back into the attributes within the same pass.
-        army.totalSpeAddData.heroSpeAddData[10] += army.totalAttri[0] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.atkMulti] += army.totalAttri[0] * 0.01f;
 
 
-        army.totalSpeAddData.heroSpeAddData[16] += army.totalAttri[1] * 0.01f;
-        army.totalSpeAddData.heroSpeAddData[15] += army.totalAttri[1] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.accAdd] += army.totalAttri[1] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.speedMulti] += army.totalAttri[1] * 0.01f;
 
-        army.totalSpeAddData.heroSpeAddData[13] += army.totalAttri[3] * 0.02f;
-        army.totalSpeAddData.heroSpeAddData[17] += army.totalAttri[4] * 0.01f;
-        army.totalSpeAddData.heroSpeAddData[5] += army.totalAttri[3];
-
-
-        army.totalSpeAddData.heroSpeAddData[18] += army.totalAttri[0] * 0.01f;
-        army.totalSpeAddData.heroSpeAddData[19] += army.totalAttri[1] * 0.02f;
-        army.totalSpeAddData.heroSpeAddData[20] += army.totalAttri[4] * 0.01f;
-
-        army.totalSpeAddData.heroSpeAddData[7] += army.totalAttri[3] * 0.01f;
-        army.totalSpeAddData.heroSpeAddData[8] += army.totalAttri[4] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.defMulti] += army.totalAttri[3] * 0.02f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.evadeAdd] += army.totalAttri[4] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.maxHpAdd] += army.totalAttri[3];
 
 
-        army.totalSpeAddData.heroSpeAddData[21] += army.totalAttri[0] * 0.01f;
-        army.totalSpeAddData.heroSpeAddData[23] += army.totalAttri[2] * 0.01f;
-        army.totalSpeAddData.heroSpeAddData[22] += army.totalAttri[2] * 0.02f;
-        army.totalSpeAddData.heroSpeAddData[24] += army.totalAttri[2] * -0.02f;
-        army.totalSpeAddData.heroSpeAddData[25] += army.totalAttri[2] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.critRateAdd] += army.totalAttri[0] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.critDamAdd] += army.totalAttri[1] * 0.02f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.antiCritRateAdd] += army.totalAttri[4] * 0.01f;
+
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.woundResist] += army.totalAttri[3] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.moraleRecoverMulti] += army.totalAttri[4] * 0.01f;
+
+
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.blockRateAdd] += army.totalAttri[0] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.medMulti] += army.totalAttri[2] * 0.01f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.expRateMulti] += army.totalAttri[2] * 0.02f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.supMulti] += army.totalAttri[2] * -0.02f;
+        army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.trophieMulti] += army.totalAttri[2] * 0.01f;
 
 
 
@@ -1072,14 +1072,14 @@ public class RePlayer : MonoBehaviour
         {
             if ((army.autoStyle == AutoStyle.Defence && !FightController.Instance.autoFight) || army.defenceTimeLeft > 0)
             {
-                army.totalSpeAddData.heroSpeAddData[13] += 0.25f;
-                army.totalSpeAddData.heroSpeAddData[17] += 0.25f;
+                army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.defMulti] += 0.25f;
+                army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.evadeAdd] += 0.25f;
             }
 
             if ((army.autoStyle == AutoStyle.Capture && !FightController.Instance.autoFight) || army.captureTimeLeft > 0)
             {
-                army.totalSpeAddData.heroSpeAddData[13] -= 0.75f;
-                army.totalSpeAddData.heroSpeAddData[17] -= 0.75f;
+                army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.defMulti] -= 0.75f;
+                army.totalSpeAddData.heroSpeAddData[(int)HeroSpeAddDataType.evadeAdd] -= 0.75f;
             }
         }
 
