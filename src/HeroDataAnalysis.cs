@@ -85,10 +85,10 @@ public class HeroDataAnalysis : MonoBehaviour {
 						if ((hero.autoStyle == AutoStyle.Defence && !FightController.Instance.autoFight) || hero.defenceTimeLeft > 0f) {
 						// AutoStyleName index 4 names the defence stance and index 5 the capture
 						// stance, matching the checks above each row.
-						detailText.text += "\n" + GlobalData.LabelPositiveColor + LTLocalization.GetText(GlobalData.AutoStyleName[4]) + " +25%";
+						detailText.text += "\n" + GlobalData.LabelPositiveColor + LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.Defence]) + " +25%";
 						}
 						if ((hero.autoStyle == AutoStyle.Capture && !FightController.Instance.autoFight) || hero.captureTimeLeft > 0f) {
-						detailText.text += "\n" + GlobalData.LabelNegativeColor + LTLocalization.GetText(GlobalData.AutoStyleName[5]) + " -75%";
+						detailText.text += "\n" + GlobalData.LabelNegativeColor + LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.Capture]) + " -75%";
 						}
 				}
 				break;
@@ -111,10 +111,10 @@ public class HeroDataAnalysis : MonoBehaviour {
 				}
 				if(FightController.Instance.fightState != FightState.notFighting){
 					if ((hero.autoStyle == AutoStyle.Defence && !FightController.Instance.autoFight) || hero.defenceTimeLeft > 0f) {
-						detailText.text += "\n" + GlobalData.LabelPositiveColor + LTLocalization.GetText(GlobalData.AutoStyleName[4]) + " +25%";
+						detailText.text += "\n" + GlobalData.LabelPositiveColor + LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.Defence]) + " +25%";
 					}
 					if ((hero.autoStyle == AutoStyle.Capture && !FightController.Instance.autoFight) || hero.captureTimeLeft > 0f) {
-						detailText.text += "\n" + GlobalData.LabelNegativeColor + LTLocalization.GetText(GlobalData.AutoStyleName[5]) + " -75%";
+						detailText.text += "\n" + GlobalData.LabelNegativeColor + LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.Capture]) + " -75%";
 					}
 				}
 				break;

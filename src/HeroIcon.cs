@@ -552,15 +552,15 @@ public class HeroIcon : MonoBehaviour
                 {
                     for (int i = autoStyle.GetComponent<UIPopupList>().items.Count - 1; i >= 0; i--)
                     {
-                        if (autoStyle.GetComponent<UIPopupList>().items[i] == LTLocalization.GetText(GlobalData.AutoStyleName[2])
-                            || autoStyle.GetComponent<UIPopupList>().items[i] == LTLocalization.GetText(GlobalData.AutoStyleName[1]))
+                        if (autoStyle.GetComponent<UIPopupList>().items[i] == LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.AutoBigSkill])
+                            || autoStyle.GetComponent<UIPopupList>().items[i] == LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.AutoLittleSkill]))
                             autoStyle.GetComponent<UIPopupList>().items.RemoveAt(i);
                     }
                 }
                 else if (heroData.lv >= GlobalData.UnlockSkillLv[1] && autoStyle.GetComponent<UIPopupList>().items.Count == Enum.GetNames(typeof(AutoStyle)).Length - 2)
                 {
-                    autoStyle.GetComponent<UIPopupList>().items.Add(LTLocalization.GetText(GlobalData.AutoStyleName[2]));
-                    autoStyle.GetComponent<UIPopupList>().items.Add(LTLocalization.GetText(GlobalData.AutoStyleName[1]));
+                    autoStyle.GetComponent<UIPopupList>().items.Add(LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.AutoBigSkill]));
+                    autoStyle.GetComponent<UIPopupList>().items.Add(LTLocalization.GetText(GlobalData.AutoStyleName[(int)AutoStyle.AutoLittleSkill]));
                 }
 
                 //AI类型更改后需要播放动画

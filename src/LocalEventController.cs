@@ -378,7 +378,7 @@ public partial class LocalEventController : MonoBehaviour
                     }
                     else
                     {
-                        ReGameController.Instance.GiveUpMission(RoomController.Instance.sourceEvent.missionTarget[i], LTLocalization.GetText(ReGameController.Instance.reMissionTypeData[7].missionTypeName) + LTLocalization.GetText("任务失败！"));
+                        ReGameController.Instance.GiveUpMission(RoomController.Instance.sourceEvent.missionTarget[i], LTLocalization.GetText(ReGameController.Instance.reMissionTypeData[(int)MissionType.clearBuilding].missionTypeName) + LTLocalization.GetText("任务失败！"));
                     }
                 }
             }

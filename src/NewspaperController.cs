@@ -592,7 +592,7 @@ public class NewspaperController:MonoBehaviour {
         if (Random.value <= carFightController.GetEscapeEnemyCarRate(false)) {
             ReGameController.Instance.ShowTextOnMouse("逃跑成功");
             // Index 2 of the car-fight result events is the one shown on a successful escape.
-            ShowNewsPaper(GlobalData.CarFightResultEventName[2], false);
+            ShowNewsPaper(GlobalData.CarFightResultEventName[(int)CarFightResult.Escape], false);
             NGUITools.PlaySound(Resources.Load("Sound/Success") as AudioClip);
         }else{
             ReGameController.Instance.ShowTextOnMouse("逃跑失败");
@@ -606,7 +606,7 @@ public class NewspaperController:MonoBehaviour {
         // sneak-attack advantage.
         if (Random.value <= carFightController.GetEscapeEnemyCarRate(true)) {
             ReGameController.Instance.ShowTextOnMouse("逃跑成功");
-            ShowNewsPaper(GlobalData.CarFightResultEventName[2], false);
+            ShowNewsPaper(GlobalData.CarFightResultEventName[(int)CarFightResult.Escape], false);
             NGUITools.PlaySound(Resources.Load("Sound/Success") as AudioClip);
         }else{
             ReGameController.Instance.ShowTextOnMouse("逃跑失败");

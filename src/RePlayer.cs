@@ -498,7 +498,7 @@ public class RePlayer : MonoBehaviour
         {
             // Death from wounds is only applied outside combat (fightState 0); the reason lists
             // each wound type that reached 100.
-            if (PlayerData.heros[i].woundState.HaveWoundCauseDeath() && (int)FightController.Instance.fightState == 0)
+            if (PlayerData.heros[i].woundState.HaveWoundCauseDeath() && (int)FightController.Instance.fightState == (int)FightState.notFighting)
             {
                 PlayerData.heros[i].dead = true;
                 PlayerData.heros[i].deadReason = (PlayerData.heros[i].woundState.Infect >= 100 ? " " + LTLocalization.GetText("感染") : String.Empty) +
@@ -507,7 +507,7 @@ public class RePlayer : MonoBehaviour
             }
 
             //死亡处理，不强制也会直接死
-            if (PlayerData.heros[i].dead && !speShowPanel.activeInHierarchy && (int)FightController.Instance.fightState == 0)
+            if (PlayerData.heros[i].dead && !speShowPanel.activeInHierarchy && (int)FightController.Instance.fightState == (int)FightState.notFighting)
             {
                 if (CarFightController.Instance == null || !CarFightController.Instance.gameObject.activeInHierarchy)
                 {
@@ -1068,7 +1068,7 @@ public class RePlayer : MonoBehaviour
         // fakeLv stays 0, so the HeavyLvEffectRate term in the damage formulas currently adds
         // nothing.
         int fakeLv = 0;
-        if ((int)FightController.Instance.fightState != 0)
+        if ((int)FightController.Instance.fightState != (int)FightState.notFighting)
         {
             if ((army.autoStyle == AutoStyle.Defence && !FightController.Instance.autoFight) || army.defenceTimeLeft > 0)
             {
