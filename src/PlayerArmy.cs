@@ -409,13 +409,13 @@ public class PlayerArmy : MonoBehaviour
     {
         if (tacticData.speSoundName != string.Empty && tacticData.speSoundName != null)
         {
-            AudioSource auido = NGUITools.PlaySound(Resources.Load("Sound/" + tacticData.speSoundName)as AudioClip);
-            if (auido != null) auido.priority = 0;
+            AudioSource tacticSound = NGUITools.PlaySound(Resources.Load("Sound/" + tacticData.speSoundName)as AudioClip);
+            if (tacticSound != null) tacticSound.priority = 0;
         }
         else
         {
-            AudioSource auido = NGUITools.PlaySound(Resources.Load("Sound/BigSkill1") as AudioClip);
-            if (auido != null) auido.priority = 0;
+            AudioSource tacticSound = NGUITools.PlaySound(Resources.Load("Sound/BigSkill1") as AudioClip);
+            if (tacticSound != null) tacticSound.priority = 0;
         }
         if (tacticData.speSpeName != string.Empty&& tacticData.speSpeName != null)
         {

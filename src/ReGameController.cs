@@ -438,16 +438,16 @@ public partial class ReGameController : MonoBehaviour
 
     public bool HaveMission(string missionName)
     {
-        bool reultBool = false;
+        bool haveMission = false;
         for (int i = 0; i < worldData.Missions.Count; i++)
         {
             if (worldData.Missions[i].name == missionName)
             {
-                reultBool = true;
+                haveMission = true;
                 break;
             }
         }
-        return reultBool;
+        return haveMission;
     }
 
     public void FinishMission(string missionName)
