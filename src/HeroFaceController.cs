@@ -30,16 +30,10 @@ public class HeroFaceController : MonoBehaviour {
 				}
 		// Dead heroes are tinted fully black, overlay included. Living heroes get white restored, so a
 		// reused face drops any earlier black tint.
-		if (nowshowHeroData.dead) {
-			for(int i=0;i<heroData.heroFaceData.faceID.Count;i++){
-				transform.Find(""+i).GetComponent<UISprite>().color = Color.black;
-			}
-			transform.Find("-1").GetComponent<UISprite>().color = Color.black;
-		} else {
-			for(int i=0;i<heroData.heroFaceData.faceID.Count;i++){
-				transform.Find(""+i).GetComponent<UISprite>().color = Color.white;
-			}
-			transform.Find("-1").GetComponent<UISprite>().color = Color.white;
+		Color tint = nowshowHeroData.dead ? Color.black : Color.white;
+		for(int i=0;i<heroData.heroFaceData.faceID.Count;i++){
+			transform.Find(""+i).GetComponent<UISprite>().color = tint;
 		}
+		transform.Find("-1").GetComponent<UISprite>().color = tint;
 	}
 }
