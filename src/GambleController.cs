@@ -54,6 +54,11 @@ public class GambleController : MonoBehaviour
     {
         // The welcome text is written on the next LateUpdate rather than here.
         needResetScreenText=true;
+        // A spin cut off by closing the panel goes on stopping the reels and pays out.
+        if(isBusy)
+        {
+            StartCoroutine(ReturnToStop());
+        }
     }
     /// <summary>
     /// 0 shows a welcome line, 1 a win line and 2 a lose line, each with a random face line; any

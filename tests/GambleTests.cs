@@ -66,6 +66,14 @@ public class GambleTests
         Assert.Equal(400, player.money); // 20 times the bet base
         Assert.True(machine.BigShineBox.activeSelf);
         Assert.Equal(1, ReGameDataController.playerPrefData.playerPrefData.GetInt("AchData13"));
+
+        world.GambleTicket = 1;
+        machine.StickPulled();
+        machine.gameObject.SetActive(false); // the panel is closed while the reels turn
+        machine.gameObject.SetActive(true);
+        Spin(0, 0, 0);
+        Assert.Equal(800, player.money);
+        Assert.False(machine.Cover.activeSelf);
         Assert.Empty(GameBoot.Errors);
     }
 
